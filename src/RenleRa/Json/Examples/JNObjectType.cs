@@ -1,0 +1,11 @@
+/*
+ * Two object kinds, base class and subclass, for the JSON examples.
+ */
+namespace RenleRa.Json.Examples
+{
+    public enum JNObjectType
+    {
+        BaseClass,
+        SubClass
+    }
+}

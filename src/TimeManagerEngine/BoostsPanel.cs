@@ -1,0 +1,31 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace TimeManagerEngine
+{
+    public class BoostsPanel : MonoBehaviour
+    {
+        [SerializeField]
+        private List<UIBoostItem> boostItems;
+        
+        private IEnumerator Start()
+        {
+            while(wqLocalSingletonBehaviour<BoostsManager>.I.boosts == null || wqLocalSingletonBehaviour<BoostsManager>.I.boosts.Count == 0)
+            {
+                yield return null;
+            }
+            foreach(UIBoostItem boostItem in boostItems)
+            {
+                if(boostItem.boost.type == BoostsManager.BoostType.FreezeTime && PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentMode == 1)
+                {
+                    boostItem.gameObject.SetActive(false);
+                }
+                else
+                {
+                    boostItem.gameObject.SetActive(boostItem.boost.isAvailable);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+    public class CreditsPanel : wqWindowCustomClip
+    {
+        public void OnButtonOk_Clicked()
+        {
+            wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.ChangeWndTo("SettingsPanel");
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+    public class DemoPanel : wqWindowCustomClip
+    {
+        public void OnButtonClick_Yes()
+        {
+            wqLocalSingletonBehaviour<MetaMapManager>.Instance.windowManager.HideWnd(this);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+    public class ModePanel : wqWindowCustomClip
+    {
+        public tk2dUIToggleButton normalMode;
+        public tk2dUIToggleButton relaxMode;
+        
+        public void OnMode_Toggle(tk2dUIToggleButton toggle)
+        {
+            if (normalMode.IsOn && relaxMode.IsOn)
+            {
+                Player.Instance.CurrentMode = toggle == normalMode ? 0 : 1;
+            }
+
+            normalMode.IsOn = Player.Instance.CurrentMode == 0 ? true : false;
+            relaxMode.IsOn = Player.Instance.CurrentMode == 1 ? true : false;
+        }
+
+        protected override void OnStartShow()
+        {
+            normalMode.IsOn = Player.Instance.CurrentMode == 0 ? true : false;
+            relaxMode.IsOn = Player.Instance.CurrentMode == 1 ? true : false;
+
+            base.OnStartShow();
+        }
+
+        public void OnButtonOk_Clicked()
+        {   
+            wqLocalSingletonBehaviour<MainMenuManager>.Instance.windowManager.ChangeWndTo("SettingsPanel");
+        }
+    }
+}
