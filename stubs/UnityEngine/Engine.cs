@@ -48,7 +48,10 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray())
+			{
 				go.destroyed = true;
+				go.components.ForEach(c => c.destroyed = true);
+			}
 			objects.Clear();
 			toDestroy.Clear();
 			timedDestroys.Clear();
@@ -252,19 +255,25 @@ namespace UnityEngine
 
 		// ---- messages ----
 
-		static MethodInfo Find(Type type, string name, int argCount)
+		// A method of that name taking no argument (argCount 0) or one that accepts the argument
+		// (argCount 1); parameters past those must be optional and take their defaults.
+		static MethodInfo Find(Type type, string name, int argCount, object arg = null)
 		{
-			string key = type.FullName + ":" + name + ":" + argCount;
+			string key = type.FullName + ":" + name + ":" + argCount + ":" + (arg == null ? "" : arg.GetType().FullName);
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found))
 				return found;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (m.Name == name && !m.IsGenericMethodDefinition && (argCount < 0 || m.GetParameters().Length == argCount))
-					{
-						found = m;
-						break;
-					}
+				{
+					ParameterInfo[] ps = m.GetParameters();
+					if (m.Name != name || m.IsGenericMethodDefinition || ps.Length < argCount || Array.Exists(ps, p => p.Position >= argCount && !p.IsOptional))
+						continue;
+					if (argCount == 1 && arg != null && !ps[0].ParameterType.IsInstanceOfType(arg))
+						continue;
+					found = m;
+					break;
+				}
 			methods[key] = found;
 			return found;
 		}
@@ -274,15 +283,20 @@ namespace UnityEngine
 		{
 			MethodInfo m = arg == null ? Find(mb.GetType(), name, 0) : null;
 			if (m == null)
-				m = Find(mb.GetType(), name, 1);
+				m = Find(mb.GetType(), name, 1, arg);
 			if (m == null && arg != null)
 				m = Find(mb.GetType(), name, 0);
 			if (m == null)
 				return null;
+			ParameterInfo[] ps = m.GetParameters();
+			object[] args = new object[ps.Length];
+			for (int i = 0; i < ps.Length; i++)
+				args[i] = i == 0 && arg != null ? arg : ps[i].IsOptional ? ps[i].DefaultValue : ps[i].ParameterType.IsValueType ? Activator.CreateInstance(ps[i].ParameterType) : null;
+			if (args.Length > 0 && arg != null && !ps[0].ParameterType.IsInstanceOfType(arg))
+				args[0] = ps[0].IsOptional ? ps[0].DefaultValue : null;
 			try
 			{
-				ParameterInfo[] ps = m.GetParameters();
-				return m.Invoke(mb, ps.Length == 0 ? null : new[] { arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) });
+				return m.Invoke(mb, args);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -293,7 +307,7 @@ namespace UnityEngine
 
 		internal static bool Send(MonoBehaviour mb, string name, object arg, bool any)
 		{
-			if (Find(mb.GetType(), name, 0) == null && Find(mb.GetType(), name, 1) == null)
+			if (Find(mb.GetType(), name, 0) == null && Find(mb.GetType(), name, 1, arg) == null)
 				return false;
 			object r = Call(mb, name, arg);
 			if (r is IEnumerator e)

@@ -9,29 +9,33 @@ namespace UnityEngine.Events
 	public delegate void UnityAction<T0>(T0 arg0);
 
 	[Serializable]
+	public class PersistentCall
+	{
+		public Object target;
+		public string methodName;
+		public object argument;
+	}
+
+	[Serializable]
 	public class UnityEvent
 	{
 		[NonSerialized] readonly List<UnityAction> listeners = new List<UnityAction>();
-		/// <summary>Persistent calls, as the inspector sets them: a target and the name of a method it has.</summary>
-		public List<KeyValuePair<Object, string>> persistentCalls = new List<KeyValuePair<Object, string>>();
+		/// <summary>Persistent calls, as the inspector sets them: a target, the name of a method it has, an argument.</summary>
+		public List<PersistentCall> persistentCalls = new List<PersistentCall>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
 		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void RemoveAllListeners() { listeners.Clear(); }
 		public int GetPersistentEventCount() { return persistentCalls.Count; }
-		public void AddPersistentListener(Object target, string methodName) { persistentCalls.Add(new KeyValuePair<Object, string>(target, methodName)); }
+		public void AddPersistentListener(Object target, string methodName, object argument = null) { persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument }); }
 
 		public void Invoke()
 		{
-			foreach (KeyValuePair<Object, string> call in persistentCalls.ToArray())
-				if (call.Key)
-				{
-					MonoBehaviour mb = call.Key as MonoBehaviour;
-					if (mb != null)
-						Engine.Call(mb, call.Value, null);
-					else if (call.Key is GameObject go && call.Value == "SetActive")
-						go.SetActive(!go.activeSelf);
-				}
+			foreach (PersistentCall call in persistentCalls.ToArray())
+				if (call.target is MonoBehaviour mb && mb)
+					Engine.Call(mb, call.methodName, call.argument);
+				else if (call.target is GameObject go && go && call.methodName == "SetActive")
+					go.SetActive((bool)call.argument);
 			foreach (UnityAction a in listeners.ToArray())
 				a();
 		}

@@ -44,7 +44,9 @@ namespace UnityEngine
 				Vector3 ps = p != null ? p.lossyScale : Vector3.one;
 				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			}
-			if (was != gameObject.activeInHierarchy)
+			if (p != null && p.gameObject.isAsset && !gameObject.isAsset)
+				Engine.MakePrefab(gameObject);
+			else if (was != gameObject.activeInHierarchy)
 				Engine.ActivationChanged(gameObject, !was);
 		}
 		internal void SetParentQuiet(Transform p)

@@ -1,0 +1,60 @@
+// The scenes the engine can load, one builder each, and what every scene holds: the camera, and
+// the global singletons that MainMenu creates once and that stay across scene loads.
+using System;
+using TimeManagerEngine;
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		/// <summary>Trophies on, publisher button on, cheats off, as the settings in the first scene have them.</summary>
+		public static bool TrophiesEnabled = true, PublisherBuild = true, CheatEnabled = false;
+
+		public static void Register()
+		{
+			Engine.RegisterScene("MainMenu", MainMenu);
+			Engine.RegisterScene("Loader", Loader);
+			Engine.RegisterScene("MetaMap", MetaMap);
+		}
+
+		static void Camera()
+		{
+			GameObject go = Kit.Obj("Camera");
+			go.tag = "MainCamera";
+			go.AddComponent<Camera>();
+			go.AddComponent<tk2dCamera>();
+		}
+
+		static void Globals()
+		{
+			if (UnityEngine.Object.FindObjectOfType<AppTimer>() != null)
+				return;
+			Kit.Obj("AppTimer").AddComponent<AppTimer>();
+			Kit.Add<ProjectSettings>(Kit.Obj("ProjectSettings"), "isTrophiesEnabled", TrophiesEnabled, "isMPC_build", PublisherBuild,
+				"isCheatEnabled", CheatEnabled, "showLocalizedGameName", true, "copyright", "(c) The game's makers", "cursorTexture", new Texture2D(32, 32) { name = "cursor" });
+			AudioManager audio = Kit.Obj("AudioManager").AddComponent<AudioManager>();
+			var sounds = new System.Collections.Generic.List<AudioClipEntity>();
+			var music = new System.Collections.Generic.List<AudioClipEntity>();
+			foreach (AudioClipId id in Enum.GetValues(typeof(AudioClipId)))
+			{
+				AudioClipEntity entity = new AudioClipEntity();
+				bool isMusic = id.ToString().StartsWith("music");
+				Kit.Set(entity, "id", id, "targetAudioClip", new AudioClip(id.ToString(), isMusic ? 60f : 0.5f), "volume", 1f);
+				(isMusic ? music : sounds).Add(entity);
+			}
+			Kit.Set(audio, "soundAudioClipEntities", sounds, "musicAudioClipEntities", music,
+				"gameMusicIds", new System.Collections.Generic.List<AudioClipId> { AudioClipId.music_01, AudioClipId.music_02, AudioClipId.music_03 });
+			Kit.Add<AnimationsLibsManager>(Kit.Obj("AnimationsLibsManager"), "waterlilySpriteAnimation", WaterlilyAnimation());
+			Kit.Obj("BackgroundRenderTexture").AddComponent<BackgroundRenderTexture>().backMaterial = new Material((Shader)null) { name = "back" };
+		}
+
+		static tk2dSpriteAnimation WaterlilyAnimation()
+		{
+			GameObject go = Kit.Prefab("WaterlilyAnimation");
+			tk2dSpriteAnimation library = go.AddComponent<tk2dSpriteAnimation>();
+			library.clips = new[] { Kit.AnimClip("idle", tk2dSpriteAnimationClip.WrapMode.Loop, "waterlily_1", "waterlily_2") };
+			return library;
+		}
+	}
+}
