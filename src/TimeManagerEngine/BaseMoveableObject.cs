@@ -83,7 +83,7 @@ namespace TimeManagerEngine
             return path;
         }
 
-        protected void StartRunToObject(Action callback, PathInfo path, BaseObject obj)
+        protected void StartRunToObject(Action callback, PathInfo path, BaseObject obj = null)
         {
             if (curRunCoroutine != null)
             {

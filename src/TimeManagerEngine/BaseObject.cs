@@ -52,6 +52,10 @@ namespace TimeManagerEngine
 			set{objectType = value;}
 		}
 
+		public tk2dBaseSprite SpriteObject { get{return spriteObject;} }
+		public int AdditionalInfo_1 { get{return additionalInfo_1;} }
+		public int AdditionalInfo_2 { get{return additionalInfo_2;} }
+
 		public PathPoint ObjectPathPoint
 		{
 			get{return objectPathPoint;}

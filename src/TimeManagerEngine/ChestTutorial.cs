@@ -4,7 +4,6 @@
  * chest is destroyed or when the tip is clicked.
  */
 using UnityEngine;
-using TimeManagerEngine.GameEvents;
 
 namespace TimeManagerEngine
 {

@@ -93,15 +93,18 @@ namespace TimeManagerEngine
         /// EnvironmentType needs this length.
         /// </summary>
         Env_Max,
+
+        Env_Empty = Env_None,
     }
 
     /// <summary>
-    /// Every value is set by hand and no two members share one, so members can be regrouped without
-    /// renumbering, and a new member needs an unused number.
+    /// Every value is set by hand and only the alias Obj_Undefined shares one, so members can be
+    /// regrouped without renumbering, and a new member needs an unused number.
     /// </summary>
     public enum ObjectType
     {
         Obj_None = 0, 
+        Obj_Undefined = Obj_None,
 
         Obj_BuildingPlace = 1, 
         Obj_Hall = 2, 
@@ -190,6 +193,12 @@ namespace TimeManagerEngine
         Obst_Fern01 = 75,
 
         /// <summary>
+        /// No level places these; they only bound the obstacle ranges that choose work effects.
+        /// </summary>
+        Obst_Column01 = 63,
+        Obst_Graveyard = 64,
+
+        /// <summary>
         /// These share names with ResourceType but not numbers: here Res_Food is 39, there it is 0,
         /// so converting between the two enums through the integer does not keep the name.
         /// </summary>
@@ -197,6 +206,7 @@ namespace TimeManagerEngine
         Res_Wood = 40, 
         Res_Stone = 41, 
         Res_Gem = 42,
+        Res_Fish = 65,
 
         collect_casket = 76,
         collect_stick = 77,
@@ -204,7 +214,7 @@ namespace TimeManagerEngine
         collect_yellow_stone = 79,
 
         /// <summary>
-        /// 80 is one past the highest value, 79, but 63 to 66 have no member, so a loop from 0
+        /// 80 is one past the highest value, 79, but 66 has no member, so a loop from 0
         /// below kObject_Max also meets unnamed values.
         /// </summary>
         kObject_Max = 80,
@@ -230,6 +240,11 @@ namespace TimeManagerEngine
         Res_Wood,
         Res_Stone,
         Res_Gem,
+        /// <summary>
+        /// Aliases follow the member they name, so ToString still gives the first name (Worker
+        /// builds the sprite name "res_gem" from it).
+        /// </summary>
+        kGem = Res_Gem,
 
         Res_Worker,
         Res_Fireman,
@@ -240,6 +255,20 @@ namespace TimeManagerEngine
         /// Equals 8, the total of both groups, so it can size a per-resource array.
         /// </summary>
         Res_MaxIndex,
+        ResourceTypesTotal = Res_MaxIndex,
+        ResourcesCount = Res_MaxIndex,
+        Res_Limit = Res_MaxIndex,
+        kCapacity = Res_MaxIndex,
+
+        /// <summary>
+        /// Kinds this game has none of, numbered past Res_MaxIndex so they match no slot.
+        /// </summary>
+        kMagicSafe,
+        kSpellSlot,
+        Card1,
+        Card2,
+        Card3,
+        Card4,
     }
 
     /// <summary>

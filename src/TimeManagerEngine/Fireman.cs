@@ -1,4 +1,3 @@
-using elrorel.Engine;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,6 +5,10 @@ namespace TimeManagerEngine
 {
     public static class GameConsts
     {
+        // Task.Empty is an unused task slot (TaskType.NONE); PlayMode.Classic is the normal, timed mode.
+        public static class Task { public const int Empty = 0; }
+        public static class PlayMode { public const int Classic = 0; }
+
         public static float GetActionTime( ActionType act )
         {
             switch ( act )

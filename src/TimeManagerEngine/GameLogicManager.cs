@@ -289,7 +289,7 @@ namespace TimeManagerEngine {
 		}
 		
 		
-		public ActionType GetAvailableAction(BaseObject obj, bool ignoreCurrentAction) {
+		public ActionType GetAvailableAction(BaseObject obj, bool ignoreCurrentAction = true) {
 			ActionType action = ActionType.Act_None;
 			if(obj.currentAction_passive != ActionType.Act_None && !ignoreCurrentAction) {
 				return action;

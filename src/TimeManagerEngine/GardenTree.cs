@@ -4,7 +4,7 @@ namespace TimeManagerEngine
 
     public class GardenTree : BaseMapObject
     {
-        public enum State { bed, sprout, tree }
+        public enum State { bed, sprout, tree, plowedGround = bed }
 
         #region Variables
 

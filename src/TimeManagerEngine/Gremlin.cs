@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using TimeManagerEngine;
-using elrorel.Engine;
 using System.Collections.Generic;
 
 namespace TimeManagerEngine

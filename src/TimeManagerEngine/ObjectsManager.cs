@@ -320,7 +320,7 @@ namespace TimeManagerEngine
             return tempDict;
         }
         //__________________________________________________________________________________________________________
-        public Dictionary<PathInfo, House> GetPathesToPerformAction(BaseObject objToWork, List<ResourceType> neededHouseTypes, bool ignoreObstacles)
+        public Dictionary<PathInfo, House> GetPathesToPerformAction(BaseObject objToWork, List<ResourceType> neededHouseTypes, bool ignoreObstacles = false)
         {
             Dictionary<PathInfo, House> rez = new Dictionary<PathInfo, House>();
             foreach (var it in neededHouseTypes)

@@ -3,7 +3,6 @@
  * and keeps its own y and z.
  */
 using UnityEngine;
-using TimeManagerEngine.GameEvents;
 
 namespace TimeManagerEngine
 {

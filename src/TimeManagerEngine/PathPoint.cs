@@ -5,11 +5,8 @@
  * blocked state changes as portals activate and cableways are restored.
  */
 using DG.Tweening;
-using DigitalOpus.MB.Core;
 using System.Collections.Generic;
-using TimeManagerEngine.Utils;
 using UnityEngine;
-using wqUtils;
 
 namespace TimeManagerEngine
 {

@@ -5,7 +5,6 @@
  */
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using SimpleJSON;
 using UnityEngine;
 
 namespace TimeManagerEngine

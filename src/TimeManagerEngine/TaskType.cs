@@ -72,6 +72,12 @@ public enum TaskType
 	collect_stick,
 	collect_chest,
 	collect_yellow_stone,
-	MAX
+	MAX,
+	// Kinds no level of this game uses, numbered past MAX.
+	BuyBuildings,
+	SaveBuildings,
+	PlantBush,
+	HumoristCount,
+	PointCount
 }
 }

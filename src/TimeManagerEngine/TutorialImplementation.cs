@@ -9,9 +9,7 @@ using DG.Tweening;
 using braneLio;
 using System;
 using System.Collections.Generic;
-using TimeManagerEngine.GameEvents;
 using UnityEngine;
-using wqUtils;
 
 namespace TimeManagerEngine
 {

@@ -8,7 +8,6 @@
  */
 using System.Collections;
 using DG.Tweening;
-using TimeManagerEngine.GameEvents;
 using UnityEngine;
 
 namespace TimeManagerEngine

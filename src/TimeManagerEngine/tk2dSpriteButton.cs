@@ -22,7 +22,13 @@ public class tk2dSpriteButton : MonoBehaviour
 		/// This is a count marker, not a state ChangeTexture handles, and setting it shows the
 		/// normal sprite.
 		/// </summary>
-		kNumStates
+		kNumStates,
+		/// <summary>
+		/// A sound or music button's off state; ChangeTexture has no branch for it and shows the
+		/// normal sprite.
+		/// </summary>
+		Muted,
+		Normal = kNormal
 	}
 
 	public tk2dBaseSprite buttonSpriteNormal;
