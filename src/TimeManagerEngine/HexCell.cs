@@ -1,6 +1,7 @@
 namespace TimeManagerEngine {
 	using UnityEngine;
 	using System.Collections.Generic;
+	using System.Linq;
 
 	public class HexCell : MonoBehaviour {
 		[SerializeField]

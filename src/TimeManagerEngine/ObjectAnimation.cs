@@ -1,6 +1,7 @@
 namespace TimeManagerEngine {
 	using System;
 	using System.Collections.Generic;
+	using System.Linq;
 	using UnityEngine;
 
 	public class BuildingAnimation : MonoBehaviour {

@@ -7,6 +7,7 @@
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Linq;
 
 namespace TimeManagerEngine
 {

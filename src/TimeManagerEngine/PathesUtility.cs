@@ -5,6 +5,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace TimeManagerEngine {
 public class PathesUtility : wqLocalSingletonBehaviour<PathesUtility> {

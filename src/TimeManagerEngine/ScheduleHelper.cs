@@ -8,6 +8,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace TimeManagerEngine
 {

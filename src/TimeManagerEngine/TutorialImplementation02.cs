@@ -9,6 +9,7 @@
 using System.Collections;
 using DG.Tweening;
 using UnityEngine;
+using System.Linq;
 
 namespace TimeManagerEngine
 {
