@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Linq;
 
 namespace TimeManagerEngine
 {
@@ -83,7 +84,7 @@ namespace TimeManagerEngine
             return path;
         }
 
-        protected void StartRunToObject(Action callback, PathInfo path, BaseObject obj)
+        protected void StartRunToObject(Action callback, PathInfo path, BaseObject obj = null)
         {
             if (curRunCoroutine != null)
             {

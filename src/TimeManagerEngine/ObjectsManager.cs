@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace TimeManagerEngine
 {
@@ -320,7 +321,7 @@ namespace TimeManagerEngine
             return tempDict;
         }
         //__________________________________________________________________________________________________________
-        public Dictionary<PathInfo, House> GetPathesToPerformAction(BaseObject objToWork, List<ResourceType> neededHouseTypes, bool ignoreObstacles)
+        public Dictionary<PathInfo, House> GetPathesToPerformAction(BaseObject objToWork, List<ResourceType> neededHouseTypes, bool ignoreObstacles = false)
         {
             Dictionary<PathInfo, House> rez = new Dictionary<PathInfo, House>();
             foreach (var it in neededHouseTypes)

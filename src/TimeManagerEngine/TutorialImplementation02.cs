@@ -8,8 +8,8 @@
  */
 using System.Collections;
 using DG.Tweening;
-using TimeManagerEngine.GameEvents;
 using UnityEngine;
+using System.Linq;
 
 namespace TimeManagerEngine
 {
