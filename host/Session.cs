@@ -72,7 +72,7 @@ namespace Host
 					else if (parts[0] == "press")
 						item.SimulateDown();
 					else if (parts[0] == "release")
-						item.SimulateRelease();
+						item.SimulateUp();
 					else
 					{
 						if (hovered != null && hovered != item)
@@ -90,9 +90,9 @@ namespace Host
 					if (go == null)
 						break;
 					if (parts[0] == "type" && go.GetComponent<tk2dUITextInput>() != null)
-						go.GetComponent<tk2dUITextInput>().Text = value;
+						go.GetComponent<tk2dUITextInput>().SimulateTyping(value);
 					else if (parts[0] == "slide" && go.GetComponent<tk2dUIScrollbar>() != null)
-						go.GetComponent<tk2dUIScrollbar>().Value = float.Parse(value, CultureInfo.InvariantCulture);
+						go.GetComponent<tk2dUIScrollbar>().SimulateScroll(float.Parse(value, CultureInfo.InvariantCulture));
 					else
 						Console.WriteLine("nothing to " + parts[0] + " at " + path);
 					break;
@@ -146,6 +146,8 @@ namespace Host
 			Renderer renderer = go.GetComponent<Renderer>();
 			if (sprite != null && sprite.CurrentSprite != null && (renderer == null || renderer.enabled))
 				line.Append(" <" + sprite.CurrentSprite.name + ">");
+			if (sprite == null && renderer != null && renderer.enabled && renderer.sharedMaterial != null && renderer.sharedMaterial.mainTexture != null)
+				line.Append(" [image " + renderer.sharedMaterial.mainTexture.width + "x" + renderer.sharedMaterial.mainTexture.height + "]");
 			tk2dUIItem item = go.GetComponent<tk2dUIItem>();
 			if (item != null && item.enabled)
 				line.Append(" [click]");
