@@ -65,7 +65,6 @@ namespace UnityEngine
 			building = 0;
 			Time.Reset();
 			Input.Reset();
-			Screen.fullScreen = false;
 		}
 
 		/// <summary>Builds the named scene at once, after destroying what it replaces.</summary>
