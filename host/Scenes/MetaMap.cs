@@ -36,7 +36,10 @@ namespace Host
 		{
 			Camera();
 			GameObject root = Kit.Obj("MetaMap");
-			MetaMapManager map = root.AddComponent<MetaMapManager>();
+			// The windows wake first: the map's manager shows one as it is enabled.
+			wqWindowManager manager = MapWindows(root.transform);
+			MetaMapManager map = Kit.Obj("Manager", root.transform).AddComponent<MetaMapManager>();
+			map.windowManager = manager;
 			tk2dSprite shadowScene = Kit.Sprite(root.transform, "ShadowScene", "shadow");
 			shadowScene.gameObject.SetActive(false);
 
@@ -70,7 +73,11 @@ namespace Host
 			map.m_SpriteAnim.gameObject.SetActive(false);
 			Kit.Set(map, "bottomPanelAnim", bottomAnim, "shadowScene", shadowScene, "trophyButton", trophies);
 
-			GameObject gui = Kit.Obj("Windows", root.transform);
+		}
+
+		static wqWindowManager MapWindows(Transform root)
+		{
+			GameObject gui = Kit.Obj("Windows", root);
 			wqCustomClip show = Kit.Clip(gui.transform, "ShowClip", 0f, 1f), hide = Kit.Clip(gui.transform, "HideClip", 1f, 0f);
 			GameObject shadow = Kit.Sprite(gui.transform, "WindowShadow", "shadow").gameObject;
 			shadow.GetComponent<tk2dBaseSprite>().color = new Color(0f, 0f, 0f, 0f);
@@ -86,7 +93,7 @@ namespace Host
 			wqWindowManager manager = Kit.WindowManager(gui, shadow, settings, credits, achievements, demo, unlock, mode);
 			settings.m_ShowCreditsEvent.AddPersistentListener(manager, "ChangeWndTo", "CreditsPanel");
 			Kit.Add<wqSingleWindowManager>(gui, "wndManager", manager);
-			map.windowManager = manager;
+			return manager;
 		}
 
 		static void LevelSpot(Transform parent, int level)
