@@ -16,6 +16,11 @@ namespace Host
 			Engine.RegisterScene("MainMenu", MainMenu);
 			Engine.RegisterScene("Loader", Loader);
 			Engine.RegisterScene("MetaMap", MetaMap);
+			Engine.RegisterScene("Comics_upd01", IntroComics);
+			foreach (string comics in new[] { "Comics_upd02", "Comics_upd03", "Comics_upd04", "Comics_upd05", "Comics_upd06_lvl10", "Comics_upd07_lvl48" })
+				Engine.RegisterScene(comics, () => Comics(comics));
+			Engine.RegisterScene("ExtrasArt", ExtrasArt);
+			Engine.RegisterScene("ExtrasMusic", ExtrasMusic);
 		}
 
 		static void Camera()
