@@ -16,6 +16,7 @@ namespace Host
 			Engine.RegisterScene("MainMenu", MainMenu);
 			Engine.RegisterScene("Loader", Loader);
 			Engine.RegisterScene("MetaMap", MetaMap);
+			Engine.RegisterScene("Game_temp", Game);
 		}
 
 		static void Camera()
