@@ -34,8 +34,7 @@ namespace Host
 		/// <summary>An effect prefab with its effect component.</summary>
 		public static T Effect<T>(string name, params object[] fields) where T : EffectBase
 		{
-			T effect = Kit.Add<T>(Kit.Prefab(name), fields);
-			return effect;
+			return Kit.Add<T>(Kit.Prefab(name), fields);
 		}
 
 		/// <summary>A resource icon: its sprite, from the GUI atlas.</summary>
