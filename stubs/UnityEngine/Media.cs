@@ -25,8 +25,21 @@ namespace UnityEngine
 		public float length = 1f;
 		public WrapMode wrapMode;
 		public bool legacy = true;
+		public List<AnimationEvent> events = new List<AnimationEvent>();
+		public bool isLooping { get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong; } }
+		public void AddEvent(AnimationEvent e) { events.Add(e); }
 		public AnimationClip() { }
 		public AnimationClip(string name, float length) { this.name = name; this.length = length; }
+	}
+
+	/// <summary>A call that a clip makes at its time: the method of that name on the animated object.</summary>
+	public class AnimationEvent
+	{
+		public float time;
+		public string functionName;
+		public string stringParameter;
+		public AnimationEvent() { }
+		public AnimationEvent(float time, string functionName) { this.time = time; this.functionName = functionName; }
 	}
 
 	public class AudioClip : Object
@@ -265,26 +278,31 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>The states' clips, and the states a parameter leads to when it is set (a trigger, or a bool set true).</summary>
 	public class RuntimeAnimatorController : Object
 	{
 		public AnimationClip[] animationClips = new AnimationClip[0];
+		public List<KeyValuePair<string, string>> transitions = new List<KeyValuePair<string, string>>();
 	}
 
 	public struct AnimatorStateInfo
 	{
-		internal int hash;
+		internal int hash, shortHash;
 		internal float time, m_Length;
 		internal bool m_Loop;
 		public int fullPathHash { get { return hash; } }
-		public int shortNameHash { get { return hash; } }
+		public int shortNameHash { get { return shortHash; } }
 		public int nameHash { get { return hash; } }
 		public float normalizedTime { get { return m_Length > 0 ? time / m_Length : 1f; } }
 		public float length { get { return m_Length; } }
 		public bool loop { get { return m_Loop; } }
-		public bool IsName(string name) { return hash == Animator.StringToHash(name); }
+		public bool IsName(string name) { return hash == Animator.StringToHash(name) || shortHash == Animator.StringToHash(name); }
 	}
 
-	/// <summary>Keeps its parameters and the state last played; a state's length is taken from a clip of that name, else 1 s.</summary>
+	/// <summary>
+	/// Keeps its parameters and the state last played; a state plays the controller's clip of that
+	/// name (else 1 s), whose events call the animated object's methods as its time passes.
+	/// </summary>
 	public class Animator : Behaviour
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
@@ -293,24 +311,63 @@ namespace UnityEngine
 		[NonSerialized] readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
 		[NonSerialized] AnimatorStateInfo state;
 		[NonSerialized] string stateName;
+		[NonSerialized] AnimationClip clip;
+		[NonSerialized] bool entered;
 
-		public static int StringToHash(string name) { return name == null ? 0 : name.GetHashCode(); }
+		public static int StringToHash(string name)
+		{
+			int hash = -2128831035;
+			foreach (char c in name ?? "")
+				hash = (hash ^ c) * 16777619;
+			return hash;
+		}
 		public string CurrentState { get { return stateName; } }
 
 		public void Play(string name, int layer = -1, float normalizedTime = 0f)
 		{
 			stateName = name;
-			float length = 1f;
+			clip = null;
 			if (runtimeAnimatorController != null)
 				foreach (AnimationClip c in runtimeAnimatorController.animationClips)
 					if (c != null && c.name == name)
-						length = c.length;
-			state = new AnimatorStateInfo { hash = StringToHash(name), m_Length = length, time = normalizedTime * length };
+						clip = c;
+			float length = clip != null ? clip.length : 1f;
+			string shortName = name.Substring(name.LastIndexOf('.') + 1);
+			state = new AnimatorStateInfo { hash = StringToHash("Base Layer." + shortName), shortHash = StringToHash(shortName), m_Length = length,
+				m_Loop = clip != null && clip.isLooping, time = normalizedTime * length };
+			entered = true;
 		}
-		public void Play(int hash, int layer = -1, float normalizedTime = 0f) { stateName = null; state = new AnimatorStateInfo { hash = hash, m_Length = 1f, time = normalizedTime }; }
+		public void Play(int hash, int layer = -1, float normalizedTime = 0f) { stateName = null; clip = null; state = new AnimatorStateInfo { hash = hash, shortHash = hash, m_Length = 1f, time = normalizedTime }; }
 		public void CrossFade(string name, float duration, int layer = -1) { Play(name, layer); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return state; }
-		public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; }
+
+		void Transition(string parameter)
+		{
+			if (runtimeAnimatorController != null)
+				foreach (KeyValuePair<string, string> t in runtimeAnimatorController.transitions)
+					if (t.Key == parameter)
+						Play(t.Value);
+		}
+
+		internal override void EngineTick()
+		{
+			if (!enabled)
+				return;
+			float from = state.time, to = from + Time.deltaTime * speed;
+			state.time = to;
+			if (clip == null || clip.length <= 0f)
+				return;
+			foreach (AnimationEvent e in clip.events.ToArray())
+				for (int cycle = clip.isLooping ? Mathf.FloorToInt(from / clip.length) : 0; cycle <= (clip.isLooping ? Mathf.FloorToInt(to / clip.length) : 0); cycle++)
+				{
+					float t = cycle * clip.length + e.time;
+					if ((t > from || (entered && t == from)) && t <= to && this)
+						gameObject.SendMessage(e.functionName, string.IsNullOrEmpty(e.stringParameter) ? null : e.stringParameter, SendMessageOptions.DontRequireReceiver);
+				}
+			entered = false;
+		}
+
+		public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; if (value) Transition(name); }
 		public void SetBool(int id, bool value) { parameters[id] = value; }
 		public bool GetBool(string name) { object v; return parameters.TryGetValue(StringToHash(name), out v) && v is bool b && b; }
 		public bool GetBool(int id) { object v; return parameters.TryGetValue(id, out v) && v is bool b && b; }
@@ -318,16 +375,11 @@ namespace UnityEngine
 		public float GetFloat(string name) { object v; return parameters.TryGetValue(StringToHash(name), out v) && v is float f ? f : 0f; }
 		public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
 		public int GetInteger(string name) { object v; return parameters.TryGetValue(StringToHash(name), out v) && v is int i ? i : 0; }
-		public void SetTrigger(string name) { parameters[StringToHash(name)] = true; }
+		public void SetTrigger(string name) { parameters[StringToHash(name)] = true; Transition(name); }
 		public void SetTrigger(int id) { parameters[id] = true; }
 		public void ResetTrigger(string name) { parameters.Remove(StringToHash(name)); }
 		public bool IsTriggerSet(string name) { return GetBool(name); }
 
-		internal override void EngineTick()
-		{
-			if (enabled)
-				state.time += Time.deltaTime * speed;
-		}
 	}
 
 	// ---- sound ----
