@@ -65,6 +65,11 @@ namespace Host
 			objects.prefab_buildingArea = area.gameObject;
 			objects.firemans = new List<Fireman>();
 			objects.hallsList = new List<BaseMapObject>();
+			UnitPrefabs(objects);
+			BuildingPrefabs(objects);
+			ObstaclePrefabs(objects);
+			RestorePrefabs(objects);
+			EnemyPrefabs(objects);
 		}
 
 		static GameObject WorkerPrefab()
