@@ -97,7 +97,9 @@ namespace Host
 			GameObject input = Kit.Obj("NameInput", newPlayer.transform, 0f, 50f);
 			input.AddComponent<BoxCollider>();
 			input.AddComponent<tk2dUIItem>();
-			Kit.Set(newPlayer, "nameInput", input.AddComponent<tk2dUITextInput>(),
+			tk2dUITextInput nameInput = input.AddComponent<tk2dUITextInput>();
+			nameInput.inputLabel = Kit.Label(input.transform, "text");
+			Kit.Set(newPlayer, "nameInput", nameInput,
 				"cancelButton", Kit.Button(newPlayer.transform, "Cancel", newPlayer, "OnButtonCancel_Clicked", "common_btn_cancel", -150f, -150f));
 			Kit.Button(newPlayer.transform, "OK", newPlayer, "OnButtonOk_Clicked", "common_btn_ok", 150f, -150f);
 			return newPlayer;
