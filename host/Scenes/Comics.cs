@@ -29,12 +29,9 @@ namespace Host
 			Animation bottomAnim = Kit.Anim(bottom, "bottom_panel_show", "bottom_panel_hide");
 			Kit.Button(bottom.transform, "Next", comics, "OnButton_Next", null, 700f);
 
-			GameObject gui = Kit.Obj("Windows", root.transform);
-			wqCustomClip show = Kit.Clip(gui.transform, "ShowClip", 0f, 1f), hide = Kit.Clip(gui.transform, "HideClip", 1f, 0f);
-			GameObject shadow = Kit.Sprite(gui.transform, "WindowShadow", "shadow").gameObject;
-			shadow.GetComponent<tk2dBaseSprite>().color = new Color(0f, 0f, 0f, 0f);
-			shadow.SetActive(false);
-			wqWindowManager manager = Kit.WindowManager(gui, shadow, NewPlayerWindow(gui.transform, show, hide));
+			wqCustomClip show, hide;
+			GameObject gui = Kit.Windows(root.transform, out show, out hide);
+			wqWindowManager manager = Kit.WindowManager(gui, NewPlayerWindow(gui.transform, show, hide));
 
 			Kit.Set(comics, "windowManager", manager, "bottomPanelAnim", bottomAnim, "shadowScene", shadowScene, "panelsHolder", holder, "panels", panels);
 		}

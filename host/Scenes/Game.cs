@@ -237,11 +237,8 @@ namespace Host
 
 		static wqWindowManager GameWindows(Transform parent)
 		{
-			GameObject gui = Kit.Obj("Windows", parent);
-			wqCustomClip show = Kit.Clip(gui.transform, "ShowClip", 0f, 1f), hide = Kit.Clip(gui.transform, "HideClip", 1f, 0f);
-			GameObject shadow = Kit.Sprite(gui.transform, "WindowShadow", "shadow").gameObject;
-			shadow.GetComponent<tk2dBaseSprite>().color = new Color(0f, 0f, 0f, 0f);
-			shadow.SetActive(false);
+			wqCustomClip show, hide;
+			GameObject gui = Kit.Windows(parent, out show, out hide);
 
 			StartPanel start = Kit.Window<StartPanel>(gui.transform, "StartPanel", show, hide);
 			start.textTitle = Kit.Label(start.transform, "Title", "", null, 0f, 250f);
@@ -287,9 +284,7 @@ namespace Host
 			for (int i = 0; i < 3; i++)
 				finish.trophies[i] = Kit.Trophy(finish.trophiesGroup.transform, "Trophy" + (i + 1), AchievementType.Sinker, -160f + 160f * i, 0f);
 
-			wqWindowManager manager = Kit.WindowManager(gui, shadow, start, message, pause, settings, credits, confirm, finish);
-			settings.m_ShowCreditsEvent.AddPersistentListener(manager, "ChangeWndTo", "CreditsPanel");
-			Kit.Add<wqSingleWindowManager>(gui, "wndManager", manager);
+			wqWindowManager manager = Kit.WindowManager(gui, start, message, pause, settings, credits, confirm, finish);
 			return manager;
 		}
 	}

@@ -49,11 +49,8 @@ namespace Host
 
 		static wqWindowManager MenuWindows(Transform parent, MainMenuManager menu)
 		{
-			GameObject gui = Kit.Obj("Windows", parent);
-			wqCustomClip show = Kit.Clip(gui.transform, "ShowClip", 0f, 1f), hide = Kit.Clip(gui.transform, "HideClip", 1f, 0f);
-			GameObject shadow = Kit.Sprite(gui.transform, "WindowShadow", "shadow").gameObject;
-			shadow.GetComponent<tk2dBaseSprite>().color = new Color(0f, 0f, 0f, 0f);
-			shadow.SetActive(false);
+			wqCustomClip show, hide;
+			GameObject gui = Kit.Windows(parent, out show, out hide);
 
 			PlayersPanel players = PlayersWindow(gui.transform, show, hide);
 			NewPlayerPanel newPlayer = NewPlayerWindow(gui.transform, show, hide);
@@ -68,9 +65,7 @@ namespace Host
 			MessagePanel message = MessageWindow(gui.transform, show, hide);
 			ConfirmPanel confirm = ConfirmWindow(gui.transform, show, hide);
 
-			wqWindowManager manager = Kit.WindowManager(gui, shadow, players, newPlayer, mode, settings, credits, extras, achievements, message, confirm);
-			settings.m_ShowCreditsEvent.AddPersistentListener(manager, "ChangeWndTo", "CreditsPanel");
-			Kit.Add<wqSingleWindowManager>(gui, "wndManager", manager);
+			wqWindowManager manager = Kit.WindowManager(gui, players, newPlayer, mode, settings, credits, extras, achievements, message, confirm);
 			return manager;
 		}
 

@@ -77,11 +77,8 @@ namespace Host
 
 		static wqWindowManager MapWindows(Transform root)
 		{
-			GameObject gui = Kit.Obj("Windows", root);
-			wqCustomClip show = Kit.Clip(gui.transform, "ShowClip", 0f, 1f), hide = Kit.Clip(gui.transform, "HideClip", 1f, 0f);
-			GameObject shadow = Kit.Sprite(gui.transform, "WindowShadow", "shadow").gameObject;
-			shadow.GetComponent<tk2dBaseSprite>().color = new Color(0f, 0f, 0f, 0f);
-			shadow.SetActive(false);
+			wqCustomClip show, hide;
+			GameObject gui = Kit.Windows(root, out show, out hide);
 			SettingsPanel settings = SettingsWindow(gui.transform, show, hide);
 			CreditsPanel credits = CreditsWindow(gui.transform, show, hide);
 			AchievementsPanel achievements = AchievementsWindow(gui.transform, show, hide);
@@ -90,9 +87,7 @@ namespace Host
 			Kit.Button(demo.transform, "OK", demo, "OnButtonClick_Yes", "common_btn_ok", 0f, -200f);
 			UnlockLevelsPanel unlock = Kit.Window<UnlockLevelsPanel>(gui.transform, "UnlockLevelsPanel", show, hide);
 			ModePanel mode = ModeWindow(gui.transform, show, hide);
-			wqWindowManager manager = Kit.WindowManager(gui, shadow, settings, credits, achievements, demo, unlock, mode);
-			settings.m_ShowCreditsEvent.AddPersistentListener(manager, "ChangeWndTo", "CreditsPanel");
-			Kit.Add<wqSingleWindowManager>(gui, "wndManager", manager);
+			wqWindowManager manager = Kit.WindowManager(gui, settings, credits, achievements, demo, unlock, mode);
 			return manager;
 		}
 
