@@ -26,6 +26,11 @@ namespace Host
 			hall.enoughColor = Color.white;
 			hall.notEnoughColor = Color.red;
 			objects.prefab_hall = hall.gameObject;
+
+			// Decor the level places by its type (a column): a sprite, with nothing to do.
+			tk2dSprite decor = Kit.Sprite(null, "BaseObject", "column", 0f, 0f, "objects");
+			Kit.Add<BaseObject>(Engine.MakePrefab(decor.gameObject), "objectsAtlas", Kit.Atlas("objects"), "spriteObject", decor);
+			objects.prefab_baseObject = decor.gameObject;
 		}
 
 		/// <summary>The three levels of a production building, with the icons telling that a humorist may come or is there.</summary>
