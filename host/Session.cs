@@ -67,6 +67,7 @@ namespace Host
 					tk2dUIItem item = Item(arg);
 					if (item == null)
 						break;
+					Input.mousePosition = UnityEngine.Camera.main.WorldToScreenPoint(item.transform.position);
 					if (parts[0] == "click")
 						item.SimulateClick();
 					else if (parts[0] == "press")

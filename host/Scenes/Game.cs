@@ -33,7 +33,7 @@ namespace Host
 			Kit.Add<ActionsQueueManager>(Kit.Obj("Queue", root.transform), "prefab_checkmark", GameKit.SpritePrefab("Checkmark", "checkmark", "gui"),
 				"prefab_circle", GameKit.SpritePrefab("Circle", "circle", "gui"));
 			Effects(Kit.Obj("Effects", root.transform));
-			Kit.Add<TutorialsManager>(Kit.Obj("Tutorials", root.transform), "implementationsPrefabsDescriptions", new TutorialsManager.ImplementationPrefabDescription[0]);
+			Kit.Add<TutorialsManager>(Kit.Obj("Tutorials", root.transform), "implementationsPrefabsDescriptions", TutorialPrefabs());
 			GameObject gui = Kit.Obj("GUI");
 			GameAchievementPanel trophy = GameGUI(gui);
 			Kit.Add<AchievementManager>(Kit.Obj("Achievements", root.transform), "panel", trophy);
