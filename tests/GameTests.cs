@@ -1,4 +1,4 @@
-// Level play (Game_temp) on level 1: a new player goes from the menu through the map into the
+// Level play (Game_temp) on level 5: a new player goes from the menu through the map into the
 // level and plays it by clicking its objects.
 using System.Linq;
 using TimeManagerEngine;
@@ -11,18 +11,19 @@ namespace Tests
 	{
 		const string Objects = "Game/Objects/", Windows = "GUI/Windows/", Panels = "GUI/ActionPanels/Container/";
 
-		/// <summary>A new player (who has seen the intro comic) in level 1, at its start panel.</summary>
+		/// <summary>A new player (who has seen the intro comic) in level 5, at its start panel.</summary>
 		static Play Level(bool relaxed = false)
 		{
 			Play p = new Play();
 			p.Do("type MainMenu/Windows/NewPlayerPanel/NameInput Ann", "click MainMenu/Windows/NewPlayerPanel/OK",
 				relaxed ? "click MainMenu/Windows/ModePanel/Relaxed" : "", "click MainMenu/Windows/ModePanel/OK", "click MainMenu/Windows/SettingsPanel/OK");
 			Player.I.comicsShowed[0] = 1;
+			Player.I.MaxAvailableLevel = 5;
 			p.Do("click MainMenu/BottomPanel/Play", "wait 5", "click MetaMap/BottomPanel/Play", "wait 8");
 			return p;
 		}
 
-		/// <summary>Level 1 with the clock running.</summary>
+		/// <summary>Level 5 with the clock running.</summary>
 		static Play Started(bool relaxed = false)
 		{
 			Play p = Level(relaxed);
@@ -55,7 +56,7 @@ namespace Tests
 		public void StartPanelGoalsThenStartMessageStartsTheClock()
 		{
 			using Play p = Level();
-			Has(p, Windows + "StartPanel/Title: \"Level 1 goals\"", Windows + "StartPanel/Task1/Text: \"^c620FRemove stones^c00DF (1)\"",
+			Has(p, Windows + "StartPanel/Title: \"Level 5 goals\"", Windows + "StartPanel/Task1/Text: \"^c620FRemove stones^c00DF (1)\"",
 				Windows + "StartPanel/Task4/Text: \"^c620FGather food^c00DF (8)\"", "GUI/ResourcesPanel/Wood: \"5\"", Objects + "Res_Food: <res_food> [click]");
 			p.Do("click " + Windows + "StartPanel/OK", "wait 2");
 			Has(p, Windows + "StartMessage/OK: [click]");
@@ -148,7 +149,7 @@ namespace Tests
 		{
 			using (Play p = Started())
 			{
-				Has(p, "GUI/TimerPanel/Level: \"Level 1\"", "GUI/TimerPanel/Star1: <star>", "GUI/BottomPanel/Tasks/Task1/Text: \"^c620FRemove stones^c00DF (1)\"");
+				Has(p, "GUI/TimerPanel/Level: \"Level 5\"", "GUI/TimerPanel/Star1: <star>", "GUI/BottomPanel/Tasks/Task1/Text: \"^c620FRemove stones^c00DF (1)\"");
 				p.Do("wait 45");
 				Assert.InRange(Object.FindObjectOfType<tk2dUIProgressBar>().Value, 0.7f, 0.8f);
 				p.Do("wait 50");
@@ -171,15 +172,15 @@ namespace Tests
 			Has(p, Windows + "FinishPanel/Normal/Continue: [click]", Windows + "FinishPanel/Star2: <star>", Windows + "FinishPanel/Trophies/Trophy2/icon: <builder>");
 			Assert.DoesNotContain(Windows + "FinishPanel/Star3", p.Look());
 			PlayerData saved = p.Saved().ids["Ann"];
-			Assert.Equal(2, saved.normalMode.levelStars[0]);
-			Assert.Equal(2, saved.normalMode.maxAvailableLevel);
+			Assert.Equal(2, saved.normalMode.levelStars[4]);
+			Assert.Equal(6, saved.normalMode.maxAvailableLevel);
 			p.Do("click " + Windows + "FinishPanel/Normal/Restart", "wait 5");
-			Has(p, Windows + "StartPanel/Title: \"Level 1 goals\"", Objects + "Obst_Stone01: <obst_stone01> [click]");
+			Has(p, Windows + "StartPanel/Title: \"Level 5 goals\"", Objects + "Obst_Stone01: <obst_stone01> [click]");
 			p.Do("click " + Windows + "StartPanel/OK", "wait 2", "click " + Windows + "StartMessage/OK");
 			Build(p);
 			p.Do("click " + Objects + "Obj_Mill01/Res_Food", "wait 8", "click " + Windows + "FinishPanel/Expert/Continue", "wait 8");
-			Has(p, "MetaMap/Levels/Level2/Flag: <flag>");
-			Assert.Equal(3, p.Saved().ids["Ann"].normalMode.levelStars[0]);
+			Has(p, "MetaMap/Levels/Level6/Flag: <flag>");
+			Assert.Equal(3, p.Saved().ids["Ann"].normalMode.levelStars[4]);
 		}
 
 		[Fact]
