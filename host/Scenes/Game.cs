@@ -88,6 +88,8 @@ namespace Host
 			worker.hummerEffectTransform = worker.hammer.transform;
 			worker.axeEffectTransform = worker.axe.transform;
 			worker.ico_res = Kit.Sprite(go.transform, "Resource", "res_food", 0f, 60f, "objects");
+			worker.effect_speedBoost = Kit.Obj("SpeedBoost", go.transform);
+			worker.effect_speedBoost.AddComponent<TrailRenderer>();
 			return go;
 		}
 
@@ -144,7 +146,9 @@ namespace Host
 			GameObject bottom = Kit.Obj("BottomPanel", gui.transform, 0f, -450f);
 			tk2dSpriteButton pause = Kit.Button(bottom.transform, "Pause", manager, "OpenPausePanel", null, 800f);
 			tk2dSpriteButton tutorial = Kit.Button(bottom.transform, "Tutorial", manager, "OnChangeTutorialEnabledButton_clicked", null, 600f);
-			Kit.Add<BoostsPanel>(Kit.Obj("Boosts", bottom.transform, -700f), "boostItems", new List<UIBoostItem>());
+			GameObject boosts = Kit.Obj("Boosts", bottom.transform, -700f);
+			Kit.Add<BoostsPanel>(boosts, "boostItems", new List<UIBoostItem> { BoostItem(boosts.transform, BoostsManager.BoostType.FreezeTime, -120f),
+				BoostItem(boosts.transform, BoostsManager.BoostType.MovementSpeed, 0f), BoostItem(boosts.transform, BoostsManager.BoostType.WorkSpeed, 120f) });
 			TasksPanel tasks = Kit.Obj("Tasks", bottom.transform).AddComponent<TasksPanel>();
 			tasks.taskIconsAtlas = Kit.Atlas("gui");
 			tasks.tasks = new tk2dTextMesh[6];
@@ -191,6 +195,24 @@ namespace Host
 				"changeTutorialEnabledButton", tutorial.gameObject, "changeTutorialEnabledLabel", Kit.Label(tutorial.transform, "caption"), "pause", pause);
 			manager.windowManager = GameWindows(gui.transform);
 			return trophyPanel;
+		}
+
+		/// <summary>A boost button: its icon fills up over the cooldown, then a click uses the boost, whose work time a bar counts down.</summary>
+		static UIBoostItem BoostItem(Transform parent, BoostsManager.BoostType type, float x)
+		{
+			tk2dUIItem item = Kit.Item(parent, type.ToString(), null, null, x);
+			UIBoostItem boost = item.gameObject.AddComponent<UIBoostItem>();
+			item.sendMessageTarget = item.gameObject;
+			item.SendMessageOnClickMethodName = "OnClick";
+			string sprite = "boost_" + type.ToString().ToLowerInvariant();
+			boost.boostType = type;
+			boost.sprite_background = Kit.Sprite(item.transform, "background", sprite + "_bg");
+			boost.sprite_foreground = Kit.Obj("foreground", item.transform).AddComponent<tk2dFilledSprite>();
+			boost.sprite_foreground.SetSprite(Kit.Atlas("gui"), sprite);
+			boost.sprite_active = Kit.Sprite(item.transform, "active", sprite + "_active");
+			boost.sprite_coolDownLine = Kit.Sprite(item.transform, "cooldown", "boost_cooldown_line");
+			boost.workTimeProgressBar = Kit.Obj("WorkTime", item.transform, 0f, -60f).AddComponent<tk2dUIProgressBar>();
+			return boost;
 		}
 
 		static void ActionPanels(GameObject go)
