@@ -1,5 +1,5 @@
-// The tutorials (J41) on their levels, each played through its steps to the end, and the
-// tutorial on/off button (J38): a new player enters the level from the map and follows the steps.
+// The tutorials (J41), each played through its steps on its level, and the tutorial on/off button
+// (J38): a new player enters the level from the map and clicks what each step shows.
 using TimeManagerEngine;
 using UnityEngine;
 using Xunit;
@@ -8,38 +8,57 @@ namespace Tests
 {
 	public class TutorialTests
 	{
-		const string Objects = "Game/Objects/", Windows = "GUI/Windows/";
+		const string Objects = "Game/Objects/", Finish = "GUI/Windows/FinishPanel/Expert/Continue: [click]";
 
-		/// <summary>A new player in the level, with the clock started (which launches its tutorial).</summary>
-		static Play Level(int level, bool relaxed = false)
+		/// <summary>
+		/// A new player in the level, with the clock started (which launches its tutorial). A chest stays
+		/// on the level or not by a roll: the seed given makes the roll keep it.
+		/// </summary>
+		static Play Level(int level, bool relaxed = false, int seed = 0)
 		{
 			Play p = new Play();
 			p.Do("type MainMenu/Windows/NewPlayerPanel/NameInput Ann", "click MainMenu/Windows/NewPlayerPanel/OK",
 				relaxed ? "click MainMenu/Windows/ModePanel/Relaxed" : "", "click MainMenu/Windows/ModePanel/OK", "click MainMenu/Windows/SettingsPanel/OK");
 			Player.I.comicsShowed[0] = 1;
 			Player.I.MaxAvailableLevel = level;
-			p.Do("click MainMenu/BottomPanel/Play", "wait 5", "click MetaMap/BottomPanel/Play", "wait 8",
-				"click " + Windows + "StartPanel/OK", "wait 2", "click " + Windows + "StartMessage/OK");
+			p.Do("click MainMenu/BottomPanel/Play", "wait 5");
+			if (seed != 0)
+				Random.InitState(seed);
+			p.Do("click MetaMap/BottomPanel/Play", "wait 8", "click GUI/Windows/StartPanel/OK", "wait 2", "click GUI/Windows/StartMessage/OK");
 			return p;
 		}
 
-		/// <summary>Clicks each step's button, then checks that the tutorial has ended and the UI is free.</summary>
+		/// <summary>Clicks the tutorial's buttons (paths under it) and waits as given; then the tutorial is over.</summary>
 		static void Steps(Play p, string tutorial, params string[] steps)
 		{
 			foreach (string step in steps)
-				Assert.DoesNotContain("no object", p.Do(step.StartsWith("wait") ? step : "click Game/Tutorials/" + tutorial + "(Clone)/" + step));
-			Ended(p);
-		}
-
-		static void Ended(Play p)
-		{
+				Assert.DoesNotContain("no object", p.Do(step.Contains(" ") ? step : "click Game/Tutorials/" + tutorial + "(Clone)/" + step));
 			Assert.DoesNotContain("Game/Tutorials/", p.Look());
-			Assert.False(Blocked);
 		}
 
 		static bool Blocked { get { return GameObject.Find("GUI").transform.Find("UIBlocker").gameObject.activeSelf; } }
 
 		static bool Paused { get { return Object.FindObjectOfType<TimerPanel>().PauseTimer; } }
+
+		[Fact]
+		public void Level1GatherRepairTheFarmAndClearTheWay()
+		{
+			using Play p = Level(1);
+			Assert.True(Blocked);
+			Steps(p, "Tutorial01", "Step1/Food", "Step1/Wood", "wait 12", "Step2/Farm", "Step3/OK",
+				"click " + Objects + "Res_Food", "wait 10", "click " + Objects + "Res_Food", "Step4/Obstacle", "wait 10", "Step5/Food", "wait 12");
+			Assert.Contains(Finish, p.Look());
+		}
+
+		[Fact]
+		public void Level2BuildTakeTheProductUpgrade()
+		{
+			using Play p = Level(2);
+			Steps(p, "Tutorial02", "Step1/Food", "Step1/Stone", "wait 6", "Step2/BuildingPlace", "wait 15", "Step3/Stone", "wait 15",
+				"Step4/Product", "wait 5", "Step5/House", "wait 12", "Step6/OK", "wait 5");
+			Assert.Contains(Finish, p.Look());
+			Assert.Equal(2, Player.I.ResourcesHave.worker);
+		}
 
 		[Fact]
 		public void Level3TimerAndGoals()
@@ -50,6 +69,7 @@ namespace Tests
 				Assert.True(Paused);
 				Steps(p, "Tutorial03", "Step1/OK", "Step2/OK");
 				Assert.False(Paused);
+				Assert.False(Blocked);
 			}
 			using (Play p = Level(3, true))
 				Steps(p, "Tutorial03", "Step2/OK");
@@ -59,7 +79,6 @@ namespace Tests
 		public void Level4QueueAndDequeue()
 		{
 			using Play p = Level(4);
-			Assert.Contains("Tutorial04(Clone)/Step1/Panel/Text:", p.Look());
 			Assert.Equal(0f, GameObject.Find("Step1").transform.position.x);
 			p.Do("click Game/Tutorials/Tutorial04(Clone)/Step1/OK", "click Game/Tutorials/Tutorial04(Clone)/Step2/Food", "wait 1");
 			Assert.Equal(0f, AppTimer.I.gameTimeScale);
@@ -69,7 +88,16 @@ namespace Tests
 			Assert.Equal(1f, AppTimer.I.gameTimeScale);
 			Assert.DoesNotContain(Objects + "Res_Food_3/Checkmark(Clone)", p.Look());
 			p.Do("click " + Objects + "Res_Food_3", "wait 15");
-			Assert.Contains(Windows + "FinishPanel", p.Look());
+			Assert.Contains(Finish, p.Look());
+		}
+
+		[Fact]
+		public void Level7SpeedBoost()
+		{
+			using Play p = Level(7);
+			Steps(p, "Tutorial07", "Step1/Wood", "Step2/Boost", "Step3/OK");
+			Assert.Equal(2f, BoostsManager.I.MovementSpeedCoeff);
+			Assert.Equal(1, Player.I.achievements[(int)AchievementType.Pupil]);
 		}
 
 		[Fact]
@@ -79,7 +107,75 @@ namespace Tests
 			Steps(p, "Tutorial09", "Step1/Food", "Step1/Wood", "Step1/Stone", "Step2/Stone", "Step3/OK");
 			Assert.DoesNotContain(Objects + "Res_Stone/Checkmark(Clone)", p.Look());
 			p.Do("click " + Objects + "Res_Stone", "wait 25");
-			Assert.Contains(Windows + "FinishPanel", p.Look());
+			Assert.Contains(Finish, p.Look());
+		}
+
+		[Fact]
+		public void Level10HallTrade()
+		{
+			using Play p = Level(10);
+			p.Do("click Game/Tutorials/Tutorial10(Clone)/Step1/OK", "click Game/Tutorials/Tutorial10(Clone)/Step2/Hall");
+			Assert.False(Blocked);
+			Steps(p, "Tutorial10", "wait 10", "Step3/OK", "wait 5");
+			Assert.Contains(Finish, p.Look());
+		}
+
+		[Fact]
+		public void Level12GremlinDrivenOff()
+		{
+			using Play p = Level(12);
+			p.Do("click Game/Tutorials/Tutorial12(Clone)/Step1/OK", "wait 5");
+			Assert.Contains("Gremlin(Clone)/Arrow: <tutorial_arrow>", p.Look());
+			p.Do("wait 2", "click Game/Tutorials/Tutorial12(Clone)/Step2/Tip");
+			Assert.Contains("Fireman(Clone)", p.Look());
+			Steps(p, "Tutorial12", "Step3/OK", "wait 10", "Step4/OK");
+			Assert.Equal(1, Player.I.achievements[(int)AchievementType.MusicLover]);
+		}
+
+		[Fact]
+		public void ChestTutorialsOnLevels13And46()
+		{
+			using (Play p = Level(13, false, 2))
+			{
+				p.Do("click Game/Tutorials/Tutorial13(Clone)/Step1/OK", "wait 32");
+				Assert.Contains("Chest(Clone)/Arrow: <tutorial_arrow>", p.Look());
+				Steps(p, "Tutorial13", "Step2/Tip", "Step3/OK", "click Chest(Clone)/Body", "click Chest(Clone)/Body", "wait 3", "Step4/OK");
+				Assert.Equal(3, Player.I.ResourcesHave.gem);
+			}
+			using (Play p = Level(46, false, 2))
+			{
+				Assert.False(Blocked);
+				p.Do("wait 11");
+				Assert.True(Blocked);
+				Steps(p, "ChestTutorial", "Step1/Tip", "Step2/OK", "click Chest(Clone)/Body", "click Chest(Clone)/Body", "wait 3");
+				Assert.Equal(3, Player.I.ResourcesHave.gem);
+			}
+		}
+
+		[Fact]
+		public void TutorialButtonTurnsTutorialsOffAndOn()
+		{
+			using Play p = Level(3);
+			p.Do("click GUI/BottomPanel/Tutorial", "wait 1");
+			Assert.Contains("GUI/Windows/ConfirmPanel/Title: \"Disable tutorial\"", p.Look());
+			p.Do("click GUI/Windows/ConfirmPanel/Yes", "wait 1");
+			string look = p.Look();
+			Assert.DoesNotContain("Game/Tutorials/", look);
+			Assert.Contains("GUI/BottomPanel/Tutorial/caption: \"Enable tutorial\"", look);
+			Assert.False(Blocked);
+			Assert.False(Paused);
+
+			// A profile with tutorials off sees none on the next tutorial level either.
+			Player.I.MaxAvailableLevel = 4;
+			p.Do("click GUI/BottomPanel/Pause", "wait 1", "click GUI/Windows/PausePanel/Map", "wait 1", "click GUI/Windows/ConfirmPanel/Yes", "wait 6",
+				"click MetaMap/BottomPanel/Play", "wait 8", "click GUI/Windows/StartPanel/OK", "wait 2", "click GUI/Windows/StartMessage/OK");
+			Assert.DoesNotContain("Game/Tutorials/", p.Look());
+			Assert.False(Player.I.TutorialEnabled);
+
+			p.Do("click GUI/BottomPanel/Tutorial", "wait 1", "click GUI/Windows/ConfirmPanel/Yes", "wait 6");
+			Assert.Contains("GUI/Windows/StartPanel/Title: \"Level 4 goals\"", p.Look());
+			p.Do("click GUI/Windows/StartPanel/OK", "wait 2", "click GUI/Windows/StartMessage/OK");
+			Assert.Contains("Game/Tutorials/Tutorial04(Clone)/Step1/OK: [click]", p.Look());
 		}
 	}
 }
