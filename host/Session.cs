@@ -2,7 +2,7 @@
 // carries out the player's commands between frames:
 //   look                 what the screen shows: each active object with text, a sprite or a
 //                        clickable item, by its path of names from the scene root
-//   click PATH           a click on the item (down, up, click)
+//   click PATH           a click on the item (down, up, click), the pointer over it
 //   press PATH           the button held down; release PATH lets it go
 //   hover PATH           the pointer moves onto the item (off the one it was on)
 //   type PATH TEXT       text typed into a text input

@@ -1,7 +1,8 @@
-// The tutorials of the first levels, as TutorialsManager's descriptions: one prefab a level, whose
-// direct children are its steps in order. A step shows a panel with its text and an OK button, or
-// buttons that lie over the map objects the player is to click (at their path points), each with
-// an arrow; the tutorial passes such a click on to the object under the pointer.
+// The tutorials, as TutorialsManager's descriptions: one prefab a level, whose direct children are
+// its steps in order. A step shows a panel with its text and an OK button, or buttons that lie over
+// the map objects the player is to click (at their path points), each with an arrow; the tutorial
+// passes such a click on to the object under the pointer. Levels 12 and 13 hold the gremlin and
+// chest tutorials named for them; the chest tutorial named for no level waits on level 46's chest.
 using TimeManagerEngine;
 using UnityEngine;
 
@@ -11,10 +12,11 @@ namespace Host
 	{
 		static TutorialsManager.ImplementationPrefabDescription[] TutorialPrefabs()
 		{
-			return new[] { Tutorial(1, Tutorial01()), Tutorial(2, Tutorial02()), Tutorial(3, Tutorial03()), Tutorial(4, Tutorial04()), Tutorial(7, Tutorial07()),
-				Tutorial(9, Tutorial09()), Tutorial(10, Tutorial10()), Tutorial(12, EnemyTutorial<TutorialImplementation12>("Tutorial12", "gremlin: it steals resources.", "HideCurrent",
-					"The fireman drives it off.", 400f, 250f)),
-				Tutorial(13, EnemyTutorial<TutorialImplementation13>("Tutorial13", "chest: it holds resources.", "WaitChest", "Click it twice more to open it.", 400f, -250f)), Tutorial(46, ChestTutorial()) };
+			return new[] { Tutorial(1, Tutorial01()), Tutorial(2, Tutorial02()), Tutorial(3, Tutorial03()), Tutorial(4, Tutorial04()),
+				Tutorial(7, Tutorial07()), Tutorial(9, Tutorial09()), Tutorial(10, Tutorial10()),
+				Tutorial(12, EnemyTutorial<TutorialImplementation12>("Tutorial12", "Watch out for the gremlin: it steals resources.", "HideCurrent", "The fireman drives it off.", 400f, 250f)),
+				Tutorial(13, EnemyTutorial<TutorialImplementation13>("Tutorial13", "A chest may come: open it for resources.", "WaitChest", "Click it twice more to open it.", 400f, -250f)),
+				Tutorial(46, ChestTutorial()) };
 		}
 
 		static TutorialsManager.ImplementationPrefabDescription Tutorial(int level, TutorialImplementation prefab)
@@ -117,14 +119,15 @@ namespace Host
 		}
 
 		/// <summary>
-		/// A tutorial that waits for an enemy: the first step's button lets the player play on; when the
-		/// enemy comes, the arrow goes over it and the second step shows the tip, a button over the point
-		/// where the enemy stands; the third step's OK lets the player play on until the enemy is gone.
+		/// A tutorial that waits for an enemy: the first step's button (sending `then`) lets the player play
+		/// on; when the enemy comes, the arrow goes over it and the second step shows the tip, a button over
+		/// the point (x, y) where the enemy stands; the third step's OK lets the player play on until the
+		/// enemy is gone; the last one ends the tutorial.
 		/// </summary>
 		static TutorialImplementation EnemyTutorial<T>(string name, string first, string then, string third, float x, float y) where T : TutorialImplementation
 		{
 			T tutorial = Kit.Prefab(name).AddComponent<T>();
-			Step(tutorial, "Watch out for the " + first, then);
+			Step(tutorial, first, then);
 			Transform tip = Step(tutorial, "Here it is: click it.");
 			Kit.Set(tutorial, "arrow", Kit.Sprite(tip, "Arrow", "tutorial_arrow").transform, "tip", Kit.Item(tip, "Tip", tutorial, "OnTip_clicked", x, y).transform);
 			Step(tutorial, third, "HideCurrent");
