@@ -33,6 +33,7 @@ namespace Host
 			Kit.Add<ActionsQueueManager>(Kit.Obj("Queue", root.transform), "prefab_checkmark", GameKit.SpritePrefab("Checkmark", "checkmark", "gui"),
 				"prefab_circle", GameKit.SpritePrefab("Circle", "circle", "gui"));
 			Effects(Kit.Obj("Effects", root.transform));
+			Kit.Add<ObjectsHighlighter>(Kit.Obj("Highlighter", root.transform), "highlightingAtlas", Kit.Atlas("highlights"));
 			Kit.Add<TutorialsManager>(Kit.Obj("Tutorials", root.transform), "implementationsPrefabsDescriptions", new TutorialsManager.ImplementationPrefabDescription[0]);
 			GameObject gui = Kit.Obj("GUI");
 			GameAchievementPanel trophy = GameGUI(gui);
@@ -54,6 +55,7 @@ namespace Host
 				for (int i = 0; i < level; i++)
 					house.iconUnit[i] = Kit.Sprite(house.transform, "Unit" + (i + 1), "ico_head_builder", -30f + 30f * i, 80f);
 				Kit.Add<UpgradeableBuilding>(house.gameObject, "upgradeableIcon", Kit.Sprite(house.transform, "UpgradeIcon", "", 50f, 50f, "objects"));
+				house.gameObject.AddComponent<HighlightingObject>();
 				objects.prefabs_houses.Add(house.gameObject);
 				ProductionBuilding mill = GameKit.MapObject<ProductionBuilding>("Mill0" + level, "mill0" + level, 2);
 				mill.product_type = ResourceType.Res_Food;

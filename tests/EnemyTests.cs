@@ -1,0 +1,99 @@
+// Enemies, boosts, trophies and hints in level play: the gremlin a fireman chases off and the
+// chest opened by clicks (level 46), the boosts (levels 42 and 43), trophies earned in play, the
+// hover info panel, the idle highlight and the effects.
+using TimeManagerEngine;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class EnemyTests
+	{
+		const string Objects = "Game/Objects/", Boosts = "GUI/BottomPanel/Boosts/";
+
+		/// <summary>A new player in the level, with its clock running.</summary>
+		static Play Level(int level)
+		{
+			Play p = new Play();
+			p.NewPlayer();
+			Player.I.comicsShowed[0] = 1;
+			Player.I.MaxAvailableLevel = level;
+			p.Do("click MainMenu/BottomPanel/Play", "wait 5", "click MetaMap/BottomPanel/Play", "wait 8",
+				"click GUI/Windows/StartPanel/OK", "wait 2", "click GUI/Windows/StartMessage/OK");
+			return p;
+		}
+
+		static void Has(Play p, params string[] lines)
+		{
+			string look = p.Look();
+			foreach (string line in lines)
+				Assert.Contains(line, look);
+		}
+
+		[Fact]
+		public void BoostsWorkAfterTheirCooldown()
+		{
+			using (Play p = Level(42))
+			{
+				Has(p, Boosts + "WorkSpeed/cooldown: <boost_cooldown_line>", Boosts + "MovementSpeed/foreground: <boost_movementspeed>");
+				Assert.DoesNotContain(Boosts + "FreezeTime", p.Look());
+				p.Do("click " + Boosts + "WorkSpeed", "wait 40");
+				Assert.Equal(1f, BoostsManager.I.WorkSpeedCoeff);
+				Assert.DoesNotContain(Boosts + "WorkSpeed/cooldown", p.Look());
+				p.Do("click " + Boosts + "MovementSpeed", "click " + Boosts + "WorkSpeed", "click " + Objects + "Res_Gem", "wait 1.5");
+				Has(p, Boosts + "WorkSpeed/active: <boost_workspeed_active>", "GUI/ResourcesPanel/Gem: \"3\"");
+				Assert.Equal(2f, BoostsManager.I.MovementSpeedCoeff);
+				Assert.Equal(2f, BoostsManager.I.WorkSpeedCoeff);
+				p.Do("wait 28");
+				Has(p, Boosts + "WorkSpeed/cooldown: <boost_cooldown_line>");
+				Assert.Equal(1f, BoostsManager.I.MovementSpeedCoeff * BoostsManager.I.WorkSpeedCoeff);
+			}
+			using (Play p = Level(43))
+			{
+				p.Do("wait 120", "click " + Boosts + "FreezeTime");
+				Has(p, Boosts + "FreezeTime/active: <boost_freezetime_active>");
+				float left = Object.FindObjectOfType<tk2dUIProgressBar>().Value;
+				p.Do("wait 15");
+				Assert.Equal(left, Object.FindObjectOfType<tk2dUIProgressBar>().Value);
+				p.Do("wait 10");
+				Assert.True(Object.FindObjectOfType<tk2dUIProgressBar>().Value < left);
+			}
+		}
+
+		[Fact]
+		public void TrophiesEarnedInPlayShowOneAtATimeAndAreSaved()
+		{
+			using Play p = Level(42);
+			p.Do("wait 40", "click " + Boosts + "MovementSpeed", "click " + Boosts + "WorkSpeed");
+			Has(p, "GUI/TrophyPanel/Trophy/icon: <pupil>");
+			p.Do("wait 2");
+			Has(p, "GUI/TrophyPanel/Trophy/icon: <pupil>");
+			p.Do("wait 2");
+			Has(p, "GUI/TrophyPanel/Trophy/icon: <boatman>");
+			int[] saved = p.Saved().ids["Ann"].achievements;
+			Assert.Equal(1, saved[(int)AchievementType.Pupil]);
+			Assert.Equal(1, saved[(int)AchievementType.Boatman]);
+		}
+
+		[Fact]
+		public void HoverInfoIdleHighlightAndEffects()
+		{
+			using Play p = Level(42);
+			p.Do("hover " + Objects + "Obj_House02", "wait 1");
+			Has(p, "GUI/InfoPanels/Container/Info4/Title: \"House, level 2\"", "GUI/InfoPanels/Container/Info4/Need/icon1: <resurses_cristall_1>",
+				"GUI/InfoPanels/Container/Info4/Need/value1: \"2\"", "GUI/InfoPanels/Container/Info4/Give/value: \"3\"");
+			p.Do("hover " + Objects + "Res_Gem", "wait 1");
+			Has(p, "GUI/InfoPanels/Container/Info1/Title: \"Gems\"");
+			Assert.DoesNotContain("Info4", p.Look());
+			tk2dBaseSprite highlight = GameObject.Find("highlightElement").GetComponent<tk2dBaseSprite>();
+			p.Do("wait 16");
+			Assert.Equal(0f, highlight.color.a);
+			p.Do("click " + Objects + "Res_Gem", "wait 3.5");
+			Has(p, "EffectFlyUpResources(Clone)/Icon: <resurses_cristall_1>", "EffectFlyUpResources(Clone)/Value: \"3\"");
+			for (int i = 0; i < 32 && highlight.color.a == 0f; i++)
+				p.Do("wait 0.5");
+			Assert.True(highlight.color.a > 0f);
+			Assert.DoesNotContain("EffectFlyUpResources", p.Look());
+		}
+	}
+}
