@@ -31,6 +31,42 @@ namespace Tests
 		}
 
 		[Fact]
+		public void GremlinComesAfterItsConditionsAFiremanChasesItAndClicksOpenTheChest()
+		{
+			using Play p = Level(46);
+			p.Do("wait 12");
+			Has(p, "Chest(Clone)/Body: [click]");
+			Assert.DoesNotContain("Gremlin", p.Look());
+			p.Do("click " + Objects + "Obst_Wood01", "wait 6");
+			Assert.DoesNotContain("Obst_Wood01", p.Look());
+			Assert.DoesNotContain("Gremlin", p.Look());
+			p.Do("wait 3.5");
+			Has(p, "Gremlin(Clone)/Model: <gremlin>");
+			p.Do("click Gremlin(Clone)/Body");
+			Has(p, "Gremlin(Clone)/Checkmark(Clone)/Circle(Clone): <circle>", "Fireman(Clone)/Model: <fireman>");
+			p.Do("wait 1.5");
+			Has(p, "Fireman(Clone)/Model/Pipe: <pipe>", "Gremlin(Clone)/Model: <gremlin>");
+			Assert.DoesNotContain("Gremlin(Clone)/Body", p.Look());
+			p.Do("wait 2");
+			Has(p, "GUI/TrophyPanel/Trophy/icon: <music_lover>");
+			Assert.DoesNotContain("Gremlin", p.Look());
+			Assert.Equal(1, Player.I.achievements[(int)AchievementType.MusicLover]);
+
+			p.Do("click Chest(Clone)/Body", "click Chest(Clone)/Body", "wait 2");
+			Has(p, "Chest(Clone)/Body: [click]", "GUI/ResourcesPanel/Gem: \"0\"");
+			p.Do("click Chest(Clone)/Body", "wait 1");
+			Assert.DoesNotContain("Chest", p.Look());
+			Assert.InRange(Player.I.ResourcesHave.gem, 3, 6);
+			Assert.InRange(Player.I.ResourcesHave.food, 3, 6);
+
+			p.Do("wait 4");
+			Has(p, "Gremlin(Clone)/Body: [click]");
+			p.Do("click " + Objects + "Obst_Wood02", "wait 10", "click GUI/Windows/FinishPanel/Expert/Restart", "wait 5");
+			Has(p, Objects + "Obst_Wood01: <obst_wood01> [click]");
+			Assert.DoesNotContain("Gremlin", p.Look());
+		}
+
+		[Fact]
 		public void BoostsWorkAfterTheirCooldown()
 		{
 			using (Play p = Level(42))
@@ -52,11 +88,11 @@ namespace Tests
 			{
 				p.Do("wait 120", "click " + Boosts + "FreezeTime");
 				Has(p, Boosts + "FreezeTime/active: <boost_freezetime_active>");
-				float left = Object.FindObjectOfType<tk2dUIProgressBar>().Value;
+				float left = TimerPanel.I.timeProgress.Value;
 				p.Do("wait 15");
-				Assert.Equal(left, Object.FindObjectOfType<tk2dUIProgressBar>().Value);
+				Assert.Equal(left, TimerPanel.I.timeProgress.Value);
 				p.Do("wait 10");
-				Assert.True(Object.FindObjectOfType<tk2dUIProgressBar>().Value < left);
+				Assert.True(TimerPanel.I.timeProgress.Value < left);
 			}
 		}
 
