@@ -33,6 +33,7 @@ namespace Host
 			Kit.Add<ActionsQueueManager>(Kit.Obj("Queue", root.transform), "prefab_checkmark", GameKit.SpritePrefab("Checkmark", "checkmark", "gui"),
 				"prefab_circle", GameKit.SpritePrefab("Circle", "circle", "gui"));
 			Effects(Kit.Obj("Effects", root.transform));
+			Kit.Add<ObjectsHighlighter>(Kit.Obj("Highlighter", root.transform), "highlightingAtlas", Kit.Atlas("highlights"));
 			Kit.Add<TutorialsManager>(Kit.Obj("Tutorials", root.transform), "implementationsPrefabsDescriptions", TutorialPrefabs());
 			GameObject gui = Kit.Obj("GUI");
 			GameAchievementPanel trophy = GameGUI(gui);
@@ -54,6 +55,7 @@ namespace Host
 				for (int i = 0; i < level; i++)
 					house.iconUnit[i] = Kit.Sprite(house.transform, "Unit" + (i + 1), "ico_head_builder", -30f + 30f * i, 80f);
 				Kit.Add<UpgradeableBuilding>(house.gameObject, "upgradeableIcon", Kit.Sprite(house.transform, "UpgradeIcon", "", 50f, 50f, "objects"));
+				house.gameObject.AddComponent<HighlightingObject>();
 				objects.prefabs_houses.Add(house.gameObject);
 				ProductionBuilding mill = GameKit.MapObject<ProductionBuilding>("Mill0" + level, "mill0" + level, 2);
 				mill.product_type = ResourceType.Res_Food;
@@ -259,11 +261,8 @@ namespace Host
 
 		static wqWindowManager GameWindows(Transform parent)
 		{
-			GameObject gui = Kit.Obj("Windows", parent);
-			wqCustomClip show = Kit.Clip(gui.transform, "ShowClip", 0f, 1f), hide = Kit.Clip(gui.transform, "HideClip", 1f, 0f);
-			GameObject shadow = Kit.Sprite(gui.transform, "WindowShadow", "shadow").gameObject;
-			shadow.GetComponent<tk2dBaseSprite>().color = new Color(0f, 0f, 0f, 0f);
-			shadow.SetActive(false);
+			wqCustomClip show, hide;
+			GameObject gui = Kit.Windows(parent, out show, out hide);
 
 			StartPanel start = Kit.Window<StartPanel>(gui.transform, "StartPanel", show, hide);
 			start.textTitle = Kit.Label(start.transform, "Title", "", null, 0f, 250f);
@@ -309,9 +308,7 @@ namespace Host
 			for (int i = 0; i < 3; i++)
 				finish.trophies[i] = Kit.Trophy(finish.trophiesGroup.transform, "Trophy" + (i + 1), AchievementType.Sinker, -160f + 160f * i, 0f);
 
-			wqWindowManager manager = Kit.WindowManager(gui, shadow, start, message, pause, settings, credits, confirm, finish);
-			settings.m_ShowCreditsEvent.AddPersistentListener(manager, "ChangeWndTo", "CreditsPanel");
-			Kit.Add<wqSingleWindowManager>(gui, "wndManager", manager);
+			wqWindowManager manager = Kit.WindowManager(gui, start, message, pause, settings, credits, confirm, finish);
 			return manager;
 		}
 	}
