@@ -488,7 +488,7 @@ namespace TimeManagerEngine
                 case TaskType.build_statue: return "goal_txt_goal60";
                 case TaskType.build_cableway: return "goal_txt_goal61";
                 case TaskType.remove_troll: return "goal_txt_goal59";
-                case TaskType.restore_castle: return "goal_txt_goal57";
+                case TaskType.restore_castle: return "goal_txt_goal58";
                 case TaskType.build_humorist_house01: return "goal_txt_goal62";
                 case TaskType.build_humorist_house02: return "goal_txt_goal63";
                 case TaskType.build_humorist_house03: return "goal_txt_goal64";
