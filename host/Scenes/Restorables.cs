@@ -30,7 +30,8 @@ namespace Host
 			objects.prefab_waterColumn = well.gameObject;
 
 			MagicTree magicTree = GameKit.MapObject<MagicTree>("MagicTree", "magic_tree", 2);
-			magicTree.m_Animator = GameKit.Anim(magicTree.gameObject, "magic_tree_restore", 1f);
+			magicTree.m_Animator = GameKit.Anim(magicTree.gameObject, "magic_tree_glow", 1f);
+			magicTree.m_Animator.wrapMode = WrapMode.Loop;
 			objects.prefab_magicTree = magicTree.gameObject;
 
 			Beehives beehive = GameKit.MapObject<Beehives>("Beehives", "", 2);
