@@ -33,6 +33,7 @@ namespace Host
 			Kit.Add<ActionsQueueManager>(Kit.Obj("Queue", root.transform), "prefab_checkmark", GameKit.SpritePrefab("Checkmark", "checkmark", "gui"),
 				"prefab_circle", GameKit.SpritePrefab("Circle", "circle", "gui"));
 			Effects(Kit.Obj("Effects", root.transform));
+			Kit.Add<ObjectsHighlighter>(Kit.Obj("Highlighter", root.transform), "highlightingAtlas", Kit.Atlas("highlights"));
 			Kit.Add<TutorialsManager>(Kit.Obj("Tutorials", root.transform), "implementationsPrefabsDescriptions", new TutorialsManager.ImplementationPrefabDescription[0]);
 			GameObject gui = Kit.Obj("GUI");
 			GameAchievementPanel trophy = GameGUI(gui);
@@ -54,6 +55,7 @@ namespace Host
 				for (int i = 0; i < level; i++)
 					house.iconUnit[i] = Kit.Sprite(house.transform, "Unit" + (i + 1), "ico_head_builder", -30f + 30f * i, 80f);
 				Kit.Add<UpgradeableBuilding>(house.gameObject, "upgradeableIcon", Kit.Sprite(house.transform, "UpgradeIcon", "", 50f, 50f, "objects"));
+				house.gameObject.AddComponent<HighlightingObject>();
 				objects.prefabs_houses.Add(house.gameObject);
 				ProductionBuilding mill = GameKit.MapObject<ProductionBuilding>("Mill0" + level, "mill0" + level, 2);
 				mill.product_type = ResourceType.Res_Food;
@@ -88,6 +90,8 @@ namespace Host
 			worker.hummerEffectTransform = worker.hammer.transform;
 			worker.axeEffectTransform = worker.axe.transform;
 			worker.ico_res = Kit.Sprite(go.transform, "Resource", "res_food", 0f, 60f, "objects");
+			worker.effect_speedBoost = Kit.Obj("SpeedBoost", go.transform);
+			worker.effect_speedBoost.AddComponent<TrailRenderer>();
 			return go;
 		}
 
@@ -144,7 +148,9 @@ namespace Host
 			GameObject bottom = Kit.Obj("BottomPanel", gui.transform, 0f, -450f);
 			tk2dSpriteButton pause = Kit.Button(bottom.transform, "Pause", manager, "OpenPausePanel", null, 800f);
 			tk2dSpriteButton tutorial = Kit.Button(bottom.transform, "Tutorial", manager, "OnChangeTutorialEnabledButton_clicked", null, 600f);
-			Kit.Add<BoostsPanel>(Kit.Obj("Boosts", bottom.transform, -700f), "boostItems", new List<UIBoostItem>());
+			GameObject boosts = Kit.Obj("Boosts", bottom.transform, -700f);
+			Kit.Add<BoostsPanel>(boosts, "boostItems", new List<UIBoostItem> { BoostItem(boosts.transform, BoostsManager.BoostType.FreezeTime, -120f),
+				BoostItem(boosts.transform, BoostsManager.BoostType.MovementSpeed, 0f), BoostItem(boosts.transform, BoostsManager.BoostType.WorkSpeed, 120f) });
 			TasksPanel tasks = Kit.Obj("Tasks", bottom.transform).AddComponent<TasksPanel>();
 			tasks.taskIconsAtlas = Kit.Atlas("gui");
 			tasks.tasks = new tk2dTextMesh[6];
@@ -191,6 +197,24 @@ namespace Host
 				"changeTutorialEnabledButton", tutorial.gameObject, "changeTutorialEnabledLabel", Kit.Label(tutorial.transform, "caption"), "pause", pause);
 			manager.windowManager = GameWindows(gui.transform);
 			return trophyPanel;
+		}
+
+		/// <summary>A boost button: its icon fills up over the cooldown, then a click uses the boost, whose work time a bar counts down.</summary>
+		static UIBoostItem BoostItem(Transform parent, BoostsManager.BoostType type, float x)
+		{
+			tk2dUIItem item = Kit.Item(parent, type.ToString(), null, null, x);
+			UIBoostItem boost = item.gameObject.AddComponent<UIBoostItem>();
+			item.sendMessageTarget = item.gameObject;
+			item.SendMessageOnClickMethodName = "OnClick";
+			string sprite = "boost_" + type.ToString().ToLowerInvariant();
+			boost.boostType = type;
+			boost.sprite_background = Kit.Sprite(item.transform, "background", sprite + "_bg");
+			boost.sprite_foreground = Kit.Obj("foreground", item.transform).AddComponent<tk2dFilledSprite>();
+			boost.sprite_foreground.SetSprite(Kit.Atlas("gui"), sprite);
+			boost.sprite_active = Kit.Sprite(item.transform, "active", sprite + "_active");
+			boost.sprite_coolDownLine = Kit.Sprite(item.transform, "cooldown", "boost_cooldown_line");
+			boost.workTimeProgressBar = Kit.Obj("WorkTime", item.transform, 0f, -60f).AddComponent<tk2dUIProgressBar>();
+			return boost;
 		}
 
 		static void ActionPanels(GameObject go)
