@@ -133,13 +133,23 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Level13ChestOpened()
+		public void ChestTutorialsOnLevels13And46()
 		{
-			using Play p = Level(13, false, 2);
-			p.Do("click Game/Tutorials/Tutorial13(Clone)/Step1/OK", "wait 32");
-			Assert.Contains("Chest(Clone)/Arrow: <tutorial_arrow>", p.Look());
-			Steps(p, "Tutorial13", "Step2/Tip", "Step3/OK", "click Chest(Clone)/Body", "click Chest(Clone)/Body", "wait 3", "Step4/OK");
-			Assert.Equal(3, Player.I.ResourcesHave.gem);
+			using (Play p = Level(13, false, 2))
+			{
+				p.Do("click Game/Tutorials/Tutorial13(Clone)/Step1/OK", "wait 32");
+				Assert.Contains("Chest(Clone)/Arrow: <tutorial_arrow>", p.Look());
+				Steps(p, "Tutorial13", "Step2/Tip", "Step3/OK", "click Chest(Clone)/Body", "click Chest(Clone)/Body", "wait 3", "Step4/OK");
+				Assert.Equal(3, Player.I.ResourcesHave.gem);
+			}
+			using (Play p = Level(46, false, 2))
+			{
+				Assert.False(Blocked);
+				p.Do("wait 11");
+				Assert.True(Blocked);
+				Steps(p, "ChestTutorial", "Step1/Tip", "Step2/OK", "click Chest(Clone)/Body", "click Chest(Clone)/Body", "wait 3");
+				Assert.Equal(3, Player.I.ResourcesHave.gem);
+			}
 		}
 
 		[Fact]

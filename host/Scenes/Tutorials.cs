@@ -1,7 +1,8 @@
 // The tutorials, as TutorialsManager's descriptions: one prefab a level, whose direct children are
 // its steps in order. A step shows a panel with its text and an OK button, or buttons that lie over
 // the map objects the player is to click (at their path points), each with an arrow; the tutorial
-// passes such a click on to the object under the pointer.
+// passes such a click on to the object under the pointer. Levels 12 and 13 hold the gremlin and
+// chest tutorials named for them; the chest tutorial named for no level waits on level 46's chest.
 using TimeManagerEngine;
 using UnityEngine;
 
@@ -14,7 +15,8 @@ namespace Host
 			return new[] { Tutorial(1, Tutorial01()), Tutorial(2, Tutorial02()), Tutorial(3, Tutorial03()), Tutorial(4, Tutorial04()),
 				Tutorial(7, Tutorial07()), Tutorial(9, Tutorial09()), Tutorial(10, Tutorial10()),
 				Tutorial(12, EnemyTutorial<TutorialImplementation12>("Tutorial12", "Watch out for the gremlin: it steals resources.", "HideCurrent", "The fireman drives it off.", 400f, 250f)),
-				Tutorial(13, EnemyTutorial<TutorialImplementation13>("Tutorial13", "A chest may come: open it for resources.", "WaitChest", "Click it twice more to open it.", 400f, -250f)) };
+				Tutorial(13, EnemyTutorial<TutorialImplementation13>("Tutorial13", "A chest may come: open it for resources.", "WaitChest", "Click it twice more to open it.", 400f, -250f)),
+				Tutorial(46, ChestTutorial()) };
 		}
 
 		static TutorialsManager.ImplementationPrefabDescription Tutorial(int level, TutorialImplementation prefab)
@@ -130,6 +132,17 @@ namespace Host
 			Kit.Set(tutorial, "arrow", Kit.Sprite(tip, "Arrow", "tutorial_arrow").transform, "tip", Kit.Item(tip, "Tip", tutorial, "OnTip_clicked", x, y).transform);
 			Step(tutorial, third, "HideCurrent");
 			Step(tutorial, "Well done!", "Next");
+			return tutorial;
+		}
+
+		/// <summary>The chest tutorial: its hint shows while it waits, the tip and the arrow only once the chest is there.</summary>
+		static TutorialImplementation ChestTutorial()
+		{
+			ChestTutorial tutorial = Kit.Prefab("ChestTutorial").AddComponent<ChestTutorial>();
+			Transform hint = Step(tutorial, "A chest may come: open it for resources.");
+			tutorial.arrow = Kit.Sprite(hint, "Arrow", "tutorial_arrow").transform;
+			tutorial.tip = Kit.Item(hint, "Tip", tutorial, "OnTip_Clicked", -400f, -250f).transform;
+			Step(tutorial, "Click it twice more to open it.", "Next");
 			return tutorial;
 		}
 	}
