@@ -11,11 +11,12 @@ namespace Tests
 	{
 		const string Objects = "Game/Objects/", Boosts = "GUI/BottomPanel/Boosts/";
 
-		/// <summary>A new player in the level, with its clock running.</summary>
+		/// <summary>A new player without tutorials in the level, with its clock running.</summary>
 		static Play Level(int level)
 		{
 			Play p = new Play();
 			p.NewPlayer();
+			Player.I.TutorialEnabled = false;
 			Player.I.comicsShowed[0] = 1;
 			Player.I.MaxAvailableLevel = level;
 			p.Do("click MainMenu/BottomPanel/Play", "wait 5", "click MetaMap/BottomPanel/Play", "wait 8",
