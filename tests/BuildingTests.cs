@@ -96,10 +96,10 @@ namespace Tests
 			p.Do("hover " + Objects + "Obj_Hall");
 			Has(p, Objects + "Obj_Hall/Title: \"Market\"", Objects + "Obj_Hall/Trade/From: <resurses_cristall_1>", Objects + "Obj_Hall/Trade/FromValue: \"1\"",
 				Objects + "Obj_Hall/Trade/To: <resurses_food_1>", Objects + "Obj_Hall/Trade/ToValue: \"5\"");
-			p.Do("click " + Objects + "Obj_Hall");
-			Has(p, Resources + "Gem: \"0\"", Resources + "Food: \"3\"", "Worker(Clone)/Model: <worker>");
-			p.Do("wait 8");
-			Has(p, Resources + "Food: \"8\"", Windows + "FinishPanel");
+			p.Do("click " + Objects + "Obj_Hall", "click " + Objects + "Obj_DeadTree");
+			Has(p, Resources + "Gem: \"0\"", Resources + "Food: \"0\"", "Worker(Clone)/Model: <worker>");
+			p.Do("wait 14");
+			Has(p, Resources + "Food: \"5\"", Windows + "FinishPanel");
 			Assert.Equal(1, Player.I.achievements[(int)AchievementType.FathersDaughter]);
 		}
 
