@@ -1,6 +1,7 @@
 // The scenes the engine can load, one builder each, and what every scene holds: the camera, and
 // the global singletons that MainMenu creates once and that stay across scene loads.
 using System;
+using System.Linq;
 using TimeManagerEngine;
 using UnityEngine;
 
@@ -59,7 +60,7 @@ namespace Host
 		{
 			GameObject go = Kit.Prefab("WaterlilyAnimation");
 			tk2dSpriteAnimation library = go.AddComponent<tk2dSpriteAnimation>();
-			library.clips = new[] { Kit.AnimClip("idle", tk2dSpriteAnimationClip.WrapMode.Loop, "waterlily_1", "waterlily_2") };
+			library.clips = new[] { 1, 2, 3 }.Select(i => Kit.AnimClip("plant" + i, tk2dSpriteAnimationClip.WrapMode.Once, "water_leaf_1", "waterlily_" + i)).ToArray();
 			return library;
 		}
 	}

@@ -1,0 +1,63 @@
+// Obstacles and collectibles on their levels: a worker, a fireman or a wizard removes each kind,
+// and the level's tasks count them.
+using System.Linq;
+using TimeManagerEngine;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class ObstacleTests
+	{
+		const string Objects = "Game/Objects/", Windows = "GUI/Windows/", Panels = "GUI/ActionPanels/Container/";
+
+		/// <summary>A new player in level n with the clock running.</summary>
+		static Play Level(int n)
+		{
+			Play p = new Play();
+			p.NewPlayer();
+			Player.I.comicsShowed[0] = 1;
+			Player.I.MaxAvailableLevel = n;
+			p.Do("click MainMenu/BottomPanel/Play", "wait 5", "click MetaMap/BottomPanel/Play", "wait 8",
+				"click " + Windows + "StartPanel/OK", "wait 2", "click " + Windows + "StartMessage/OK");
+			return p;
+		}
+
+		static void Has(Play p, params string[] lines)
+		{
+			string look = p.Look();
+			foreach (string line in lines)
+				Assert.Contains(line, look);
+		}
+
+		[Fact]
+		public void SwampAndPitBecomePassable()
+		{
+			using Play p = Level(8);
+			p.Do("click " + Objects + "Res_Gem");
+			Has(p, Panels + "NoWay: <panel_no_way>");
+			p.Do("wait 2", "click " + Objects + "Obst_Swamp01", "wait 8");
+			Has(p, Objects + "Obst_Swamp01: <obst_swamp01_bridge>", "GUI/ResourcesPanel/Wood: \"0\"");
+			Assert.False(Host.Session.Find(Objects + "Obst_Swamp01").GetComponent<Collider>().enabled);
+			p.Do("click " + Objects + "Obst_Pit01", "wait 10");
+			Has(p, Objects + "Obst_Pit01: <obst_pit01_engulf>", "GUI/ResourcesPanel/Stone: \"0\"");
+			Assert.Equal(new[] { 1, 1, 0 }, TaskManager.I.taskHaveAmount.Take(3));
+			Assert.Equal(1, Player.I.achievements[(int)AchievementType.Sinker]);
+			p.Do("click " + Objects + "Res_Gem", "wait 10");
+			Has(p, Windows + "FinishPanel/Expert/Continue: [click]");
+		}
+
+		[Fact]
+		public void BridgesAreRepairedOneAfterTheOther()
+		{
+			using Play p = Level(11);
+			p.Do("click " + Objects + "Obst_Bridge02");
+			Has(p, Panels + "NoWay: <panel_no_way>");
+			p.Do("wait 2", "click " + Objects + "Obst_Bridge01", "wait 8", "click " + Objects + "Obst_Bridge02", "wait 10");
+			Has(p, Objects + "Obst_Bridge01: <obst_bridge01_left>", Objects + "Obst_Bridge02: <obst_bridge02_right>", "GUI/ResourcesPanel/Wood: \"0\"");
+			Assert.Equal(2, TaskManager.I.taskHaveAmount[0]);
+			p.Do("click " + Objects + "Res_Food", "wait 10");
+			Has(p, Windows + "FinishPanel/Expert/Continue: [click]");
+		}
+	}
+}
