@@ -59,5 +59,55 @@ namespace Tests
 			p.Do("click " + Objects + "Res_Food", "wait 10");
 			Has(p, Windows + "FinishPanel/Expert/Continue: [click]");
 		}
+
+		[Fact]
+		public void FiremanDrivesTheKrakenOffThenWorkersPlantWaterlilies()
+		{
+			using Play p = Level(23);
+			Has(p, Objects + "Obst_Waterlily: <water_leaf_1> [click]", Objects + "Obst_Waterlily_4/kraken: <kraken>");
+			p.Do("click " + Objects + "Obst_Waterlily_4", "wait 6");
+			Has(p, Objects + "Obst_Waterlily_4: <water_leaf_1> [click]");
+			Assert.DoesNotContain("kraken", p.Look());
+			Assert.Equal(0, TaskManager.I.taskHaveAmount[0]);
+			Assert.Equal(1, Player.I.achievements[(int)AchievementType.Sinker]);
+			p.Do("click " + Objects + "Obst_Waterlily", "wait 6");
+			Has(p, Objects + "Obst_Waterlily: <waterlily_");
+			Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
+			p.Do("click " + Objects + "Obst_Waterlily_4", "wait 8");
+			Has(p, Windows + "FinishPanel/Expert/Continue: [click]");
+		}
+
+		[Fact]
+		public void FiremanOpensTheFernAndAWorkerCollectsTheYellowStone()
+		{
+			using Play p = Level(30);
+			Has(p, Objects + "Obst_Fern01/fern: <fern>", Objects + "Obst_Fern01/PathBlocker: <fern_path_blocker>");
+			p.Do("click " + Objects + "collect_yellow_stone");
+			Has(p, Panels + "NoWay: <panel_no_way>");
+			p.Do("wait 2", "click " + Objects + "Obst_Fern01", "wait 5");
+			Assert.DoesNotContain("PathBlocker", p.Look());
+			Assert.True(Host.Session.Find(Objects + "Obst_Fern01/fern").GetComponent<Animator>().GetBool("IsOpened"));
+			Assert.Equal(1, Player.I.achievements[(int)AchievementType.Sinker]);
+			p.Do("click " + Objects + "collect_yellow_stone", "wait 10");
+			Has(p, "Worker(Clone)/Resource: <res_stone>", Windows + "FinishPanel/Expert/Continue: [click]");
+			Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
+		}
+
+		[Fact]
+		public void WizardRemovesTheSleepyheadAndTheTrollAndAWorkerCollectsTheStick()
+		{
+			using Play p = Level(28);
+			Assert.Contains(Enumerable.Range(0, 15).Select(i => p.Do("wait 0.1", "look")), look => look.Contains(Objects + "Obst_Troll: <troll_yawn_left_"));
+			p.Do("click " + Objects + "collect_stick");
+			Has(p, Panels + "NoWay: <panel_no_way>");
+			p.Do("wait 2", "click " + Objects + "Obst_Slepyhead", "wait 6", "click " + Objects + "collect_stick", "click " + Objects + "Obst_Troll", "wait 6");
+			Has(p, Objects + "Obst_Slepyhead/Pivot/Model: <sleepyhead>", "GUI/ResourcesPanel/Wood: \"2\"");
+			Assert.Equal("sleepDead", Host.Session.Find(Objects + "Obst_Slepyhead/Pivot/Model").GetComponent<Animator>().CurrentState);
+			Assert.DoesNotContain("Obst_Troll", p.Look());
+			Assert.Equal(new[] { 1, 1, 0 }, TaskManager.I.taskHaveAmount.Take(3));
+			p.Do("click " + Objects + "Res_Gem", "wait 10");
+			Has(p, Windows + "FinishPanel/Expert/Continue: [click]");
+			Assert.DoesNotContain("Obst_Slepyhead", p.Look());
+		}
 	}
 }
