@@ -1,7 +1,7 @@
 // The level's prefabs for the obstacles that need more than the plain obstacle prefab: the plain
 // one gets a mesh collider on its root (bridges, pits and swamps turn it off once passable, an open
-// fern too) and the fern's path blocker; the fern and the kraken that it puts on a fern or a
-// waterlily; the sleepyhead and the troll, which a wizard removes.
+// fern too) and the fern's path blocker; the fern and the kraken, which a fern and a kraken's
+// waterlily put under themselves; the sleepyhead and the troll, which a wizard removes.
 using System.Collections.Generic;
 using System.Linq;
 using TimeManagerEngine;
