@@ -34,7 +34,7 @@ namespace Host
 				"prefab_circle", GameKit.SpritePrefab("Circle", "circle", "gui"));
 			Effects(Kit.Obj("Effects", root.transform));
 			Kit.Add<ObjectsHighlighter>(Kit.Obj("Highlighter", root.transform), "highlightingAtlas", Kit.Atlas("highlights"));
-			Kit.Add<TutorialsManager>(Kit.Obj("Tutorials", root.transform), "implementationsPrefabsDescriptions", new TutorialsManager.ImplementationPrefabDescription[0]);
+			Kit.Add<TutorialsManager>(Kit.Obj("Tutorials", root.transform), "implementationsPrefabsDescriptions", TutorialPrefabs());
 			GameObject gui = Kit.Obj("GUI");
 			GameAchievementPanel trophy = GameGUI(gui);
 			Kit.Add<AchievementManager>(Kit.Obj("Achievements", root.transform), "panel", trophy);
