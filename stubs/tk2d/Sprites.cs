@@ -266,10 +266,12 @@ public abstract class tk2dBaseSprite : MonoBehaviour
 		return new Bounds(Vector3.Scale(def.boundsData[0], _scale), Abs(Vector3.Scale(def.boundsData[1], _scale)));
 	}
 
-	/// <summary>Gives the object a BoxCollider if it has none and fits it to the sprite's bounds.</summary>
+	/// <summary>Gives the object a BoxCollider if it has no collider and fits it to the sprite's bounds; a collider of another shape stays as it is.</summary>
 	public void ForceCreateCollider()
 	{
 		BoxCollider box = GetComponent<BoxCollider>();
+		if (box == null && GetComponent<Collider>() != null)
+			return;
 		if (box == null)
 			box = gameObject.AddComponent<BoxCollider>();
 		FitBox(box);
