@@ -120,6 +120,18 @@ namespace Tests
 				Has(p, Objects + "Obj_HumoristHouse02/Unit2: <ico_head_humorist>");
 				HasNot(p, Objects + "Obj_Quarry01/ActiveHumoristIcon");
 			}
+			using (Play p = Level(34))
+			{
+				p.Do("click " + Objects + "Res_Food");
+				Has(p, "GUI/ActionPanels/Container/NoWay: <panel_no_way>");
+				p.Do("wait 2", "click " + Objects + "Obst_Fern01", "wait 1");
+				Has(p, "Fireman(Clone)/Model: <fireman>", Objects + "Obst_Fern01/PathBlocker: <fern_path_blocker>");
+				p.Do("wait 4");
+				HasNot(p, Objects + "Obst_Fern01/PathBlocker", "Fireman(Clone)");
+				Has(p, Objects + "Obj_FiremanHouse02/Unit2: <ico_head_fireman>");
+				p.Do("click " + Objects + "Res_Food", "click " + Objects + "Obj_FiremanHouse02", "wait 16");
+				Has(p, Objects + "Obj_FiremanHouse03/Unit3: <ico_head_fireman>", Windows + "FinishPanel");
+			}
 			using (Play p = Level(32))
 			{
 				Has(p, Objects + "Obj_WizardHouse02/Unit2: <ico_head_wizard>");
