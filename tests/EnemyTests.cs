@@ -11,84 +11,64 @@ namespace Tests
 	{
 		const string Objects = "Game/Objects/", Boosts = "GUI/BottomPanel/Boosts/";
 
-		/// <summary>A new player without tutorials in the level, with its clock running.</summary>
-		static Play Level(int level)
-		{
-			Play p = new Play();
-			p.NewPlayer();
-			Player.I.TutorialEnabled = false;
-			Player.I.comicsShowed[0] = 1;
-			Player.I.MaxAvailableLevel = level;
-			p.Do("click MainMenu/BottomPanel/Play", "wait 5", "click MetaMap/BottomPanel/Play", "wait 8",
-				"click GUI/Windows/StartPanel/OK", "wait 2", "click GUI/Windows/StartMessage/OK");
-			return p;
-		}
-
-		static void Has(Play p, params string[] lines)
-		{
-			string look = p.Look();
-			foreach (string line in lines)
-				Assert.Contains(line, look);
-		}
-
 		[Fact]
 		public void GremlinComesAfterItsConditionsAFiremanChasesItAndClicksOpenTheChest()
 		{
-			using Play p = Level(46);
+			using Play p = Play.Level(46, tutorial: false);
 			p.Do("wait 12");
-			Has(p, "Chest(Clone)/Body: [click]");
+			p.Has("Chest(Clone)/Body: [click]");
 			Assert.DoesNotContain("Gremlin", p.Look());
 			p.Do("click " + Objects + "Obst_Wood01", "wait 6");
 			Assert.DoesNotContain("Obst_Wood01", p.Look());
 			Assert.DoesNotContain("Gremlin", p.Look());
 			p.Do("wait 3.5");
-			Has(p, "Gremlin(Clone)/Model: <gremlin>");
+			p.Has("Gremlin(Clone)/Model: <gremlin>");
 			p.Do("click Gremlin(Clone)/Body");
-			Has(p, "Gremlin(Clone)/Checkmark(Clone)/Circle(Clone): <circle>", "Fireman(Clone)/Model: <fireman>");
+			p.Has("Gremlin(Clone)/Checkmark(Clone)/Circle(Clone): <circle>", "Fireman(Clone)/Model: <fireman>");
 			p.Do("wait 1.5");
-			Has(p, "Fireman(Clone)/Model/Pipe: <pipe>", "Gremlin(Clone)/Model: <gremlin>");
+			p.Has("Fireman(Clone)/Model/Pipe: <pipe>", "Gremlin(Clone)/Model: <gremlin>");
 			Assert.DoesNotContain("Gremlin(Clone)/Body", p.Look());
 			p.Do("wait 2");
-			Has(p, "GUI/TrophyPanel/Trophy/icon: <music_lover>");
+			p.Has("GUI/TrophyPanel/Trophy/icon: <music_lover>");
 			Assert.DoesNotContain("Gremlin", p.Look());
 			Assert.Equal(1, Player.I.achievements[(int)AchievementType.MusicLover]);
 
 			p.Do("click Chest(Clone)/Body", "click Chest(Clone)/Body", "wait 2");
-			Has(p, "Chest(Clone)/Body: [click]", "GUI/ResourcesPanel/Gem: \"0\"");
+			p.Has("Chest(Clone)/Body: [click]", "GUI/ResourcesPanel/Gem: \"0\"");
 			p.Do("click Chest(Clone)/Body", "wait 1");
 			Assert.DoesNotContain("Chest", p.Look());
 			Assert.InRange(Player.I.ResourcesHave.gem, 3, 6);
 			Assert.InRange(Player.I.ResourcesHave.food, 3, 6);
 
 			p.Do("wait 4");
-			Has(p, "Gremlin(Clone)/Body: [click]");
+			p.Has("Gremlin(Clone)/Body: [click]");
 			p.Do("click " + Objects + "Obst_Wood02", "wait 10", "click GUI/Windows/FinishPanel/Expert/Restart", "wait 5");
-			Has(p, Objects + "Obst_Wood01: <obst_wood01> [click]");
+			p.Has(Objects + "Obst_Wood01: <obst_wood01> [click]");
 			Assert.DoesNotContain("Gremlin", p.Look());
 		}
 
 		[Fact]
 		public void BoostsWorkAfterTheirCooldown()
 		{
-			using (Play p = Level(42))
+			using (Play p = Play.Level(42, tutorial: false))
 			{
-				Has(p, Boosts + "WorkSpeed/cooldown: <boost_cooldown_line>", Boosts + "MovementSpeed/foreground: <boost_movementspeed>");
+				p.Has(Boosts + "WorkSpeed/cooldown: <boost_cooldown_line>", Boosts + "MovementSpeed/foreground: <boost_movementspeed>");
 				Assert.DoesNotContain(Boosts + "FreezeTime", p.Look());
 				p.Do("click " + Boosts + "WorkSpeed", "wait 40");
 				Assert.Equal(1f, BoostsManager.I.WorkSpeedCoeff);
 				Assert.DoesNotContain(Boosts + "WorkSpeed/cooldown", p.Look());
 				p.Do("click " + Boosts + "MovementSpeed", "click " + Boosts + "WorkSpeed", "click " + Objects + "Res_Gem", "wait 1.5");
-				Has(p, Boosts + "WorkSpeed/active: <boost_workspeed_active>", "GUI/ResourcesPanel/Gem: \"3\"");
+				p.Has(Boosts + "WorkSpeed/active: <boost_workspeed_active>", "GUI/ResourcesPanel/Gem: \"3\"");
 				Assert.Equal(2f, BoostsManager.I.MovementSpeedCoeff);
 				Assert.Equal(2f, BoostsManager.I.WorkSpeedCoeff);
 				p.Do("wait 28");
-				Has(p, Boosts + "WorkSpeed/cooldown: <boost_cooldown_line>");
+				p.Has(Boosts + "WorkSpeed/cooldown: <boost_cooldown_line>");
 				Assert.Equal(1f, BoostsManager.I.MovementSpeedCoeff * BoostsManager.I.WorkSpeedCoeff);
 			}
-			using (Play p = Level(43))
+			using (Play p = Play.Level(43, tutorial: false))
 			{
 				p.Do("wait 120", "click " + Boosts + "FreezeTime");
-				Has(p, Boosts + "FreezeTime/active: <boost_freezetime_active>");
+				p.Has(Boosts + "FreezeTime/active: <boost_freezetime_active>");
 				float left = TimerPanel.I.timeProgress.Value;
 				p.Do("wait 15");
 				Assert.Equal(left, TimerPanel.I.timeProgress.Value);
@@ -100,13 +80,13 @@ namespace Tests
 		[Fact]
 		public void TrophiesEarnedInPlayShowOneAtATimeAndAreSaved()
 		{
-			using Play p = Level(42);
+			using Play p = Play.Level(42, tutorial: false);
 			p.Do("wait 40", "click " + Boosts + "MovementSpeed", "click " + Boosts + "WorkSpeed");
-			Has(p, "GUI/TrophyPanel/Trophy/icon: <pupil>");
+			p.Has("GUI/TrophyPanel/Trophy/icon: <pupil>");
 			p.Do("wait 2");
-			Has(p, "GUI/TrophyPanel/Trophy/icon: <pupil>");
+			p.Has("GUI/TrophyPanel/Trophy/icon: <pupil>");
 			p.Do("wait 2");
-			Has(p, "GUI/TrophyPanel/Trophy/icon: <boatman>");
+			p.Has("GUI/TrophyPanel/Trophy/icon: <boatman>");
 			int[] saved = p.Saved().ids["Ann"].achievements;
 			Assert.Equal(1, saved[(int)AchievementType.Pupil]);
 			Assert.Equal(1, saved[(int)AchievementType.Boatman]);
@@ -115,18 +95,18 @@ namespace Tests
 		[Fact]
 		public void HoverInfoIdleHighlightAndEffects()
 		{
-			using Play p = Level(42);
+			using Play p = Play.Level(42, tutorial: false);
 			p.Do("hover " + Objects + "Obj_House02", "wait 1");
-			Has(p, "GUI/InfoPanels/Container/Info4/Title: \"House, level 2\"", "GUI/InfoPanels/Container/Info4/Need/icon1: <resurses_cristall_1>",
+			p.Has("GUI/InfoPanels/Container/Info4/Title: \"House, level 2\"", "GUI/InfoPanels/Container/Info4/Need/icon1: <resurses_cristall_1>",
 				"GUI/InfoPanels/Container/Info4/Need/value1: \"2\"", "GUI/InfoPanels/Container/Info4/Give/value: \"3\"");
 			p.Do("hover " + Objects + "Res_Gem", "wait 1");
-			Has(p, "GUI/InfoPanels/Container/Info1/Title: \"Gems\"");
+			p.Has("GUI/InfoPanels/Container/Info1/Title: \"Gems\"");
 			Assert.DoesNotContain("Info4", p.Look());
 			tk2dBaseSprite highlight = GameObject.Find("highlightElement").GetComponent<tk2dBaseSprite>();
 			p.Do("wait 16");
 			Assert.Equal(0f, highlight.color.a);
 			p.Do("click " + Objects + "Res_Gem", "wait 3.5");
-			Has(p, "EffectFlyUpResources(Clone)/Icon: <resurses_cristall_1>", "EffectFlyUpResources(Clone)/Value: \"3\"");
+			p.Has("EffectFlyUpResources(Clone)/Icon: <resurses_cristall_1>", "EffectFlyUpResources(Clone)/Value: \"3\"");
 			for (int i = 0; i < 32 && highlight.color.a == 0f; i++)
 				p.Do("wait 0.5");
 			Assert.True(highlight.color.a > 0f);

@@ -11,26 +11,6 @@ namespace Tests
 	{
 		const string Objects = "Game/Objects/", Windows = "GUI/Windows/", Panels = "GUI/ActionPanels/Container/";
 
-		/// <summary>A new player (who has seen the intro comic) in level 5, at its start panel.</summary>
-		static Play Level(bool relaxed = false)
-		{
-			Play p = new Play();
-			p.Do("type MainMenu/Windows/NewPlayerPanel/NameInput Ann", "click MainMenu/Windows/NewPlayerPanel/OK",
-				relaxed ? "click MainMenu/Windows/ModePanel/Relaxed" : "", "click MainMenu/Windows/ModePanel/OK", "click MainMenu/Windows/SettingsPanel/OK");
-			Player.I.comicsShowed[0] = 1;
-			Player.I.MaxAvailableLevel = 5;
-			p.Do("click MainMenu/BottomPanel/Play", "wait 5", "click MetaMap/BottomPanel/Play", "wait 8");
-			return p;
-		}
-
-		/// <summary>Level 5 with the clock running.</summary>
-		static Play Started(bool relaxed = false)
-		{
-			Play p = Level(relaxed);
-			p.Do("click " + Windows + "StartPanel/OK", "wait 2", "click " + Windows + "StartMessage/OK");
-			return p;
-		}
-
 		/// <summary>The stone removed, the wood and the food gathered, the mill built and the house upgraded.</summary>
 		static void Build(Play p)
 		{
@@ -38,28 +18,21 @@ namespace Tests
 				"click " + Objects + "Obj_BuildingPlace", "click " + Objects + "Obj_House01", "wait 20");
 		}
 
-		static void Has(Play p, params string[] lines)
-		{
-			string look = p.Look();
-			foreach (string line in lines)
-				Assert.Contains(line, look);
-		}
-
 		[Fact]
 		public void LevelMusic()
 		{
-			using Play p = Level();
+			using Play p = Play.Level(5, start: false);
 			Assert.Contains(AudioManager.I.GetComponents<AudioSource>(), s => s.isPlaying && s.clip != null && s.clip.name == "music_comics");
 		}
 
 		[Fact]
 		public void StartPanelGoalsThenStartMessageStartsTheClock()
 		{
-			using Play p = Level();
-			Has(p, Windows + "StartPanel/Title: \"Level 5 goals\"", Windows + "StartPanel/Task1/Text: \"^c620FRemove stones^c00DF (1)\"",
+			using Play p = Play.Level(5, start: false);
+			p.Has(Windows + "StartPanel/Title: \"Level 5 goals\"", Windows + "StartPanel/Task1/Text: \"^c620FRemove stones^c00DF (1)\"",
 				Windows + "StartPanel/Task4/Text: \"^c620FGather food^c00DF (8)\"", "GUI/ResourcesPanel/Wood: \"5\"", Objects + "Res_Food: <res_food> [click]");
 			p.Do("click " + Windows + "StartPanel/OK", "wait 2");
-			Has(p, Windows + "StartMessage/OK: [click]");
+			p.Has(Windows + "StartMessage/OK: [click]");
 			Assert.Equal(0f, AppTimer.I.gameTimeScale);
 			p.Do("click " + Windows + "StartMessage/OK");
 			Assert.Equal(1f, AppTimer.I.gameTimeScale);
@@ -69,46 +42,46 @@ namespace Tests
 		[Fact]
 		public void ClickChecksCostAndWayQueuesAndCancelsWithRefund()
 		{
-			using Play p = Started();
+			using Play p = Play.Level(5);
 			p.Do("click " + Objects + "Obj_House01");
-			Has(p, Panels + "NotEnough1/icon1: <resurses_stone_1>", Panels + "NotEnough1/value1: \"3\"");
+			p.Has(Panels + "NotEnough1/icon1: <resurses_stone_1>", Panels + "NotEnough1/value1: \"3\"");
 			p.Do("wait 2", "click " + Objects + "Obj_BuildingPlace");
-			Has(p, Panels + "NoWay: <panel_no_way>", "Game/PathHighlight/PathPoint(Clone): <path_point_red>");
+			p.Has(Panels + "NoWay: <panel_no_way>", "Game/PathHighlight/PathPoint(Clone): <path_point_red>");
 			p.Do("click " + Objects + "Obst_Stone01", "wait 6", "click " + Objects + "Res_Wood", "click " + Objects + "Obj_House01");
-			Has(p, Objects + "Obj_House01/Checkmark(Clone): <checkmark>", "GUI/ResourcesPanel/Wood: \"0\"", "GUI/ResourcesPanel/Stone: \"0\"");
+			p.Has(Objects + "Obj_House01/Checkmark(Clone): <checkmark>", "GUI/ResourcesPanel/Wood: \"0\"", "GUI/ResourcesPanel/Stone: \"0\"");
 			p.Do("click " + Objects + "Obj_House01");
-			Has(p, "GUI/ResourcesPanel/Wood: \"5\"", "GUI/ResourcesPanel/Stone: \"5\"");
+			p.Has("GUI/ResourcesPanel/Wood: \"5\"", "GUI/ResourcesPanel/Stone: \"5\"");
 			Assert.DoesNotContain(Objects + "Obj_House01/Checkmark", p.Look());
 		}
 
 		[Fact]
 		public void WorkerWalksWorksAndBringsTheRewardHome()
 		{
-			using Play p = Started();
+			using Play p = Play.Level(5);
 			p.Do("click " + Objects + "Obst_Stone01");
-			Has(p, "Worker(Clone)/Model: <worker>", Objects + "Obst_Stone01/Checkmark(Clone)/Circle(Clone): <circle>");
+			p.Has("Worker(Clone)/Model: <worker>", Objects + "Obst_Stone01/Checkmark(Clone)/Circle(Clone): <circle>");
 			p.Do("wait 1.5");
-			Has(p, "Worker(Clone)/Model/Hammer: <hammer>", "WorkPanel(Clone)/Timer: \"00:0");
+			p.Has("Worker(Clone)/Model/Hammer: <hammer>", "WorkPanel(Clone)/Timer: \"00:0");
 			p.Do("wait 2");
-			Has(p, "Worker(Clone)/Resource: <res_stone>", "GUI/ResourcesPanel/Stone: \"2\"");
+			p.Has("Worker(Clone)/Resource: <res_stone>", "GUI/ResourcesPanel/Stone: \"2\"");
 			p.Do("wait 1");
-			Has(p, "GUI/ResourcesPanel/Stone: \"5\"", Objects + "Obj_House01/Unit1: <ico_head_builder>");
+			p.Has("GUI/ResourcesPanel/Stone: \"5\"", Objects + "Obj_House01/Unit1: <ico_head_builder>");
 			Assert.DoesNotContain("Worker(Clone)", p.Look());
 		}
 
 		[Fact]
 		public void GatherFood()
 		{
-			using Play p = Started();
+			using Play p = Play.Level(5);
 			p.Do("click " + Objects + "Res_Food", "wait 4");
-			Has(p, "GUI/ResourcesPanel/Food: \"5\"", "GUI/BottomPanel/Tasks/Task4/Text: \"^c620FGather food^c00DF (3)\"");
+			p.Has("GUI/ResourcesPanel/Food: \"5\"", "GUI/BottomPanel/Tasks/Task4/Text: \"^c620FGather food^c00DF (3)\"");
 			Assert.DoesNotContain(Objects + "Res_Food", p.Look());
 		}
 
 		[Fact]
 		public void RemoveTheStoneOpensTheWay()
 		{
-			using Play p = Started();
+			using Play p = Play.Level(5);
 			p.Do("click " + Objects + "Obst_Stone01", "wait 6");
 			string look = p.Look();
 			Assert.DoesNotContain(Objects + "Obst_Stone01", look);
@@ -116,13 +89,13 @@ namespace Tests
 			Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
 			Assert.Equal(1, Player.I.achievements[(int)AchievementType.Sinker]);
 			p.Do("click " + Objects + "Obj_BuildingPlace");
-			Has(p, Objects + "Obj_BuildingPlace/Checkmark(Clone): <checkmark>", "GUI/ResourcesPanel/Wood: \"1\"");
+			p.Has(Objects + "Obj_BuildingPlace/Checkmark(Clone): <checkmark>", "GUI/ResourcesPanel/Wood: \"1\"");
 		}
 
 		[Fact]
 		public void BuildTheMillAndUpgradeTheHouse()
 		{
-			using Play p = Started();
+			using Play p = Play.Level(5);
 			Build(p);
 			string look = p.Look();
 			Assert.Contains(Objects + "Obj_Mill01: <mill01> [click]", look);
@@ -135,11 +108,11 @@ namespace Tests
 		[Fact]
 		public void MillProducesFoodToTake()
 		{
-			using Play p = Started();
+			using Play p = Play.Level(5);
 			Build(p);
-			Has(p, Objects + "Obj_Mill01/Res_Food: <res_food> [click]", "GUI/ResourcesPanel/Food: \"5\"");
+			p.Has(Objects + "Obj_Mill01/Res_Food: <res_food> [click]", "GUI/ResourcesPanel/Food: \"5\"");
 			p.Do("click " + Objects + "Obj_Mill01");
-			Has(p, Panels + "NotEnough1/icon1: <ico_head_humorist>");
+			p.Has(Panels + "NotEnough1/icon1: <ico_head_humorist>");
 			p.Do("click " + Objects + "Obj_Mill01/Res_Food", "wait 5");
 			Assert.Equal(8, Player.I.ResourcesHave.food);
 		}
@@ -147,16 +120,16 @@ namespace Tests
 		[Fact]
 		public void TimerTakesStarsInNormalModeOnly()
 		{
-			using (Play p = Started())
+			using (Play p = Play.Level(5))
 			{
-				Has(p, "GUI/TimerPanel/Level: \"Level 5\"", "GUI/TimerPanel/Star1: <star>", "GUI/BottomPanel/Tasks/Task1/Text: \"^c620FRemove stones^c00DF (1)\"");
+				p.Has("GUI/TimerPanel/Level: \"Level 5\"", "GUI/TimerPanel/Star1: <star>", "GUI/BottomPanel/Tasks/Task1/Text: \"^c620FRemove stones^c00DF (1)\"");
 				p.Do("wait 45");
 				Assert.InRange(Object.FindObjectOfType<tk2dUIProgressBar>().Value, 0.7f, 0.8f);
 				p.Do("wait 50");
 				Assert.DoesNotContain("GUI/TimerPanel/Star1", p.Look());
 				Assert.Equal(2, Player.I.currStarsAmount);
 			}
-			using (Play p = Started(true))
+			using (Play p = Play.Level(5, true))
 			{
 				Assert.DoesNotContain("GUI/TimerPanel", p.Look());
 				Assert.Equal(3, Player.I.currStarsAmount);
@@ -166,43 +139,43 @@ namespace Tests
 		[Fact]
 		public void FinishSavesStarsOpensTheNextLevelAndRestartsOrContinues()
 		{
-			using Play p = Started();
+			using Play p = Play.Level(5);
 			Build(p);
 			p.Do("wait 70", "click " + Objects + "Obj_Mill01/Res_Food", "wait 8");
-			Has(p, Windows + "FinishPanel/Normal/Continue: [click]", Windows + "FinishPanel/Star2: <star>", Windows + "FinishPanel/Trophies/Trophy2/icon: <builder>");
+			p.Has(Windows + "FinishPanel/Normal/Continue: [click]", Windows + "FinishPanel/Star2: <star>", Windows + "FinishPanel/Trophies/Trophy2/icon: <builder>");
 			Assert.DoesNotContain(Windows + "FinishPanel/Star3", p.Look());
 			PlayerData saved = p.Saved().ids["Ann"];
 			Assert.Equal(2, saved.normalMode.levelStars[4]);
 			Assert.Equal(6, saved.normalMode.maxAvailableLevel);
 			p.Do("click " + Windows + "FinishPanel/Normal/Restart", "wait 5");
-			Has(p, Windows + "StartPanel/Title: \"Level 5 goals\"", Objects + "Obst_Stone01: <obst_stone01> [click]");
+			p.Has(Windows + "StartPanel/Title: \"Level 5 goals\"", Objects + "Obst_Stone01: <obst_stone01> [click]");
 			p.Do("click " + Windows + "StartPanel/OK", "wait 2", "click " + Windows + "StartMessage/OK");
 			Build(p);
 			p.Do("click " + Objects + "Obj_Mill01/Res_Food", "wait 8", "click " + Windows + "FinishPanel/Expert/Continue", "wait 8");
-			Has(p, "MetaMap/Levels/Level6/Flag: <flag>");
+			p.Has("MetaMap/Levels/Level6/Flag: <flag>");
 			Assert.Equal(3, p.Saved().ids["Ann"].normalMode.levelStars[4]);
 		}
 
 		[Fact]
 		public void PausePanel()
 		{
-			using Play p = Started();
+			using Play p = Play.Level(5);
 			Assert.DoesNotContain("GUI/BottomPanel/Tutorial", p.Look());
 			p.Do("click GUI/BottomPanel/Pause", "wait 1");
 			Assert.Equal(0f, AppTimer.I.gameTimeScale);
 			p.Do("click " + Windows + "PausePanel/Settings", "wait 1");
-			Has(p, Windows + "SettingsPanel/OK: [click]");
+			p.Has(Windows + "SettingsPanel/OK: [click]");
 			p.Do("click " + Windows + "SettingsPanel/OK", "wait 1", "click " + Windows + "PausePanel/Continue", "wait 1");
 			Assert.Equal(1f, AppTimer.I.gameTimeScale);
 			p.Do("click " + Objects + "Obst_Stone01", "wait 6", "click GUI/BottomPanel/Pause", "wait 1", "click " + Windows + "PausePanel/Restart", "wait 1");
-			Has(p, Windows + "ConfirmPanel/Body: \"Restart this level?\"");
+			p.Has(Windows + "ConfirmPanel/Body: \"Restart this level?\"");
 			p.Do("click " + Windows + "ConfirmPanel/Yes", "wait 5");
-			Has(p, Objects + "Obst_Stone01: <obst_stone01> [click]", Windows + "StartPanel/OK: [click]");
+			p.Has(Objects + "Obst_Stone01: <obst_stone01> [click]", Windows + "StartPanel/OK: [click]");
 			p.Do("click GUI/BottomPanel/Pause", "wait 1", "click " + Windows + "PausePanel/Map", "wait 1", "click " + Windows + "ConfirmPanel/Yes", "wait 6");
-			Has(p, "MetaMap/BottomPanel/Play: [click]");
+			p.Has("MetaMap/BottomPanel/Play: [click]");
 			p.Do("click MetaMap/BottomPanel/Play", "wait 8", "click GUI/BottomPanel/Pause", "wait 1", "click " + Windows + "PausePanel/Menu", "wait 1",
 				"click " + Windows + "ConfirmPanel/Yes", "wait 6");
-			Has(p, "MainMenu/WelcomeLabel: \"Welcome, Ann\"");
+			p.Has("MainMenu/WelcomeLabel: \"Welcome, Ann\"");
 		}
 	}
 }

@@ -11,102 +11,83 @@ namespace Tests
 	{
 		const string Objects = "Game/Objects/", Windows = "GUI/Windows/", Panels = "GUI/ActionPanels/Container/";
 
-		/// <summary>A new player in level n with the clock running.</summary>
-		static Play Level(int n)
-		{
-			Play p = new Play();
-			p.NewPlayer();
-			Player.I.comicsShowed[0] = 1;
-			Player.I.MaxAvailableLevel = n;
-			p.Do("click MainMenu/BottomPanel/Play", "wait 5", "click MetaMap/BottomPanel/Play", "wait 8",
-				"click " + Windows + "StartPanel/OK", "wait 2", "click " + Windows + "StartMessage/OK");
-			return p;
-		}
-
-		static void Has(Play p, params string[] lines)
-		{
-			string look = p.Look();
-			foreach (string line in lines)
-				Assert.Contains(line, look);
-		}
-
 		[Fact]
 		public void SwampAndPitBecomePassable()
 		{
-			using Play p = Level(8);
+			using Play p = Play.Level(8);
 			p.Do("click " + Objects + "Res_Gem");
-			Has(p, Panels + "NoWay: <panel_no_way>");
+			p.Has(Panels + "NoWay: <panel_no_way>");
 			p.Do("wait 2", "click " + Objects + "Obst_Swamp01", "wait 8");
-			Has(p, Objects + "Obst_Swamp01: <obst_swamp01_bridge>", "GUI/ResourcesPanel/Wood: \"0\"");
+			p.Has(Objects + "Obst_Swamp01: <obst_swamp01_bridge>", "GUI/ResourcesPanel/Wood: \"0\"");
 			Assert.False(Host.Session.Find(Objects + "Obst_Swamp01").GetComponent<Collider>().enabled);
 			p.Do("click " + Objects + "Obst_Pit01", "wait 10");
-			Has(p, Objects + "Obst_Pit01: <obst_pit01_engulf>", "GUI/ResourcesPanel/Stone: \"0\"");
+			p.Has(Objects + "Obst_Pit01: <obst_pit01_engulf>", "GUI/ResourcesPanel/Stone: \"0\"");
 			Assert.Equal(new[] { 1, 1, 0 }, TaskManager.I.taskHaveAmount.Take(3));
 			Assert.Equal(1, Player.I.achievements[(int)AchievementType.Sinker]);
 			p.Do("click " + Objects + "Res_Gem", "wait 10");
-			Has(p, Windows + "FinishPanel/Expert/Continue: [click]");
+			p.Has(Windows + "FinishPanel/Expert/Continue: [click]");
 		}
 
 		[Fact]
 		public void BridgesAreRepairedOneAfterTheOther()
 		{
-			using Play p = Level(11);
+			using Play p = Play.Level(11);
 			p.Do("click " + Objects + "Obst_Bridge02");
-			Has(p, Panels + "NoWay: <panel_no_way>");
+			p.Has(Panels + "NoWay: <panel_no_way>");
 			p.Do("wait 2", "click " + Objects + "Obst_Bridge01", "wait 8", "click " + Objects + "Obst_Bridge02", "wait 10");
-			Has(p, Objects + "Obst_Bridge01: <obst_bridge01_left>", Objects + "Obst_Bridge02: <obst_bridge02_right>", "GUI/ResourcesPanel/Wood: \"0\"");
+			p.Has(Objects + "Obst_Bridge01: <obst_bridge01_left>", Objects + "Obst_Bridge02: <obst_bridge02_right>", "GUI/ResourcesPanel/Wood: \"0\"");
 			Assert.Equal(2, TaskManager.I.taskHaveAmount[0]);
 			p.Do("click " + Objects + "Res_Food", "wait 10");
-			Has(p, Windows + "FinishPanel/Expert/Continue: [click]");
+			p.Has(Windows + "FinishPanel/Expert/Continue: [click]");
 		}
 
 		[Fact]
 		public void FiremanDrivesTheKrakenOffThenWorkersPlantWaterlilies()
 		{
-			using Play p = Level(23);
-			Has(p, Objects + "Obst_Waterlily: <water_leaf_1> [click]", Objects + "Obst_Waterlily_4/kraken: <kraken>");
+			using Play p = Play.Level(23);
+			p.Has(Objects + "Obst_Waterlily: <water_leaf_1> [click]", Objects + "Obst_Waterlily_4/kraken: <kraken>");
 			p.Do("click " + Objects + "Obst_Waterlily_4", "wait 6");
-			Has(p, Objects + "Obst_Waterlily_4: <water_leaf_1> [click]");
+			p.Has(Objects + "Obst_Waterlily_4: <water_leaf_1> [click]");
 			Assert.DoesNotContain("kraken", p.Look());
 			Assert.Equal(0, TaskManager.I.taskHaveAmount[0]);
 			Assert.Equal(1, Player.I.achievements[(int)AchievementType.Sinker]);
 			p.Do("click " + Objects + "Obst_Waterlily", "wait 6");
-			Has(p, Objects + "Obst_Waterlily: <waterlily_");
+			p.Has(Objects + "Obst_Waterlily: <waterlily_");
 			Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
 			p.Do("click " + Objects + "Obst_Waterlily_4", "wait 8");
-			Has(p, Windows + "FinishPanel/Expert/Continue: [click]");
+			p.Has(Windows + "FinishPanel/Expert/Continue: [click]");
 		}
 
 		[Fact]
 		public void FiremanOpensTheFernAndAWorkerCollectsTheYellowStone()
 		{
-			using Play p = Level(30);
-			Has(p, Objects + "Obst_Fern01/fern: <fern>", Objects + "Obst_Fern01/PathBlocker: <fern_path_blocker>");
+			using Play p = Play.Level(30);
+			p.Has(Objects + "Obst_Fern01/fern: <fern>", Objects + "Obst_Fern01/PathBlocker: <fern_path_blocker>");
 			p.Do("click " + Objects + "collect_yellow_stone");
-			Has(p, Panels + "NoWay: <panel_no_way>");
+			p.Has(Panels + "NoWay: <panel_no_way>");
 			p.Do("wait 2", "click " + Objects + "Obst_Fern01", "wait 5");
 			Assert.DoesNotContain("PathBlocker", p.Look());
 			Assert.True(Host.Session.Find(Objects + "Obst_Fern01/fern").GetComponent<Animator>().GetBool("IsOpened"));
 			Assert.Equal(1, Player.I.achievements[(int)AchievementType.Sinker]);
 			p.Do("click " + Objects + "collect_yellow_stone", "wait 10");
-			Has(p, "Worker(Clone)/Resource: <res_stone>", Windows + "FinishPanel/Expert/Continue: [click]");
+			p.Has("Worker(Clone)/Resource: <res_stone>", Windows + "FinishPanel/Expert/Continue: [click]");
 			Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
 		}
 
 		[Fact]
 		public void WizardRemovesTheSleepyheadAndTheTrollAndAWorkerCollectsTheStick()
 		{
-			using Play p = Level(28);
+			using Play p = Play.Level(28);
 			Assert.Contains(Enumerable.Range(0, 15).Select(i => p.Do("wait 0.1", "look")), look => look.Contains(Objects + "Obst_Troll: <troll_yawn_left_"));
 			p.Do("click " + Objects + "collect_stick");
-			Has(p, Panels + "NoWay: <panel_no_way>");
+			p.Has(Panels + "NoWay: <panel_no_way>");
 			p.Do("wait 2", "click " + Objects + "Obst_Slepyhead", "wait 6", "click " + Objects + "collect_stick", "click " + Objects + "Obst_Troll", "wait 6");
-			Has(p, Objects + "Obst_Slepyhead/Pivot/Model: <sleepyhead>", "GUI/ResourcesPanel/Wood: \"2\"");
+			p.Has(Objects + "Obst_Slepyhead/Pivot/Model: <sleepyhead>", "GUI/ResourcesPanel/Wood: \"2\"");
 			Assert.Equal("sleepDead", Host.Session.Find(Objects + "Obst_Slepyhead/Pivot/Model").GetComponent<Animator>().CurrentState);
 			Assert.DoesNotContain("Obst_Troll", p.Look());
 			Assert.Equal(new[] { 1, 1, 0 }, TaskManager.I.taskHaveAmount.Take(3));
 			p.Do("click " + Objects + "Res_Gem", "wait 10");
-			Has(p, Windows + "FinishPanel/Expert/Continue: [click]");
+			p.Has(Windows + "FinishPanel/Expert/Continue: [click]");
 			Assert.DoesNotContain("Obst_Slepyhead", p.Look());
 		}
 	}

@@ -47,11 +47,46 @@ namespace Tests
 
 		public string Look() { return Do("look"); }
 
-		/// <summary>A new player named so, in normal mode, as a first run makes it.</summary>
-		public void NewPlayer(string name = "Ann")
+		/// <summary>A new player named so, in normal or relaxed mode, as a first run makes it.</summary>
+		public void NewPlayer(string name = "Ann", bool relaxed = false)
 		{
 			Do("type MainMenu/Windows/NewPlayerPanel/NameInput " + name, "click MainMenu/Windows/NewPlayerPanel/OK",
-				"click MainMenu/Windows/ModePanel/OK", "click MainMenu/Windows/SettingsPanel/OK");
+				relaxed ? "click MainMenu/Windows/ModePanel/Relaxed" : "", "click MainMenu/Windows/ModePanel/OK", "click MainMenu/Windows/SettingsPanel/OK");
+		}
+
+		/// <summary>
+		/// A new player who has seen the intro comic, with the levels up to this one open, in this
+		/// level from the map: with its clock running, or at its start panel. A seed set before the
+		/// level loads decides its random rolls (a chest outside level 12).
+		/// </summary>
+		public static Play Level(int level, bool relaxed = false, int seed = 0, bool tutorial = true, bool start = true)
+		{
+			Play p = new Play();
+			p.NewPlayer("Ann", relaxed);
+			Player.I.TutorialEnabled = tutorial;
+			Player.I.comicsShowed[0] = 1;
+			Player.I.MaxAvailableLevel = level;
+			p.Do("click MainMenu/BottomPanel/Play", "wait 5", level >= 14 ? "click MetaMap/Windows/DemoPanel/OK" : "");
+			if (seed != 0)
+				UnityEngine.Random.InitState(seed);
+			p.Do("click MetaMap/BottomPanel/Play", "wait 8");
+			if (start)
+				p.Do("click GUI/Windows/StartPanel/OK", "wait 2", "click GUI/Windows/StartMessage/OK");
+			return p;
+		}
+
+		/// <summary>The screen shows each of the lines, or none of them.</summary>
+		public void Has(params string[] lines)
+		{
+			string look = Look();
+			foreach (string line in lines)
+				Assert.Contains(line, look);
+		}
+		public void HasNot(params string[] lines)
+		{
+			string look = Look();
+			foreach (string line in lines)
+				Assert.DoesNotContain(line, look);
 		}
 
 		/// <summary>The profile as saved in player.dat, read by the game's own loader.</summary>

@@ -13,32 +13,13 @@ namespace Tests
 	{
 		const string Objects = "Game/Objects/";
 
-		/// <summary>A new player on level n, with the clock running.</summary>
-		static Play Level(int n)
-		{
-			Play p = new Play();
-			p.NewPlayer();
-			Player.I.comicsShowed[0] = 1;
-			Player.I.MaxAvailableLevel = n;
-			p.Do("click MainMenu/BottomPanel/Play", "wait 3", "click MetaMap/Windows/DemoPanel/OK", "click MetaMap/BottomPanel/Play", "wait 8",
-				"click GUI/Windows/StartPanel/OK", "wait 2", "click GUI/Windows/StartMessage/OK");
-			return p;
-		}
-
 		/// <summary>Clicks the objects one after another, then waits for the level to finish with three stars.</summary>
 		static void Restore(Play p, params string[] objects)
 		{
 			foreach (string obj in objects)
 				p.Do("click " + Objects + obj);
 			p.Do("wait 25");
-			Has(p, "GUI/Windows/FinishPanel/Star3: <star>");
-		}
-
-		static void Has(Play p, params string[] lines)
-		{
-			string look = p.Look();
-			foreach (string line in lines)
-				Assert.Contains(line, look);
+			p.Has("GUI/Windows/FinishPanel/Star3: <star>");
 		}
 
 		/// <summary>Where the worker is seen, frame by frame, while it walks for so many seconds.</summary>
@@ -61,14 +42,14 @@ namespace Tests
 		[Fact]
 		public void DeadAndMagicTreesComeBack()
 		{
-			using (Play p = Level(16))
+			using (Play p = Play.Level(16))
 			{
-				Has(p, Objects + "Obj_DeadTree: <garden_tress_burnen_1> [click]");
+				p.Has(Objects + "Obj_DeadTree: <garden_tress_burnen_1> [click]");
 				Restore(p, "Obj_DeadTree", "Obst_Pit02");
-				Has(p, Objects + "Obj_DeadTree: <garden_tress_2>", Objects + "Obj_DeadTree/Flowers: <garden_flowers>");
+				p.Has(Objects + "Obj_DeadTree: <garden_tress_2>", Objects + "Obj_DeadTree/Flowers: <garden_flowers>");
 				Assert.Equal(1, Player.I.achievements[(int)AchievementType.Gardener]);
 			}
-			using (Play p = Level(19))
+			using (Play p = Play.Level(19))
 			{
 				Assert.False(Object.FindObjectOfType<MagicTree>().m_Animator.isPlaying);
 				Restore(p, "Obj_MagicTree", "Obst_Swamp02");
@@ -79,62 +60,62 @@ namespace Tests
 		[Fact]
 		public void GardenTreeIsPlantedThenWateredByAFiremanFromTheWell()
 		{
-			using (Play p = Level(17))
+			using (Play p = Play.Level(17))
 			{
 				p.Do("click " + Objects + "Obj_GardenTree", "wait 6");
-				Has(p, Objects + "Obj_GardenTree: <garden_sprout> [click]", Objects + "Obj_GardenTree/Bed: <garden_bed>");
+				p.Has(Objects + "Obj_GardenTree: <garden_sprout> [click]", Objects + "Obj_GardenTree/Bed: <garden_bed>");
 				Assert.Equal(0, TaskManager.I.taskHaveAmount[0]);
 				p.Do("click " + Objects + "Obj_GardenTree", "wait 2");
-				Has(p, "Fireman(Clone)/Model: <fireman>", Objects + "Obj_WaterColumn/Bucket: <bucket>");
+				p.Has("Fireman(Clone)/Model: <fireman>", Objects + "Obj_WaterColumn/Bucket: <bucket>");
 				Restore(p);
-				Has(p, Objects + "Obj_GardenTree: <garden_tress_1>");
+				p.Has(Objects + "Obj_GardenTree: <garden_tress_1>");
 			}
-			using (Play p = Level(18))
+			using (Play p = Play.Level(18))
 			{
-				Has(p, Objects + "Obj_WaterColumn: <water_column_2_destroyed> [click]", Objects + "Obj_Stoneheadge: <stonehenge_part_1_broken> [click]");
+				p.Has(Objects + "Obj_WaterColumn: <water_column_2_destroyed> [click]", Objects + "Obj_Stoneheadge: <stonehenge_part_1_broken> [click]");
 				Restore(p, "Obj_WaterColumn", "Obj_Stoneheadge");
-				Has(p, Objects + "Obj_WaterColumn: <water_column_2>", Objects + "Obj_Stoneheadge: <stonehenge_part_1_norm>");
+				p.Has(Objects + "Obj_WaterColumn: <water_column_2>", Objects + "Obj_Stoneheadge: <stonehenge_part_1_norm>");
 			}
 		}
 
 		[Fact]
 		public void RestoredBeehiveTakesItsBeesOffTheWay()
 		{
-			using Play p = Level(20);
+			using Play p = Play.Level(20);
 			p.Do("click " + Objects + "Res_Food");
-			Has(p, "GUI/ActionPanels/Container/NoWay: <panel_no_way>", Objects + "Obst_Bees: <bees_1>");
+			p.Has("GUI/ActionPanels/Container/NoWay: <panel_no_way>", Objects + "Obst_Bees: <bees_1>");
 			p.Do("wait 2", "click " + Objects + "Obj_Behives", "wait 6");
 			Assert.DoesNotContain(Objects + "Obst_Bees", p.Look());
 			Restore(p, "Res_Food");
-			Has(p, Objects + "Obj_Behives: <beehive_1>", Objects + "Obj_Behives/Bees: <beehive_bees>", "GUI/ResourcesPanel/Food: \"5\"");
+			p.Has(Objects + "Obj_Behives: <beehive_1>", Objects + "Obj_Behives/Bees: <beehive_bees>", "GUI/ResourcesPanel/Food: \"5\"");
 		}
 
 		[Fact]
 		public void NetWharfAltarStatueAndCastleAreRebuilt()
 		{
-			using (Play p = Level(21))
+			using (Play p = Play.Level(21))
 			{
 				Restore(p, "Obj_FishNet", "Obj_Wharf");
-				Has(p, Objects + "Obj_FishNet: <fish_net>", Objects + "Obj_Wharf: <port>");
+				p.Has(Objects + "Obj_FishNet: <fish_net>", Objects + "Obj_Wharf: <port>");
 			}
-			using (Play p = Level(25))
+			using (Play p = Play.Level(25))
 			{
 				p.Do("click " + Objects + "Obj_Altar", "click " + Objects + "Obst_Bridge04", "wait 12");
-				Has(p, Objects + "Obj_Altar: <altar_normal>", Objects + "Obj_Altar/Res_Food: <res_food> [click]");
+				p.Has(Objects + "Obj_Altar: <altar_normal>", Objects + "Obj_Altar/Res_Food: <res_food> [click]");
 				Restore(p, "Obj_Altar/Res_Food");
 				Assert.Equal(1, Player.I.ResourcesHave.food);
 			}
-			using (Play p = Level(26))
+			using (Play p = Play.Level(26))
 			{
 				Restore(p, "Obj_Statue", "collect_casket");
-				Has(p, Objects + "Obj_Statue: <statue>", Objects + "Obj_Statue/Signal: <statue_light>");
+				p.Has(Objects + "Obj_Statue: <statue>", Objects + "Obj_Statue/Signal: <statue_light>");
 			}
-			using (Play p = Level(29))
+			using (Play p = Play.Level(29))
 			{
-				Has(p, "GUI/BottomPanel/Tasks/Task1/Text: \"^c620FRestore the castle^c00DF (1)\"");
+				p.Has("GUI/BottomPanel/Tasks/Task1/Text: \"^c620FRestore the castle^c00DF (1)\"");
 				Assert.DoesNotContain(Objects + "Obj_Castle: <castle>", p.Look());
 				Restore(p, "Obj_Castle", "collect_chest");
-				Has(p, Objects + "Obj_Castle: <castle>");
+				p.Has(Objects + "Obj_Castle: <castle>");
 			}
 		}
 
@@ -142,7 +123,7 @@ namespace Tests
 		static int Carried(Play p, string pair, string resource)
 		{
 			p.Do("click " + Objects + resource);
-			Has(p, "GUI/ActionPanels/Container/NoWay: <panel_no_way>");
+			p.Has("GUI/ActionPanels/Container/NoWay: <panel_no_way>");
 			p.Do("wait 2", "click " + Objects + pair, "wait 8", "click " + Objects + resource);
 			int hidden;
 			List<float> xs = Walk(p, 7f, out hidden);
@@ -155,17 +136,17 @@ namespace Tests
 		[Fact]
 		public void PortalPairAndCablewayCarryUnits()
 		{
-			using (Play p = Level(24))
+			using (Play p = Play.Level(24))
 			{
-				Has(p, Objects + "Obj_Portal: <portal_blue_disabled> [click]", Objects + "Obj_Portal_3: <portal_blue_disabled> [click]");
+				p.Has(Objects + "Obj_Portal: <portal_blue_disabled> [click]", Objects + "Obj_Portal_3: <portal_blue_disabled> [click]");
 				Assert.Equal(0, Carried(p, "Obj_Portal", "Res_Food"));
-				Has(p, Objects + "Obj_Portal: <portal_blue>", Objects + "Obj_Portal_3: <portal_blue>");
+				p.Has(Objects + "Obj_Portal: <portal_blue>", Objects + "Obj_Portal_3: <portal_blue>");
 			}
-			using (Play p = Level(27))
+			using (Play p = Play.Level(27))
 			{
-				Has(p, Objects + "Obj_Cableway: <station_destroy_1> [click]", Objects + "Obj_Cableway_3: <station_destroy_2> [click]");
+				p.Has(Objects + "Obj_Cableway: <station_destroy_1> [click]", Objects + "Obj_Cableway_3: <station_destroy_2> [click]");
 				Assert.NotEqual(0, Carried(p, "Obj_Cableway", "Res_Stone"));
-				Has(p, Objects + "Obj_Cableway: <station_1>", Objects + "Obj_Cableway/Cabin: <cable_railway>", Objects + "Obj_Cableway_3: <station_2>");
+				p.Has(Objects + "Obj_Cableway: <station_1>", Objects + "Obj_Cableway/Cabin: <cable_railway>", Objects + "Obj_Cableway_3: <station_2>");
 			}
 		}
 	}

@@ -10,24 +10,6 @@ namespace Tests
 	{
 		const string Objects = "Game/Objects/", Finish = "GUI/Windows/FinishPanel/Expert/Continue: [click]";
 
-		/// <summary>
-		/// A new player in the level, with the clock started (which launches its tutorial). A chest stays
-		/// on the level or not by a roll: the seed given makes the roll keep it.
-		/// </summary>
-		static Play Level(int level, bool relaxed = false, int seed = 0)
-		{
-			Play p = new Play();
-			p.Do("type MainMenu/Windows/NewPlayerPanel/NameInput Ann", "click MainMenu/Windows/NewPlayerPanel/OK",
-				relaxed ? "click MainMenu/Windows/ModePanel/Relaxed" : "", "click MainMenu/Windows/ModePanel/OK", "click MainMenu/Windows/SettingsPanel/OK");
-			Player.I.comicsShowed[0] = 1;
-			Player.I.MaxAvailableLevel = level;
-			p.Do("click MainMenu/BottomPanel/Play", "wait 5");
-			if (seed != 0)
-				Random.InitState(seed);
-			p.Do("click MetaMap/BottomPanel/Play", "wait 8", "click GUI/Windows/StartPanel/OK", "wait 2", "click GUI/Windows/StartMessage/OK");
-			return p;
-		}
-
 		/// <summary>Clicks the tutorial's buttons (paths under it) and waits as given; then the tutorial is over.</summary>
 		static void Steps(Play p, string tutorial, params string[] steps)
 		{
@@ -43,7 +25,7 @@ namespace Tests
 		[Fact]
 		public void Level1GatherRepairTheFarmAndClearTheWay()
 		{
-			using Play p = Level(1);
+			using Play p = Play.Level(1);
 			Assert.True(Blocked);
 			Steps(p, "Tutorial01", "Step1/Food", "Step1/Wood", "wait 12", "Step2/Farm", "Step3/OK",
 				"click " + Objects + "Res_Food", "wait 10", "click " + Objects + "Res_Food", "Step4/Obstacle", "wait 10", "Step5/Food", "wait 12");
@@ -53,7 +35,7 @@ namespace Tests
 		[Fact]
 		public void Level2BuildTakeTheProductUpgrade()
 		{
-			using Play p = Level(2);
+			using Play p = Play.Level(2);
 			Steps(p, "Tutorial02", "Step1/Food", "Step1/Stone", "wait 6", "Step2/BuildingPlace", "wait 15", "Step3/Stone", "wait 15",
 				"Step4/Product", "wait 5", "Step5/House", "wait 12", "Step6/OK", "wait 5");
 			Assert.Contains(Finish, p.Look());
@@ -63,7 +45,7 @@ namespace Tests
 		[Fact]
 		public void Level3TimerAndGoals()
 		{
-			using (Play p = Level(3))
+			using (Play p = Play.Level(3))
 			{
 				Assert.Contains("Tutorial03(Clone)/Step1/Panel/Text: \"The clock runs", p.Look());
 				Assert.True(Paused);
@@ -71,14 +53,14 @@ namespace Tests
 				Assert.False(Paused);
 				Assert.False(Blocked);
 			}
-			using (Play p = Level(3, true))
+			using (Play p = Play.Level(3, true))
 				Steps(p, "Tutorial03", "Step2/OK");
 		}
 
 		[Fact]
 		public void Level4QueueAndDequeue()
 		{
-			using Play p = Level(4);
+			using Play p = Play.Level(4);
 			Assert.Equal(0f, GameObject.Find("Step1").transform.position.x);
 			p.Do("click Game/Tutorials/Tutorial04(Clone)/Step1/OK", "click Game/Tutorials/Tutorial04(Clone)/Step2/Food", "wait 1");
 			Assert.Equal(0f, AppTimer.I.gameTimeScale);
@@ -94,7 +76,7 @@ namespace Tests
 		[Fact]
 		public void Level7SpeedBoost()
 		{
-			using Play p = Level(7);
+			using Play p = Play.Level(7);
 			Steps(p, "Tutorial07", "Step1/Wood", "Step2/Boost", "Step3/OK");
 			Assert.Equal(2f, BoostsManager.I.MovementSpeedCoeff);
 			Assert.Equal(1, Player.I.achievements[(int)AchievementType.Pupil]);
@@ -103,7 +85,7 @@ namespace Tests
 		[Fact]
 		public void Level9QueueThreeTakeOneOff()
 		{
-			using Play p = Level(9);
+			using Play p = Play.Level(9);
 			Steps(p, "Tutorial09", "Step1/Food", "Step1/Wood", "Step1/Stone", "Step2/Stone", "Step3/OK");
 			Assert.DoesNotContain(Objects + "Res_Stone/Checkmark(Clone)", p.Look());
 			p.Do("click " + Objects + "Res_Stone", "wait 25");
@@ -113,7 +95,7 @@ namespace Tests
 		[Fact]
 		public void Level10HallTrade()
 		{
-			using Play p = Level(10);
+			using Play p = Play.Level(10);
 			p.Do("click Game/Tutorials/Tutorial10(Clone)/Step1/OK", "click Game/Tutorials/Tutorial10(Clone)/Step2/Hall");
 			Assert.False(Blocked);
 			Steps(p, "Tutorial10", "wait 10", "Step3/OK", "wait 5");
@@ -123,7 +105,7 @@ namespace Tests
 		[Fact]
 		public void Level12GremlinDrivenOff()
 		{
-			using Play p = Level(12);
+			using Play p = Play.Level(12);
 			p.Do("click Game/Tutorials/Tutorial12(Clone)/Step1/OK", "wait 5");
 			Assert.Contains("Gremlin(Clone)/Arrow: <tutorial_arrow>", p.Look());
 			p.Do("wait 2", "click Game/Tutorials/Tutorial12(Clone)/Step2/Tip");
@@ -135,14 +117,14 @@ namespace Tests
 		[Fact]
 		public void ChestTutorialsOnLevels13And46()
 		{
-			using (Play p = Level(13, false, 2))
+			using (Play p = Play.Level(13, false, 2))
 			{
 				p.Do("click Game/Tutorials/Tutorial13(Clone)/Step1/OK", "wait 32");
 				Assert.Contains("Chest(Clone)/Arrow: <tutorial_arrow>", p.Look());
 				Steps(p, "Tutorial13", "Step2/Tip", "Step3/OK", "click Chest(Clone)/Body", "click Chest(Clone)/Body", "wait 3", "Step4/OK");
 				Assert.Equal(3, Player.I.ResourcesHave.gem);
 			}
-			using (Play p = Level(46, false, 2))
+			using (Play p = Play.Level(46, false, 2))
 			{
 				Assert.False(Blocked);
 				p.Do("wait 11");
@@ -155,7 +137,7 @@ namespace Tests
 		[Fact]
 		public void TutorialButtonTurnsTutorialsOffAndOn()
 		{
-			using Play p = Level(3);
+			using Play p = Play.Level(3);
 			p.Do("click GUI/BottomPanel/Tutorial", "wait 1");
 			Assert.Contains("GUI/Windows/ConfirmPanel/Title: \"Disable tutorial\"", p.Look());
 			p.Do("click GUI/Windows/ConfirmPanel/Yes", "wait 1");
