@@ -122,7 +122,7 @@ namespace UnityEngine
 					if (r is IEnumerator e && Runs(mb))
 						StartCoroutine(mb, e, "Start");
 				}
-			foreach (MonoBehaviour mb in Running())
+			foreach (MonoBehaviour mb in behaviours)
 				if (mb.started && Runs(mb))
 					Call(mb, "Update", null);
 			foreach (GameObject go in objects.ToArray())
@@ -132,7 +132,7 @@ namespace UnityEngine
 							Guard(c.EngineTick);
 			RunInvokes();
 			StepCoroutines(false);
-			foreach (MonoBehaviour mb in Running())
+			foreach (MonoBehaviour mb in behaviours)
 				if (mb.started && Runs(mb))
 					Call(mb, "LateUpdate", null);
 			Triggers();
