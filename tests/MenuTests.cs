@@ -85,10 +85,14 @@ namespace Tests
 					"click " + Windows + "SettingsPanel/Decline");
 				Assert.Equal(20, p.Saved().soundVolume);
 				Assert.False(Player.I.IsMuteMusic);
+				p.Do("click MainMenu/BottomPanel/Settings", "click " + Windows + "SettingsPanel/Fullscreen", "click " + Windows + "SettingsPanel/OK");
+				Assert.True(p.Saved().fullscreen);
 				p.Do("click MainMenu/BottomPanel/Settings", "click " + Windows + "SettingsPanel/Credits");
 				Assert.Contains(Windows + "CreditsPanel/OK: [click]", p.Look());
 				p.Do("click " + Windows + "CreditsPanel/OK", "click " + Windows + "SettingsPanel/Mode");
 				Assert.Contains(Windows + "ModePanel/Relaxed/on: <toggle_on>", p.Look());
+				p.Do("click " + Windows + "ModePanel/Normal", "click " + Windows + "ModePanel/OK");
+				Assert.Equal(0, Player.I.CurrentMode);
 			}
 		}
 
@@ -104,6 +108,10 @@ namespace Tests
 				Assert.Contains("AchievementDescription/panel/title: \"" + LocalizationManager.GetLocalizedString("achievements_txt_goal01_name") + "\"", p.Look());
 				p.Do("release " + Windows + "AchievementsPanel/Trophy1");
 				Assert.DoesNotContain("AchievementDescription/panel/title", p.Look());
+				p.Do("click " + Windows + "AchievementsPanel/OK");
+				Player.I.achievements[0] = 1;
+				p.Do("click MainMenu/BottomPanel/Trophies");
+				Assert.Contains(Windows + "AchievementsPanel/Trophy1/icon: <sinker>", p.Look());
 			}
 		}
 

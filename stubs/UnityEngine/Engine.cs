@@ -199,15 +199,21 @@ namespace UnityEngine
 				WakeOne(b);
 		}
 
-		static void Wake(GameObject go)
+		// activated: the object was just turned on, so behaviours that woke before are enabled again.
+		static void Wake(GameObject go, bool activated = false)
 		{
 			if (go.destroyed || go.isAsset || !go.activeInHierarchy)
 				return;
 			foreach (Component c in go.components.ToArray())
-				if (c is Behaviour b && !b.awoken && !b.destroyed)
-					WakeOne(b);
+				if (c is Behaviour b && !b.destroyed)
+				{
+					if (!b.awoken)
+						WakeOne(b);
+					else if (activated && b.enabled && b is MonoBehaviour mb)
+						Call(mb, "OnEnable", null);
+				}
 			foreach (Transform child in go.transform.ChildList.ToArray())
-				Wake(child.gameObject);
+				Wake(child.gameObject, activated);
 		}
 
 		static void WakeOne(Behaviour b)
@@ -226,7 +232,7 @@ namespace UnityEngine
 			if (building > 0 || go.isAsset)
 				return;
 			if (nowActive)
-				Wake(go);
+				Wake(go, true);
 			else
 				Disable(go);
 		}
