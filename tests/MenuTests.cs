@@ -58,6 +58,7 @@ namespace Tests
 				p.Do("click " + Windows + "PlayersPanel/Delete");
 				Assert.Contains("Delete player Ann?", p.Look());
 				p.Do("click " + Windows + "ConfirmPanel/Yes", "click " + Windows + "PlayersPanel/OK");
+				p.HasNot(Windows + "ConfirmPanel/");
 				GameData saved = p.Saved();
 				Assert.Equal(new[] { "Bob" }, saved.ids.Keys.ToArray());
 				Assert.Equal("Bob", saved.selectedId);
