@@ -2,7 +2,8 @@
 // carries out the player's commands between frames:
 //   look                 what the screen shows: each active object with text, a sprite or a
 //                        clickable item, by its path of names from the scene root
-//   click PATH           a click on the item (down, up, click), the pointer over it
+//   click PATH           a click on the item (down, up, click), the pointer over it; when another
+//                        collider lies in front of it there, it says which and nothing happens
 //   press PATH           the button held down; release PATH lets it go
 //   hover PATH           the pointer moves onto the item (off the one it was on)
 //   type PATH TEXT       text typed into a text input
@@ -67,7 +68,12 @@ namespace Host
 					tk2dUIItem item = Item(arg);
 					if (item == null)
 						break;
-					Input.mousePosition = UnityEngine.Camera.main.WorldToScreenPoint(item.transform.position);
+					Collider front = PointAt(item.GetComponent<Collider>());
+					if (front != item.GetComponent<Collider>())
+					{
+						Console.WriteLine(arg + " is covered by " + Engine.PathOf(front.gameObject));
+						break;
+					}
 					if (parts[0] == "click")
 						item.SimulateClick();
 					else if (parts[0] == "press")
@@ -121,9 +127,37 @@ namespace Host
 			if (go == null)
 				return null;
 			tk2dUIItem item = go.GetComponent<tk2dUIItem>();
-			if (item == null || !item.enabled)
+			if (!Clickable(item))
 				Console.WriteLine("nothing to click at " + path);
-			return item != null && item.enabled ? item : null;
+			return Clickable(item) ? item : null;
+		}
+
+		/// <summary>
+		/// Puts the pointer on the collider where nothing lies in front of it: its centre, or else a point
+		/// towards one of its sides or corners. Returns the collider the pointer reaches there; when the
+		/// collider is covered at each point, the one in front of its centre.
+		/// </summary>
+		static Collider PointAt(Collider own)
+		{
+			float[] towards = { 0f, -0.6f, 0.6f };
+			Collider front = null;
+			for (int i = 8; i >= 0 && front != own; i--)
+			{
+				Vector3 at = own.bounds.center + Vector3.Scale(own.bounds.extents, new Vector3(towards[(8 - i) % 3], towards[(8 - i) / 3], 0f));
+				Input.mousePosition = UnityEngine.Camera.main.WorldToScreenPoint(at);
+				Collider reached = tk2dUIManager.ColliderAt(Input.mousePosition, own);
+				if (i == 8 || reached == own)
+					front = reached;
+			}
+			if (front != own)
+				Input.mousePosition = UnityEngine.Camera.main.WorldToScreenPoint(own.bounds.center);
+			return front;
+		}
+
+		/// <summary>An enabled item with an enabled collider, which a pointer can reach.</summary>
+		static bool Clickable(tk2dUIItem item)
+		{
+			return item != null && item.enabled && item.GetComponent<Collider>() != null && item.GetComponent<Collider>().enabled;
 		}
 
 		void Look()
@@ -145,12 +179,11 @@ namespace Host
 				line.Append(" \"" + text.text.Replace("\n", "\\n") + "\"");
 			tk2dBaseSprite sprite = go.GetComponent<tk2dBaseSprite>();
 			Renderer renderer = go.GetComponent<Renderer>();
-			if (sprite != null && sprite.CurrentSprite != null && (renderer == null || renderer.enabled))
+			if (sprite != null && sprite.CurrentSprite != null && sprite.color.a > 0f && (renderer == null || renderer.enabled))
 				line.Append(" <" + sprite.CurrentSprite.name + ">");
 			if (sprite == null && renderer != null && renderer.enabled && renderer.sharedMaterial != null && renderer.sharedMaterial.mainTexture != null)
 				line.Append(" [image " + renderer.sharedMaterial.mainTexture.width + "x" + renderer.sharedMaterial.mainTexture.height + "]");
-			tk2dUIItem item = go.GetComponent<tk2dUIItem>();
-			if (item != null && item.enabled)
+			if (Clickable(go.GetComponent<tk2dUIItem>()))
 				line.Append(" [click]");
 			if (line.Length > 0)
 				Console.WriteLine(path + ":" + line);

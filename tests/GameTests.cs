@@ -163,6 +163,7 @@ namespace Tests
 			Assert.DoesNotContain("GUI/BottomPanel/Tutorial", p.Look());
 			p.Do("click GUI/BottomPanel/Pause", "wait 1");
 			Assert.Equal(0f, AppTimer.I.gameTimeScale);
+			Assert.Contains(Objects + "Obst_Stone01 is covered by " + Windows, p.Do("click " + Objects + "Obst_Stone01"));
 			p.Do("click " + Windows + "PausePanel/Settings", "wait 1");
 			p.Has(Windows + "SettingsPanel/OK: [click]");
 			p.Do("click " + Windows + "SettingsPanel/OK", "wait 1", "click " + Windows + "PausePanel/Continue", "wait 1");
@@ -171,9 +172,10 @@ namespace Tests
 			p.Has(Windows + "ConfirmPanel/Body: \"Restart this level?\"");
 			p.Do("click " + Windows + "ConfirmPanel/Yes", "wait 5");
 			p.Has(Objects + "Obst_Stone01: <obst_stone01> [click]", Windows + "StartPanel/OK: [click]");
+			p.Do("click " + Windows + "StartPanel/OK", "wait 2", "click " + Windows + "StartMessage/OK");
 			p.Do("click GUI/BottomPanel/Pause", "wait 1", "click " + Windows + "PausePanel/Map", "wait 1", "click " + Windows + "ConfirmPanel/Yes", "wait 6");
 			p.Has("MetaMap/BottomPanel/Play: [click]");
-			p.Do("click MetaMap/BottomPanel/Play", "wait 8", "click GUI/BottomPanel/Pause", "wait 1", "click " + Windows + "PausePanel/Menu", "wait 1",
+			p.Do("click MetaMap/BottomPanel/Play", "wait 8", "click " + Windows + "StartPanel/OK", "wait 2", "click GUI/BottomPanel/Pause", "wait 1", "click " + Windows + "PausePanel/Menu", "wait 1",
 				"click " + Windows + "ConfirmPanel/Yes", "wait 6");
 			p.Has("MainMenu/WelcomeLabel: \"Welcome, Ann\"");
 		}

@@ -22,6 +22,7 @@ namespace Tests
 				string screen = p.Look();
 				Assert.Contains(Windows + "NewPlayerPanel/OK: [click]", screen);
 				Assert.DoesNotContain(Windows + "NewPlayerPanel/Cancel: [click]", screen);
+				Assert.Contains("MainMenu/BottomPanel/Play is covered by " + Windows + "WindowShadow", p.Do("click MainMenu/BottomPanel/Play"));
 				Assert.Contains("MainMenu/Logo: [image 64x32]", screen);
 				Assert.Contains("MainMenu/Copyright: \"" + ProjectSettings.I.copyright + "\"", screen);
 				Assert.Contains("MainMenu/GameName: \"" + LocalizationManager.GetLocalizedString("title_txt_game_name") + "\"", screen);
@@ -156,6 +157,7 @@ namespace Tests
 			{
 				using (Play p = new Play())
 				{
+					p.NewPlayer();
 					Assert.Contains("MainMenu/PublisherButton: [image 64x32] [click]", p.Look());
 					p.Do("hover MainMenu/PublisherButton");
 					Assert.Contains("MainMenu/PublisherButton: [image 80x32] [click]", p.Look());

@@ -36,6 +36,7 @@ namespace Tests
 			p.Has(Panels + "NoWay: <panel_no_way>");
 			p.Do("wait 2", "click " + Objects + "Obst_Bridge01", "wait 8", "click " + Objects + "Obst_Bridge02", "wait 10");
 			p.Has(Objects + "Obst_Bridge01: <obst_bridge01_left>", Objects + "Obst_Bridge02: <obst_bridge02_right>", "GUI/ResourcesPanel/Wood: \"0\"");
+			Assert.Contains("nothing to click at " + Objects + "Obst_Bridge01", p.Do("click " + Objects + "Obst_Bridge01"));
 			Assert.Equal(2, TaskManager.I.taskHaveAmount[0]);
 			p.Do("click " + Objects + "Res_Food", "wait 10");
 			p.Has(Windows + "FinishPanel/Expert/Continue: [click]");

@@ -106,6 +106,7 @@ namespace Tests
 		{
 			using (Play p = new Play())
 			{
+				p.NewPlayer();
 				const string extras = "MainMenu/BottomPanel/Extras";
 				Assert.Contains(extras + "/hover: <btn_extras_hover>", p.Do("hover " + extras, "look"));
 				Assert.Contains(extras + "/pressed: <btn_extras_pressed>", p.Do("press " + extras, "look"));

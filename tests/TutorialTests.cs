@@ -27,6 +27,7 @@ namespace Tests
 		{
 			using Play p = Play.Level(1);
 			Assert.True(Blocked);
+			Assert.Contains(Objects + "Obj_House01 is covered by GUI/UIBlocker", p.Do("click " + Objects + "Obj_House01"));
 			Steps(p, "Tutorial01", "Step1/Food", "Step1/Wood", "wait 12", "Step2/Farm", "Step3/OK",
 				"click " + Objects + "Res_Food", "wait 10", "click " + Objects + "Res_Food", "Step4/Obstacle", "wait 10", "Step5/Food", "wait 12");
 			Assert.Contains(Finish, p.Look());
@@ -37,7 +38,7 @@ namespace Tests
 		{
 			using Play p = Play.Level(2);
 			Steps(p, "Tutorial02", "Step1/Food", "Step1/Stone", "wait 6", "Step2/BuildingPlace", "wait 15", "Step3/Stone", "wait 15",
-				"Step4/Product", "wait 5", "Step5/House", "wait 12", "Step6/OK", "wait 5");
+				"Step4/Product", "wait 5", "Step5/House", "wait 12", "Step6/OK", "click " + Objects + "Res_Food", "wait 10");
 			Assert.Contains(Finish, p.Look());
 			Assert.Equal(2, Player.I.ResourcesHave.worker);
 		}
@@ -98,7 +99,7 @@ namespace Tests
 			using Play p = Play.Level(10);
 			p.Do("click Game/Tutorials/Tutorial10(Clone)/Step1/OK", "click Game/Tutorials/Tutorial10(Clone)/Step2/Hall");
 			Assert.False(Blocked);
-			Steps(p, "Tutorial10", "wait 10", "Step3/OK", "wait 5");
+			Steps(p, "Tutorial10", "wait 10", "Step3/OK", "click " + Objects + "Res_Food", "wait 8");
 			Assert.Contains(Finish, p.Look());
 		}
 

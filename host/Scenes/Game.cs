@@ -35,7 +35,9 @@ namespace Host
 			Effects(Kit.Obj("Effects", root.transform));
 			Kit.Add<ObjectsHighlighter>(Kit.Obj("Highlighter", root.transform), "highlightingAtlas", Kit.Atlas("highlights"));
 			Kit.Add<TutorialsManager>(Kit.Obj("Tutorials", root.transform), "implementationsPrefabsDescriptions", TutorialPrefabs());
+			// The GUI and the tutorials lie in front of the UI blocker, and the blocker in front of the map.
 			GameObject gui = Kit.Obj("GUI");
+			gui.transform.position = new Vector3(0f, 0f, -10f);
 			GameAchievementPanel trophy = GameGUI(gui);
 			Kit.Add<AchievementManager>(Kit.Obj("Achievements", root.transform), "panel", trophy);
 			Kit.Obj("Level", root.transform).AddComponent<LevelDataManager>();
@@ -144,6 +146,8 @@ namespace Host
 			tk2dSprite shadowScene = Kit.Sprite(gui.transform, "ShadowScene", "shadow");
 			shadowScene.gameObject.SetActive(false);
 			GameObject blocker = Kit.Obj("UIBlocker", gui.transform, 0f, 0f, false);
+			blocker.transform.localPosition = new Vector3(0f, 0f, 5f);
+			Kit.Cover(blocker);
 
 			GameObject bottom = Kit.Obj("BottomPanel", gui.transform, 0f, -450f);
 			tk2dSpriteButton pause = Kit.Button(bottom.transform, "Pause", manager, "OpenPausePanel", null, 800f);

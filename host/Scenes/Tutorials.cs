@@ -21,6 +21,7 @@ namespace Host
 
 		static TutorialsManager.ImplementationPrefabDescription Tutorial(int level, TutorialImplementation prefab)
 		{
+			prefab.transform.position = new Vector3(0f, 0f, -10f);
 			return new TutorialsManager.ImplementationPrefabDescription { targetLevel = level, targetPrefab = prefab.gameObject };
 		}
 

@@ -3,7 +3,8 @@
 // input through the public Simulate* methods (click, press, release, hover, slide, type). Items
 // raise their events and send their configured messages to their target; a handler that takes a
 // parameter receives the item (or the toggle button, scrollbar, text input). Disabled items, items
-// on inactive objects and all items while the UI manager is disabled ignore input.
+// on inactive objects and all items while the UI manager is disabled ignore input. ColliderAt tells
+// which collider a pointer reaches, the front-most one under it.
 // Written from the game's callers and 2D Toolkit's documented behaviour.
 using System;
 using UnityEngine;
@@ -53,6 +54,23 @@ public class tk2dUIManager : MonoBehaviour
 	{
 		if (instance == null)
 			instance = this;
+	}
+
+	/// <summary>
+	/// What a pointer at the screen point is over, as the camera's ray finds it: the front-most active,
+	/// enabled collider, triggers aside (of colliders at one depth, `own` when it is one); null when none.
+	/// </summary>
+	public static Collider ColliderAt(Vector3 screenPoint, Collider own = null)
+	{
+		Collider front = null;
+		float nearest = float.PositiveInfinity;
+		foreach (RaycastHit hit in Physics.RaycastAll(Camera.main.ScreenPointToRay(screenPoint)))
+			if (!hit.collider.isTrigger && (hit.distance < nearest || (hit.distance == nearest && hit.collider == own)))
+			{
+				front = hit.collider;
+				nearest = hit.distance;
+			}
+		return front;
 	}
 
 	internal static bool Accepts(Behaviour b)
