@@ -141,6 +141,13 @@ namespace Tests
 				filled.fillDirection = tk2dFilledSprite.FillDirection.Vertical;
 				filled.ForceBuild();
 				Assert.Equal(new[] { -50f, -50f, -25f, -25f }, Array.ConvertAll(mesh.vertices, v => v.y));
+
+				tk2dSpriteCollectionData pair = Kit.Prefab("Pair").AddComponent<tk2dSpriteCollectionData>();
+				pair.GetSpriteIdByName("bar");
+				Assert.Equal(2, pair.Count);
+				Engine.Build(() => filled = Kit.Add<tk2dFilledSprite>(Kit.Obj("BadId"), "collection", pair, "_spriteId", 7));
+				Assert.Equal(0, filled.spriteId);
+				Assert.Equal(4, filled.GetComponent<MeshFilter>().mesh.vertices.Length);
 			}
 		}
 

@@ -403,8 +403,6 @@ public abstract class tk2dBaseSprite : MonoBehaviour
 	protected void Awake()
 	{
 		EnsureRenderer();
-		if (collectionInst != null)
-			Build();
 	}
 
 	void FitBox(BoxCollider box)
@@ -438,6 +436,13 @@ public abstract class tk2dBaseSprite : MonoBehaviour
 public class tk2dSprite : tk2dBaseSprite
 {
 	[NonSerialized] Mesh mesh;
+
+	new void Awake()
+	{
+		base.Awake();
+		if (collectionInst != null)
+			Build();
+	}
 
 	public override void Build()
 	{
