@@ -94,6 +94,12 @@ namespace Tests
 				p.Has(Objects + "Obj_HumoristHouse02/Unit2: <ico_head_humorist>");
 				p.HasNot(Objects + "Obj_Quarry01/ActiveHumoristIcon");
 			}
+			using (Play p = Play.Level(43))
+			{
+				p.Has(Objects + "Obj_Mill02/HumoristIcon: <ico_head_humorist>");
+				p.Do("click " + Objects + "Obj_Mill02", "wait 3");
+				p.Has(Objects + "Obj_Mill02/ActiveHumoristIcon: <ico_humorist_active>", "WorkPanel(Clone)/Timer: \"00:39\"");
+			}
 			using (Play p = Play.Level(34))
 			{
 				p.Do("click " + Objects + "Res_Food");

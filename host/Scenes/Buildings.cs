@@ -9,6 +9,7 @@ namespace Host
 	{
 		static void BuildingPrefabs(ObjectsManager objects)
 		{
+			objects.prefabs_mills = ProductionBuildings("Mill", "mill", ResourceType.Res_Food);
 			objects.prefabs_sawmills = ProductionBuildings("Sawmill", "sawmill", ResourceType.Res_Wood);
 			objects.prefabs_quarries = ProductionBuildings("Quarry", "quarry", ResourceType.Res_Stone);
 			objects.prefabs_mines = ProductionBuildings("Mine", "mine", ResourceType.Res_Gem);

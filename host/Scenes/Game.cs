@@ -47,7 +47,6 @@ namespace Host
 			go.AddComponent<MapObjectNames>();
 			objects.prefab_worker = WorkerPrefab();
 			objects.prefabs_houses = new List<GameObject>();
-			objects.prefabs_mills = new List<GameObject>();
 			for (int level = 1; level <= 3; level++)
 			{
 				House house = GameKit.MapObject<House>("House0" + level, "house0" + level, 3);
@@ -57,9 +56,6 @@ namespace Host
 				Kit.Add<UpgradeableBuilding>(house.gameObject, "upgradeableIcon", Kit.Sprite(house.transform, "UpgradeIcon", "", 50f, 50f, "objects"));
 				house.gameObject.AddComponent<HighlightingObject>();
 				objects.prefabs_houses.Add(house.gameObject);
-				ProductionBuilding mill = GameKit.MapObject<ProductionBuilding>("Mill0" + level, "mill0" + level, 2);
-				mill.product_type = ResourceType.Res_Food;
-				objects.prefabs_mills.Add(mill.gameObject);
 			}
 			objects.prefab_obstacle = GameKit.MapObject<Obstacle>("Obstacle", "", 2).gameObject;
 			BuildingArea area = GameKit.MapObject<BuildingArea>("BuildingArea", "building_place01", 2);
