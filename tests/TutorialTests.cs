@@ -1,5 +1,6 @@
 // The tutorials (J41), each played through its steps on its level, and the tutorial on/off button
 // (J38): a new player enters the level from the map and clicks what each step shows.
+using Host;
 using TimeManagerEngine;
 using UnityEngine;
 using Xunit;
@@ -49,7 +50,10 @@ namespace Tests
 			{
 				Assert.Contains("Tutorial03(Clone)/Step1/Panel/Text: \"The clock runs", p.Look());
 				Assert.True(Paused);
-				Steps(p, "Tutorial03", "Step1/OK", "Step2/OK");
+				// The next step waits for the camera's zoom-out (0.27 s).
+				Session.Find("Game/Tutorials/Tutorial03(Clone)/Step1/OK").GetComponent<tk2dUIItem>().SimulateClick();
+				Assert.Contains("Tutorial03(Clone)/Step1/Panel/Text", p.Do("wait 0.2", "look"));
+				Steps(p, "Tutorial03", "wait 0.1", "Step2/OK");
 				Assert.False(Paused);
 				Assert.False(Blocked);
 			}

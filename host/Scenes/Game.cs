@@ -14,7 +14,7 @@ namespace Host
 	{
 		static void Game()
 		{
-			Camera();
+			Camera().AddComponent<braneLio.PinchToZoomCamera2DTK>();
 			GameObject root = Kit.Obj("Game");
 			// Start runs in creation order: the config is loaded before the level, and the GUI's
 			// panels listen to the tasks before the level loads them.

@@ -25,12 +25,13 @@ namespace Host
 			Engine.RegisterScene("ExtrasMusic", ExtrasMusic);
 		}
 
-		static void Camera()
+		static GameObject Camera()
 		{
 			GameObject go = Kit.Obj("Camera");
 			go.tag = "MainCamera";
 			go.AddComponent<Camera>();
 			go.AddComponent<tk2dCamera>();
+			return go;
 		}
 
 		static void Globals()
