@@ -1,7 +1,8 @@
 // One run of the game as a player sees it: registers the scene builders, opens MainMenu and
 // carries out the player's commands between frames:
 //   look                 what the screen shows: each active object with text, a sprite or a
-//                        clickable item, by its path of names from the scene root
+//                        clickable item, by its path of names from the scene root; then what
+//                        is heard: each playing sound or music with its volume
 //   click PATH           a click on the item (down, up, click), the pointer over it; when another
 //                        collider lies in front of it there, it says which and nothing happens
 //   press PATH           the button held down; release PATH lets it go
@@ -167,6 +168,12 @@ namespace Host
 				if (go.transform.parent == null)
 					Look(go, go.name);
 			}
+			StringBuilder heard = new StringBuilder();
+			foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
+				if (source.isPlaying)
+					heard.Append((heard.Length > 0 ? ", " : "") + source.clip.name + " " + (source.mute ? "muted" : source.volume.ToString("0.##", CultureInfo.InvariantCulture)));
+			if (heard.Length > 0)
+				Console.WriteLine("heard: " + heard);
 		}
 
 		static void Look(GameObject go, string path)

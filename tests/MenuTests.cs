@@ -122,11 +122,9 @@ namespace Tests
 		{
 			using (Play p = new Play())
 			{
-				Assert.Equal("music_main_menu", MusicSource().clip.name);
-				Assert.Equal(0.5f, MusicSource().volume, 3);
+				p.Has("heard: music_main_menu 0.5");
 				p.NewPlayer();
-				p.Do("click MainMenu/BottomPanel/Settings");
-				Assert.Contains(AudioManager.I.GetComponents<AudioSource>(), s => s.isPlaying && s.clip.name == "sound_btn_click");
+				Assert.Contains(", sound_btn_click 0.5", p.Do("click MainMenu/BottomPanel/Settings", "look"));
 			}
 		}
 
