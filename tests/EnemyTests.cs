@@ -102,14 +102,12 @@ namespace Tests
 			p.Do("hover " + Objects + "Res_Gem", "wait 1");
 			p.Has("GUI/InfoPanels/Container/Info1/Title: \"Gems\"");
 			Assert.DoesNotContain("Info4", p.Look());
-			tk2dBaseSprite highlight = GameObject.Find("highlightElement").GetComponent<tk2dBaseSprite>();
-			p.Do("wait 16");
-			Assert.Equal(0f, highlight.color.a);
+			Assert.DoesNotContain("highlightElement", p.Do("wait 16", "look"));
 			p.Do("click " + Objects + "Res_Gem", "wait 3.5");
 			p.Has("EffectFlyUpResources(Clone)/Icon: <resurses_cristall_1>", "EffectFlyUpResources(Clone)/Value: \"3\"");
-			for (int i = 0; i < 32 && highlight.color.a == 0f; i++)
+			for (int i = 0; i < 32 && !p.Look().Contains("highlightElement"); i++)
 				p.Do("wait 0.5");
-			Assert.True(highlight.color.a > 0f);
+			Assert.Contains("highlightElement", p.Look());
 			Assert.DoesNotContain("EffectFlyUpResources", p.Look());
 		}
 	}
