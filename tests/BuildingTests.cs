@@ -100,7 +100,8 @@ namespace Tests
 				p.Has("GUI/ActionPanels/Container/NoWay: <panel_no_way>");
 				p.Do("wait 2", "click " + Objects + "Obst_Fern01", "wait 1");
 				p.Has("Fireman(Clone)/Model: <fireman>", Objects + "Obst_Fern01/PathBlocker: <fern_path_blocker>");
-				p.Do("wait 4");
+				// Paused mid-work, he ends it once the game runs again.
+				p.Do("wait 0.5", "click GUI/BottomPanel/Pause", "wait 1", "click " + Windows + "PausePanel/Continue", "wait 4");
 				p.HasNot(Objects + "Obst_Fern01/PathBlocker", "Fireman(Clone)");
 				p.Has(Objects + "Obj_FiremanHouse02/Unit2: <ico_head_fireman>");
 				p.Do("click " + Objects + "Res_Food", "click " + Objects + "Obj_FiremanHouse02", "wait 16");

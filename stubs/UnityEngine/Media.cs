@@ -337,7 +337,17 @@ namespace UnityEngine
 				m_Loop = clip != null && clip.isLooping, time = normalizedTime * length };
 			entered = true;
 		}
-		public void Play(int hash, int layer = -1, float normalizedTime = 0f) { stateName = null; clip = null; state = new AnimatorStateInfo { hash = hash, shortHash = hash, m_Length = 1f, time = normalizedTime }; }
+		public void Play(int hash, int layer = -1, float normalizedTime = 0f)
+		{
+			if (runtimeAnimatorController != null)
+				foreach (AnimationClip c in runtimeAnimatorController.animationClips)
+					if (c != null && (hash == StringToHash("Base Layer." + c.name) || hash == StringToHash(c.name)))
+					{
+						Play(c.name, layer, normalizedTime);
+						return;
+					}
+			stateName = null; clip = null; state = new AnimatorStateInfo { hash = hash, shortHash = hash, m_Length = 1f, time = normalizedTime };
+		}
 		public void CrossFade(string name, float duration, int layer = -1) { Play(name, layer); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return state; }
 
