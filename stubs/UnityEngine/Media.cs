@@ -278,7 +278,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>The states' clips, and the states a parameter leads to when it is set (a trigger, or a bool set true).</summary>
+	/// <summary>The states' clips, and the states a parameter leads to when it is set (a trigger, or a bool set true; a bool set false as "!" and its name).</summary>
 	public class RuntimeAnimatorController : Object
 	{
 		public AnimationClip[] animationClips = new AnimationClip[0];
@@ -377,7 +377,7 @@ namespace UnityEngine
 			entered = false;
 		}
 
-		public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; if (value) Transition(name); }
+		public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; Transition(value ? name : "!" + name); }
 		public void SetBool(int id, bool value) { parameters[id] = value; }
 		public bool GetBool(string name) { object v; return parameters.TryGetValue(StringToHash(name), out v) && v is bool b && b; }
 		public bool GetBool(int id) { object v; return parameters.TryGetValue(id, out v) && v is bool b && b; }
