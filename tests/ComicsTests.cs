@@ -36,9 +36,10 @@ namespace Tests
 				{
 					Player.I.CurrentLevel = level;
 					Application.LoadLevel(scene);
-					p.Do("wait 0.1", "click " + scene + "/Next");
+					p.Do("wait 0.1", "click " + scene + "/Next", "wait 1");
 					string screen = p.Look();
 					Assert.Contains(scene + "/Panel2: <" + scene.ToLowerInvariant() + "_2>", screen);
+					Assert.DoesNotContain(scene + "/Panel1", screen);
 					Assert.DoesNotContain("Panel3", screen);
 					p.Do("click " + scene + "/Next");
 					Session.Find(scene + "/Next").GetComponent<tk2dUIItem>().SimulateClick();

@@ -2,6 +2,7 @@
 // the Next button, then leads to the map, and asks for a new player when there is none. The comics
 // between chapters: ComicsController opens one panel animator after another on the Next button
 // (each panel with AnimatorEvents, whose end of closing hides it), then changes scene.
+using System.Collections.Generic;
 using TimeManagerEngine;
 using UnityEngine;
 using UnityEngine.Events;
@@ -46,6 +47,13 @@ namespace Host
 			{
 				GameObject panel = Kit.Sprite(root.transform, "Panel" + (i + 1), name.ToLowerInvariant() + "_" + (i + 1), -600f + 600f * i, 0f, "comics").gameObject;
 				animators[i] = panel.AddComponent<Animator>();
+				// IsOpened set plays the opening, cleared the closing; each calls the panel's events at its end.
+				AnimationClip open = new AnimationClip("open", 0.5f), close = new AnimationClip("close", 0.5f);
+				open.AddEvent(new AnimationEvent(0.5f, "PanelEndOpenEvent"));
+				close.AddEvent(new AnimationEvent(0.5f, "PanelEndCloseEvent"));
+				animators[i].runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { open, close } };
+				animators[i].runtimeAnimatorController.transitions.Add(new KeyValuePair<string, string>("IsOpened", "open"));
+				animators[i].runtimeAnimatorController.transitions.Add(new KeyValuePair<string, string>("!IsOpened", "close"));
 				UnityEvent endClose = new UnityEvent();
 				endClose.AddPersistentListener(panel, "SetActive", false);
 				Kit.Add<AnimatorEvents>(panel, "m_OnStartOpen", new UnityEvent(), "m_OnEndOpen", new UnityEvent(), "m_OnStartClose", new UnityEvent(), "m_OnEndClose", endClose);
