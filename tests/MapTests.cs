@@ -81,9 +81,14 @@ namespace Tests
 			{
 				using (Play p = OnMap())
 				{
+					Assert.False(Session.Find("MetaMap/Environment1").GetComponent<Animation>().isPlaying);
 					p.Do("key O");
 					Assert.Equal(49, Player.I.MaxAvailableLevel);
 					Assert.Contains("MetaMap/Levels/Level48: <spot_5> [click]", p.Look());
+					// Each chapter's environment plays its animation over and over once its level is open.
+					p.Do("wait 3");
+					for (int i = 1; i <= 4; i++)
+						Assert.True(Session.Find("MetaMap/Environment" + i).GetComponent<Animation>().isPlaying);
 				}
 			}
 			finally

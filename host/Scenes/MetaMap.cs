@@ -50,8 +50,12 @@ namespace Host
 			for (int i = 1; i <= 4; i++)
 			{
 				GameObject env = Kit.Obj("Environment" + i, root.transform, -800f + 400f * i, 0f);
+				// Its one clip is the default one, and loops.
+				Animation envAnim = Kit.Anim(env, "map_env_" + i);
+				envAnim.clip = envAnim.clips[0];
+				envAnim.wrapMode = WrapMode.Loop;
 				Kit.Add<MapEnvironmentObject>(env, "levelNum", i * 12, "envObject", Kit.Sprite(env.transform, "object", "map_env_" + i).gameObject,
-					"anim", Kit.Anim(env, "map_env_" + i));
+					"anim", envAnim);
 				GameObject cloud = Kit.Obj("Cloud" + i, root.transform, -1700f, 300f);
 				cloud.AddComponent<MeshRenderer>();
 				Kit.Add<SkyCloud>(cloud, "cloudAtlas", Kit.Atlas("map"), "cloudSprite", cloud.AddComponent<tk2dSprite>(), "index", i);
