@@ -32,7 +32,7 @@ namespace Tests
 
 				// Where the comic after each level leads: the player is on the level after it.
 				foreach (var (scene, level, next) in new[] { ("Comics_upd06_lvl10", 11, "Game_temp"), ("Comics_upd02", 14, "MetaMap"),
-					("Comics_upd03", 26, "MetaMap"), ("Comics_upd04", 38, "MetaMap"), ("Comics_upd07_lvl48", 49, "MetaMap"), ("Comics_upd05", 50, "MetaMap") })
+					("Comics_upd03", 26, "MetaMap"), ("Comics_upd04", 38, "Game_temp"), ("Comics_upd07_lvl48", 49, "MetaMap"), ("Comics_upd05", 50, "MetaMap") })
 				{
 					Player.I.CurrentLevel = level;
 					Application.LoadLevel(scene);

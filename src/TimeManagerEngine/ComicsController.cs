@@ -101,7 +101,7 @@ namespace TimeManagerEngine
         || Player.I.CurrentLevel == 14 
         || Player.I.CurrentLevel == 25 
         || Player.I.CurrentLevel == 26
-        || Player.I.CurrentLevel == 38
+        || Player.I.CurrentLevel == 32
         || Player.I.CurrentLevel == 49
         )
       {
