@@ -69,8 +69,8 @@ namespace Host
 					tk2dUIItem item = Item(arg);
 					if (item == null)
 						break;
-					Collider front = PointAt(item.GetComponent<Collider>());
-					if (front != item.GetComponent<Collider>())
+					Collider own = item.GetComponent<Collider>(), front = PointAt(own);
+					if (front != own)
 					{
 						Console.WriteLine(arg + " is covered by " + Engine.PathOf(front.gameObject));
 						break;
@@ -128,9 +128,10 @@ namespace Host
 			if (go == null)
 				return null;
 			tk2dUIItem item = go.GetComponent<tk2dUIItem>();
-			if (!Clickable(item))
-				Console.WriteLine("nothing to click at " + path);
-			return Clickable(item) ? item : null;
+			if (Clickable(item))
+				return item;
+			Console.WriteLine("nothing to click at " + path);
+			return null;
 		}
 
 		/// <summary>
@@ -142,16 +143,16 @@ namespace Host
 		{
 			float[] towards = { 0f, -0.6f, 0.6f };
 			Collider front = null;
-			for (int i = 8; i >= 0 && front != own; i--)
+			for (int i = 0; i < 9; i++)
 			{
-				Vector3 at = own.bounds.center + Vector3.Scale(own.bounds.extents, new Vector3(towards[(8 - i) % 3], towards[(8 - i) / 3], 0f));
-				Input.mousePosition = UnityEngine.Camera.main.WorldToScreenPoint(at);
+				Input.mousePosition = UnityEngine.Camera.main.WorldToScreenPoint(own.bounds.center + Vector3.Scale(own.bounds.extents, new Vector3(towards[i % 3], towards[i / 3], 0f)));
 				Collider reached = tk2dUIManager.ColliderAt(Input.mousePosition, own);
-				if (i == 8 || reached == own)
+				if (reached == own)
+					return own;
+				if (i == 0)
 					front = reached;
 			}
-			if (front != own)
-				Input.mousePosition = UnityEngine.Camera.main.WorldToScreenPoint(own.bounds.center);
+			Input.mousePosition = UnityEngine.Camera.main.WorldToScreenPoint(own.bounds.center);
 			return front;
 		}
 
