@@ -1,6 +1,8 @@
 // The game's data read through its own types: a level file, the action config, the profile and
 // the localization table.
+using System;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json;
 using TimeManagerEngine;
 using UnityEngine;
@@ -51,7 +53,12 @@ namespace Tests
 				p.Start();
 				Assert.Equal("Ann", Player.I.SelectedId);
 				Assert.Equal(30, Player.I.MusicVolume);
-				Assert.Single(Directory.GetFiles(p.ConfigDir, "player.dat", SearchOption.AllDirectories));
+				string file = Directory.GetFiles(p.ConfigDir, "player.dat", SearchOption.AllDirectories).Single();
+
+				// A profile that can't be read is refused, and the file is let go.
+				File.WriteAllText(file, "not a profile");
+				Assert.ThrowsAny<Exception>(() => p.Saved());
+				File.Open(file, FileMode.Open).Dispose();
 			}
 		}
 

@@ -1,6 +1,8 @@
 // Enemies, boosts, trophies and hints in level play: the gremlin a fireman chases off and the
 // chest opened by clicks (level 46), the boosts (levels 42 and 43), trophies earned in play, the
 // hover info panel, the idle highlight and the effects.
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using TimeManagerEngine;
 using UnityEngine;
 using Xunit;
@@ -14,37 +16,54 @@ namespace Tests
 		[Fact]
 		public void GremlinComesAfterItsConditionsAFiremanChasesItAndClicksOpenTheChest()
 		{
-			using Play p = Play.Level(46, tutorial: false);
-			p.Do("wait 12");
-			p.Has("Chest(Clone)/Body: [click]");
-			Assert.DoesNotContain("Gremlin", p.Look());
-			p.Do("click " + Objects + "Obst_Wood01", "wait 6");
-			Assert.DoesNotContain("Obst_Wood01", p.Look());
-			Assert.DoesNotContain("Gremlin", p.Look());
-			p.Do("wait 3.5");
-			p.Has("Gremlin(Clone)/Model: <gremlin>");
-			p.Do("click Gremlin(Clone)/Body");
-			p.Has("Gremlin(Clone)/Checkmark(Clone)/Circle(Clone): <circle>", "Fireman(Clone)/Model: <fireman>");
-			p.Do("wait 1.5");
-			p.Has("Fireman(Clone)/Model/Pipe: <pipe>", "Gremlin(Clone)/Model: <gremlin>");
-			Assert.DoesNotContain("Gremlin(Clone)/Body", p.Look());
-			p.Do("wait 2");
-			p.Has("GUI/TrophyPanel/Trophy/icon: <music_lover>");
-			Assert.DoesNotContain("Gremlin", p.Look());
-			Assert.Equal(1, Player.I.achievements[(int)AchievementType.MusicLover]);
+			using (Play p = Play.Level(46, tutorial: false))
+			{
+				p.Do("wait 12");
+				p.Has("Chest(Clone)/Body: [click]");
+				Assert.DoesNotContain("Gremlin", p.Look());
+				p.Do("click " + Objects + "Obst_Wood01", "wait 6");
+				Assert.DoesNotContain("Obst_Wood01", p.Look());
+				Assert.DoesNotContain("Gremlin", p.Look());
+				p.Do("wait 3.5");
+				p.Has("Gremlin(Clone)/Model: <gremlin>");
+				p.Do("click Gremlin(Clone)/Body");
+				p.Has("Gremlin(Clone)/Checkmark(Clone)/Circle(Clone): <circle>", "Fireman(Clone)/Model: <fireman>");
+				p.Do("wait 1.5");
+				p.Has("Fireman(Clone)/Model/Pipe: <pipe>", "Gremlin(Clone)/Model: <gremlin>");
+				Assert.DoesNotContain("Gremlin(Clone)/Body", p.Look());
+				p.Do("wait 2");
+				p.Has("GUI/TrophyPanel/Trophy/icon: <music_lover>");
+				Assert.DoesNotContain("Gremlin", p.Look());
+				Assert.Equal(1, Player.I.achievements[(int)AchievementType.MusicLover]);
 
-			p.Do("click Chest(Clone)/Body", "click Chest(Clone)/Body", "wait 2");
-			p.Has("Chest(Clone)/Body: [click]", "GUI/ResourcesPanel/Gem: \"0\"");
-			p.Do("click Chest(Clone)/Body", "wait 1");
-			Assert.DoesNotContain("Chest", p.Look());
-			Assert.InRange(Player.I.ResourcesHave.gem, 3, 6);
-			Assert.InRange(Player.I.ResourcesHave.food, 3, 6);
+				p.Do("click Chest(Clone)/Body", "click Chest(Clone)/Body", "wait 2");
+				p.Has("Chest(Clone)/Body: [click]", "GUI/ResourcesPanel/Gem: \"0\"");
+				p.Do("click Chest(Clone)/Body", "wait 1");
+				Assert.DoesNotContain("Chest", p.Look());
+				Assert.InRange(Player.I.ResourcesHave.gem, 3, 6);
+				Assert.InRange(Player.I.ResourcesHave.food, 3, 6);
 
-			p.Do("wait 4");
-			p.Has("Gremlin(Clone)/Body: [click]");
-			p.Do("click " + Objects + "Obst_Wood02", "wait 10", "click GUI/Windows/FinishPanel/Expert/Restart", "wait 5");
-			p.Has(Objects + "Obst_Wood01: <obst_wood01> [click]");
-			Assert.DoesNotContain("Gremlin", p.Look());
+				p.Do("wait 4");
+				p.Has("Gremlin(Clone)/Body: [click]");
+				p.Do("click " + Objects + "Obst_Wood02", "wait 10", "click GUI/Windows/FinishPanel/Expert/Restart", "wait 5");
+				p.Has(Objects + "Obst_Wood01: <obst_wood01> [click]");
+				Assert.DoesNotContain("Gremlin", p.Look());
+			}
+			// Enemies that leave their spawn point once and walk a path with two ends go back to it after their passes.
+			using (Play p = Play.Level(46, tutorial: false, edit: level =>
+			{
+				level["enemies"][0]["conditions"]["objectsToRemove"] = new JArray();
+				for (int i = 0; i < 2; i++)
+					level["enemies"][i]["path"]["points"] = new JArray((i == 0 ? new[] { 8, 5, 4 } : new[] { 4, 5, 8 }).Select((id, k) => new JObject { ["globalPathPoint_id"] = id, ["isOneShot"] = k == 0 }));
+			}))
+			{
+				p.Do("wait 12");
+				p.Has("Gremlin(Clone)/Body: [click]", "Chest(Clone)/Body: [click]");
+				Gremlin gremlin = Object.FindObjectOfType<Gremlin>();
+				Chest chest = Object.FindObjectOfType<Chest>();
+				p.Do("wait 40");
+				Assert.True(gremlin == null && chest == null);
+			}
 		}
 
 		[Fact]

@@ -1,6 +1,7 @@
 // Level play (Game_temp) on level 5: a new player goes from the menu through the map into the
 // level and plays it by clicking its objects.
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using TimeManagerEngine;
 using UnityEngine;
 using Xunit;
@@ -47,6 +48,11 @@ namespace Tests
 			p.Has(Panels + "NotEnough1/icon1: <resurses_stone_1>", Panels + "NotEnough1/value1: \"3\"");
 			p.Do("wait 2", "click " + Objects + "Obj_BuildingPlace");
 			p.Has(Panels + "NoWay: <panel_no_way>", "Game/PathHighlight/PathPoint(Clone): <path_point_red>");
+			// Two paths highlighted together last as long as one.
+			PathPoint home = Object.FindObjectOfType<House>().ObjectPathPoint;
+			PathesHighlighter.I.HighlightPathes(Object.FindObjectsOfType<Obstacle>().Select(o => PathGraph.I.CalculatePath(home, o.ObjectPathPoint)).ToList());
+			p.Do("wait 1.2");
+			p.Has("Game/PathHighlight/PathPoint(Clone): <path_point");
 			p.Do("click " + Objects + "Obst_Stone01", "wait 6", "click " + Objects + "Res_Wood", "click " + Objects + "Obj_House01");
 			p.Has(Objects + "Obj_House01/Checkmark(Clone): <checkmark>", "GUI/ResourcesPanel/Wood: \"0\"", "GUI/ResourcesPanel/Stone: \"0\"");
 			p.Do("click " + Objects + "Obj_House01");
@@ -67,15 +73,31 @@ namespace Tests
 			p.Do("wait 1");
 			p.Has("GUI/ResourcesPanel/Stone: \"5\"", Objects + "Obj_House01/Unit1: <ico_head_builder>");
 			Assert.DoesNotContain("Worker(Clone)", p.Look());
+
+			// The shortest way counts its first segment: 1-2-3 (310) beats 1-4-3 (357), though 2-3 is longer than 4-3.
+			PathGraph graph = null;
+			Engine.Build(() => graph = new GameObject("Graph").AddComponent<PathGraph>());
+			graph.LoadData(new[] { (1, 0f, 0f), (2, 10f, 0f), (3, 310f, 0f), (4, 230f, 80f) }.Select(a => new LDPathPoint { id = a.Item1, pos_x = a.Item2, pos_y = a.Item3 }).ToList(),
+				new[] { (1, 2), (2, 3), (1, 4), (4, 3) }.Select(a => new LDPathJoint { point_id01 = a.Item1, point_id02 = a.Item2 }).ToList());
+			PathInfo way = graph.CalculatePath(graph.GetPathPointById(1), graph.GetPathPointById(3));
+			Assert.Equal(new[] { 1, 2, 3 }, way.points.Select(a => a.PointID));
 		}
 
 		[Fact]
 		public void GatherFood()
 		{
-			using Play p = Play.Level(5);
-			p.Do("click " + Objects + "Res_Food", "wait 4");
-			p.Has("GUI/ResourcesPanel/Food: \"5\"", "GUI/BottomPanel/Tasks/Task4/Text: \"^c620FGather food^c00DF (3)\"");
-			Assert.DoesNotContain(Objects + "Res_Food", p.Look());
+			using (Play p = Play.Level(5))
+			{
+				p.Do("click " + Objects + "Res_Food", "wait 4");
+				p.Has("GUI/ResourcesPanel/Food: \"5\"", "GUI/BottomPanel/Tasks/Task4/Text: \"^c620FGather food^c00DF (3)\"");
+				Assert.DoesNotContain(Objects + "Res_Food", p.Look());
+			}
+			// A level with more tasks than the panel holds still counts the first six.
+			using (Play p = Play.Level(5, edit: level => { for (int i = 0; i < 3; i++) ((JArray)level["level_tasks"]).Add(new JObject { ["task_type"] = 2, ["task_amount"] = 1 }); }))
+			{
+				p.Do("click " + Objects + "Res_Food", "wait 4");
+				p.Has("GUI/BottomPanel/Tasks/Task4/Text: \"^c620FGather food^c00DF (3)\"");
+			}
 		}
 
 		[Fact]

@@ -55,7 +55,9 @@ namespace Tests
 				Assert.DoesNotContain("BottomPanel/Buy", p.Look());
 				p.Do("click MetaMap/BottomPanel/Settings");
 				Assert.Contains("MetaMap/Windows/SettingsPanel/OK: [click]", p.Look());
-				p.Do("click MetaMap/Windows/SettingsPanel/OK", "click MetaMap/BottomPanel/Trophies");
+				p.Do("click MetaMap/Windows/SettingsPanel/Decline");
+				Assert.DoesNotContain("MetaMap/Windows/SettingsPanel", p.Look());
+				p.Do("click MetaMap/BottomPanel/Settings", "click MetaMap/Windows/SettingsPanel/OK", "click MetaMap/BottomPanel/Trophies");
 				Assert.Contains("MetaMap/Windows/AchievementsPanel/OK: [click]", p.Look());
 				p.Do("click MetaMap/Windows/AchievementsPanel/OK", "click MetaMap/BottomPanel/Menu", "wait 3");
 				Assert.Equal("MainMenu", Engine.SceneName);

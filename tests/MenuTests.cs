@@ -84,9 +84,11 @@ namespace Tests
 				Assert.Equal(0.7f, MusicSource().volume, 3);
 
 				p.Do("click MainMenu/BottomPanel/Settings", "click " + Windows + "SettingsPanel/Music", "slide " + Windows + "SettingsPanel/SoundSlider 0.9",
-					"click " + Windows + "SettingsPanel/Decline");
+					"click " + Windows + "SettingsPanel/SystemCursor", "click " + Windows + "SettingsPanel/Decline");
 				Assert.Equal(20, p.Saved().soundVolume);
 				Assert.False(Player.I.IsMuteMusic);
+				Assert.True(p.Saved().systemCursor);
+				Assert.Null(Cursor.current);
 				p.Do("click MainMenu/BottomPanel/Settings", "click " + Windows + "SettingsPanel/Fullscreen", "click " + Windows + "SettingsPanel/OK");
 				Assert.True(p.Saved().fullscreen);
 				p.Do("click MainMenu/BottomPanel/Settings", "click " + Windows + "SettingsPanel/Credits");
@@ -95,6 +97,28 @@ namespace Tests
 				Assert.Contains(Windows + "ModePanel/Relaxed/on: <toggle_on>", p.Look());
 				p.Do("click " + Windows + "ModePanel/Normal", "click " + Windows + "ModePanel/OK");
 				Assert.Equal(0, Player.I.CurrentMode);
+
+				// A window hidden while it still opens, all hidden while one opens, one opened while the shadow fades.
+				p.Do("click " + Windows + "SettingsPanel/OK");
+				wqWindowManager windows = wqSingleWindowManager.I.wndManager;
+				windows.ShowWnd("CreditsPanel");
+				Engine.Run(0.05f);
+				windows.HideWnd("CreditsPanel");
+				Engine.Run(1f);
+				p.HasNot(Windows + "CreditsPanel/", Windows + "WindowShadow");
+				windows.ShowWnd("CreditsPanel");
+				Engine.Run(0.05f);
+				windows.HideAll();
+				Engine.Run(1f);
+				p.HasNot(Windows + "CreditsPanel/", Windows + "WindowShadow");
+				windows.ShowWnd("CreditsPanel");
+				Engine.Run(1f);
+				windows.HideWnd("CreditsPanel");
+				Engine.Run(0.1f);
+				windows.ShowWnd("CreditsPanel");
+				Engine.Run(1f);
+				p.Has(Windows + "CreditsPanel/OK: [click]", Windows + "WindowShadow");
+				Assert.Equal(0.4f, Host.Session.Find(Windows + "WindowShadow").GetComponent<tk2dBaseSprite>().color.a, 3);
 			}
 		}
 

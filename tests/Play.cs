@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using Host;
+using Newtonsoft.Json.Linq;
 using TimeManagerEngine;
 using UnityEngine;
 using Xunit;
@@ -57,9 +58,10 @@ namespace Tests
 		/// <summary>
 		/// A new player who has seen the intro comic, with the levels up to this one open, in this
 		/// level from the map: with its clock running, or at its start panel. A seed set before the
-		/// level loads decides its random rolls (a chest outside level 12).
+		/// level loads decides its random rolls (a chest outside level 12). An edit changes the level's
+		/// file for this load only.
 		/// </summary>
-		public static Play Level(int level, bool relaxed = false, int seed = 0, bool tutorial = true, bool start = true)
+		public static Play Level(int level, bool relaxed = false, int seed = 0, bool tutorial = true, bool start = true, Action<JObject> edit = null)
 		{
 			Play p = new Play();
 			p.NewPlayer("Ann", relaxed);
@@ -69,7 +71,15 @@ namespace Tests
 			p.Do("click MainMenu/BottomPanel/Play", "wait 5", level >= 14 ? "click MetaMap/Windows/DemoPanel/OK" : "");
 			if (seed != 0)
 				UnityEngine.Random.InitState(seed);
-			p.Do("click MetaMap/BottomPanel/Play", "wait 8");
+			string file = Path.Combine(Application.streamingAssetsPath, "Levels/level_" + level.ToString("D2") + ".txt"), text = File.ReadAllText(file);
+			if (edit != null)
+			{
+				JObject json = JObject.Parse(text);
+				edit(json);
+				File.WriteAllText(file, json.ToString());
+			}
+			try { p.Do("click MetaMap/BottomPanel/Play", "wait 8"); }
+			finally { File.WriteAllText(file, text); }
 			if (start)
 				p.Do("click GUI/Windows/StartPanel/OK", "wait 2", "click GUI/Windows/StartMessage/OK");
 			return p;

@@ -3,6 +3,7 @@
 // portal pair and the cableway then carry the units across.
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using TimeManagerEngine;
 using UnityEngine;
 using Xunit;
@@ -69,6 +70,19 @@ namespace Tests
 				p.Has("Fireman(Clone)/Model: <fireman>", Objects + "Obj_WaterColumn/Bucket: <bucket>");
 				Restore(p);
 				p.Has(Objects + "Obj_GardenTree: <garden_tress_1>");
+			}
+			// Two firemen water two trees: the second queues at the well it can reach, not the one behind the stone.
+			using (Play p = Play.Level(17, edit: level =>
+			{
+				level["start_condition"]["food"] = 4;
+				level["level_tasks"][0]["task_amount"] = 2;
+				level["objects"][1]["type"] = 10;
+				foreach (int[] o in new[] { new[] { 5, 48, 400, -250, 8 }, new[] { 6, 50, 1000, 0, 11 }, new[] { 7, 24, 700, 0, 10 } })
+					((JArray)level["objects"]).Add(new JObject { ["id"] = o[0], ["type"] = o[1], ["pos_x"] = o[2], ["pos_y"] = o[3], ["object_pointId"] = o[4], ["additionalInfo_2"] = 1 });
+			}))
+			{
+				p.Do("click " + Objects + "Obj_GardenTree", "click " + Objects + "Obj_GardenTree_5", "wait 16");
+				Restore(p, "Obj_GardenTree", "Obj_GardenTree_5");
 			}
 			using (Play p = Play.Level(18))
 			{

@@ -149,6 +149,14 @@ namespace Tests
 				Engine.Build(() => filled = Kit.Add<tk2dFilledSprite>(Kit.Obj("BadId"), "collection", pair, "_spriteId", 7));
 				Assert.Equal(0, filled.spriteId);
 				Assert.Equal(4, filled.GetComponent<MeshFilter>().mesh.vertices.Length);
+
+				// The class's own factories make filled sprites.
+				tk2dBaseSprite added = null;
+				GameObject made = null;
+				Engine.Build(() => added = tk2dFilledSprite.AddComponent(Kit.Obj("Added"), pair, "bar"));
+				Engine.Build(() => made = tk2dFilledSprite.CreateFromTexture(new Texture2D(8, 8), null, new Rect(0f, 0f, 8f, 8f), Vector2.zero));
+				Assert.IsType<tk2dFilledSprite>(added);
+				Assert.NotNull(made.GetComponent<tk2dFilledSprite>());
 			}
 		}
 

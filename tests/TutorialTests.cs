@@ -42,6 +42,13 @@ namespace Tests
 				"Step4/Product", "wait 5", "Step5/House", "wait 12", "Step6/OK", "click " + Objects + "Res_Food", "wait 10");
 			Assert.Contains(Finish, p.Look());
 			Assert.Equal(2, Player.I.ResourcesHave.worker);
+
+			// With the wood still short after the first product, the second one leads on once: to the house.
+			using Play q = Play.Level(2, edit: level => level["start_condition"]["wood"] = 0);
+			const string Step = "click Game/Tutorials/Tutorial02(Clone)/Step";
+			q.Do(Step + "1/Food", Step + "1/Stone", "wait 6", Step + "2/BuildingPlace", "wait 15", Step + "3/Stone", "wait 15", Step + "4/Product", "wait 17",
+				"click " + Objects + "Obj_Sawmill01/Res_Wood", "wait 5");
+			q.Has("Tutorial02(Clone)/Step5/House: [click]");
 		}
 
 		[Fact]

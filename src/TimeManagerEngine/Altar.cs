@@ -41,7 +41,7 @@ namespace TimeManagerEngine
 		private void ParseAdditionalInfo2()
 		{
 			string configStr = additionalInfo_2.ToString();
-			if(configStr.Length < 5)
+			if(configStr.Length <= 5)
 			{
 				configStr = DEFAULT_CONFIG_STR;
 			}

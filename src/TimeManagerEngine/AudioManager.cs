@@ -111,6 +111,7 @@ namespace TimeManagerEngine
 			this.freeSoundSources.Remove(curSoundAudioSource);
 
 			if (!this.cachedAudioClipEntities.ContainsKey(soundId)) {
+				this.freeSoundSources.Add(curSoundAudioSource);
 				return;
 			}
 

@@ -35,6 +35,7 @@ namespace TimeManagerEngine
                 WWW www = new WWW(filePath);
                 yield return www;
                 json = www.text;
+                www.Dispose();
             }
             else
             {

@@ -143,6 +143,7 @@ namespace TimeManagerEngine
 
                 if (isRunContinued)
                 {
+                    isRunContinued = false;
                     PlayAnimation(ActionType.Act_None);
                 }
 

@@ -42,8 +42,6 @@ namespace TimeManagerEngine
                 this.SetPosition(pos);
             }
             temp();
-
-            AppTimer.I.event_GameTimeScaleChanged += HandleGameTimeScaleChanged;
         }
 
         private void Update()
@@ -151,6 +149,7 @@ namespace TimeManagerEngine
                 {
                     if (coroutine_RunToNextPoint != null) StopCoroutine(coroutine_RunToNextPoint);
                     RunToSpawnPoint();
+                    yield break;
                 }
             }
 

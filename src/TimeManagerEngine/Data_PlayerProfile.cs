@@ -45,9 +45,10 @@ public class PlayerProfile
     {
       BinaryFormatter bf = new BinaryFormatter();
       bf.Binder = new ProfileBinder();
-      FileStream file = File.Open(appDataPath + "/player.dat", FileMode.Open);
-      data = (GameData)bf.Deserialize(file);
-      file.Close();
+      using (FileStream file = File.Open(appDataPath + "/player.dat", FileMode.Open))
+      {
+        data = (GameData)bf.Deserialize(file);
+      }
     }
     else
     {

@@ -27,7 +27,6 @@ namespace TimeManagerEngine
                 if (particleSys.isPlaying)
                 {
                     isFinish = false;
-                    break;
                 }
 
                 yield return 0;

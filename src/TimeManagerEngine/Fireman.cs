@@ -43,7 +43,7 @@ namespace TimeManagerEngine
 			waterColumnWorkPoint = null;
             if (isGarden && !haveWater)
             {
-                List<WaterColumn> columns = ObjectsManager.I.waterColumnsList.Where(a=> !a.isDestroyed).SortBy((a, b) => a.queue.Count < b.queue.Count).ToList();
+                List<WaterColumn> columns = ObjectsManager.I.waterColumnsList.Where(a=> !a.isDestroyed && PathGraph.I.CalculatePath(this.ObjectPathPoint, a.ObjectPathPoint).length != PathPointToFind.PNT_NO_WAY).SortBy((a, b) => a.queue.Count < b.queue.Count).ToList();
                 columns = columns.Where(a => a.queue.Count == columns[0].queue.Count).ToList();
                 PathInfo minPath = null;
 				targetWaterColumn = null;

@@ -64,6 +64,10 @@ namespace TimeManagerEngine
             {
                 ActionsQueueManager.I.RemoveAction(ActionType.Act_Obj_Demolish, this);
             }
+            if (AppTimer.Inited)
+            {
+                AppTimer.I.event_GameTimeScaleChanged -= HandleGameTimeScaleChanged;
+            }
         }
 
         public void HandleOnSoundsVolumeChanged()
@@ -130,6 +134,7 @@ namespace TimeManagerEngine
                 {
                     if (coroutine_RunToNextPoint != null) StopCoroutine(coroutine_RunToNextPoint);
                     RunToSpawnPoint();
+                    yield break;
                 }
             }
 

@@ -202,6 +202,10 @@ namespace TimeManagerEngine {
 				return;
 			}
 
+			cells.Clear();
+			for (i = 0; i < rowsCount; i++) {
+				cells.Add(new List<HexCell>(new HexCell[columnsCount]));
+			}
 			Vector3 pos;
 			for (int obj_id = 0; obj_id < grid_cells.Count; obj_id++) {
 				LDGridCell cell_data = grid_cells[obj_id];
@@ -214,6 +218,7 @@ namespace TimeManagerEngine {
 				cell.column = cell_data.index_j;
 				cell.CellType = cell_data.cell_type;
 				cell.CellTileIndex = cell_data.cell_index;
+				cells[cell.row][cell.column] = cell;
 			}
 			pos = (((float)(rowsCount - 1)) * rowsOffset + ((float)(columnsCount - 1)) * columnsOffset) / (-2f);
 			pos.z = 900f;

@@ -16,6 +16,7 @@
 
 				if(!GetComponent<Renderer>().enabled) {
 					Destroy(this);
+					return;
 				}
 
 				objHighlihter = FindObjectOfType<ObjectsHighlighter>();

@@ -255,7 +255,7 @@ namespace TimeManagerEngine {
 
 			// various actions
 			if (obj.ObjectType == ObjectType.Obj_BuildingPlace) {
-				if ((obj as BuildingArea).objToBuild == ObjectType.Obj_House01 || (obj as BuildingArea).objToBuild == ObjectType.Obj_FiremanHouse01 || (obj as BuildingArea).objToBuild == ObjectType.Obj_WizardHouse01) {
+				if ((obj as BuildingArea).objToBuild == ObjectType.Obj_House01 || (obj as BuildingArea).objToBuild == ObjectType.Obj_FiremanHouse01 || (obj as BuildingArea).objToBuild == ObjectType.Obj_WizardHouse01 || (obj as BuildingArea).objToBuild == ObjectType.Obj_HumoristHouse01) {
                     this.resGive.AddResources(ObjectsDataManager.I.GetReward((obj as BuildingArea).objToBuild, ActionType.Act_Obj_Build));
 				}
 				else {

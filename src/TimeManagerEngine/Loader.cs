@@ -37,6 +37,7 @@ namespace TimeManagerEngine
                     yield return new WaitForSeconds(0.2f);
                     async.allowSceneActivation = true;
                 }
+                yield return null;
             }
 
         }

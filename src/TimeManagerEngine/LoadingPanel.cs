@@ -4,6 +4,7 @@ namespace TimeManagerEngine
 {
 	public class LoadingPanel : wqWindowCustomClip
 	{
+		[SerializeField]
 		private Animation m_Animation;
 
 

@@ -144,7 +144,7 @@ namespace TimeManagerEngine
       set
       {
         buttonState = value;
-        ChangeTexture();
+        if (normalState != null && activeState != null) ChangeTexture();
       }
     }
 

@@ -94,6 +94,8 @@ namespace TimeManagerEngine {
 				} else {
 					(obj as ParticleSystem).Stop();
 				}
+			} else if (obj is Renderer) {
+				(obj as Renderer).enabled = isEnabled;
 			} else {
 				(obj as Behaviour).enabled = isEnabled;
 			}

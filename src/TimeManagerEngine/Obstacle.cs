@@ -113,7 +113,6 @@ namespace TimeManagerEngine
         {
             AudioManager.I.PlaySound(AudioClipId.sound_fern_opened);
             fernAnimator.SetBool(kIsOpenedBoolName, true);
-            objectPathPoint.PointObjects.Remove( this );
             GetComponent< MeshCollider >().enabled = false;
             
             if (objectPathPoint != null)

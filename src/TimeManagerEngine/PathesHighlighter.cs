@@ -147,6 +147,8 @@ namespace TimeManagerEngine
 
 			}
 			
+			if (highlightingCoroutine != null)
+				StopCoroutine(highlightingCoroutine);
 			highlightingCoroutine = animateHighlight();
 			
 			StartCoroutine(highlightingCoroutine);

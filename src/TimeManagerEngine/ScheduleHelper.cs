@@ -145,6 +145,7 @@ public class ScheduleHelper : wqLocalSingletonBehaviour<ScheduleHelper>
                 if (mTaskList[i].IsBroken)
                 {
                     mTaskList.RemoveAt(i);
+                    i--;
                     continue;
                 }
                 if (!mTaskList[i].IsReady)

@@ -1,6 +1,6 @@
 /*
- * Runs the camera's rendered image through the assigned material with Graphics.Blit, and does
- * nothing when no material is assigned.
+ * Runs the camera's rendered image through the assigned material with Graphics.Blit, and copies
+ * it through unchanged when no material is assigned.
  */
 using UnityEngine;
 
@@ -17,6 +17,7 @@ namespace TimeManagerEngine
     {
       if (m_SepiaMaterial == null)
       {
+        Graphics.Blit(source, destination);
         return;
       }
 

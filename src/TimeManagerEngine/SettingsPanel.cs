@@ -89,8 +89,10 @@ namespace TimeManagerEngine
             Player.Instance.SoundVolume = soundVolumeCachedValue;
             Player.Instance.MusicVolume = musicVolumeCachedValue;
             Player.Instance.Fullscreen = fullscreenCachedValue;
+            systemCursorToggle.IsOn = systemCursorCachedValue;
+            OnToggleSystemCursor_Changed(systemCursorToggle);
             Player.Instance.Save();
-            if(Application.loadedLevelName.Equals("MainMenu"))
+            if(Application.loadedLevelName.Equals("MetaMap") || Application.loadedLevelName.Equals("MainMenu"))
             {
                 wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.HideWnd(this);
             }

@@ -61,7 +61,7 @@ namespace TimeManagerEngine
             for (i = 0; i < level_tasks.Count; i++)//task_type, task_amount
             {
                 if (i >= maxNumTasks)
-                    return;
+                    break;
 
                 taskType[i] = level_tasks[i].task_type;
                 taskAmount[i] = level_tasks[i].task_amount;

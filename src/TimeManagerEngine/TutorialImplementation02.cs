@@ -254,6 +254,9 @@ namespace TimeManagerEngine
                 yield return null;
             }
 
+            if (!productCreatedEventAssociated)
+                yield break;
+
             cachedProductionBuilding.productCreated_event -= ShowNextWhenFarmCollectedAndWoodProduced;
 
             productCreatedEventAssociated = false;

@@ -124,7 +124,8 @@ namespace TimeManagerEngine
                 }
             }
             
-            this.currReward.Clear();
+            ResourcesAmount pendingReward = this.currReward;
+            this.currReward = new ResourcesAmount();
 
             ActionsQueueManager.I.WorkerFinishedWork(this, currentAction, target);
             var obstacle = this.target as Obstacle;
@@ -168,6 +169,7 @@ namespace TimeManagerEngine
                 this.currReward.wood *= this.target.RewardMultiplier;
                 this.currReward.gem *= this.target.RewardMultiplier;
             }
+            this.currReward.AddResources(pendingReward);
             
             this.SetVisibleCharacterModel(true);
 
@@ -223,6 +225,7 @@ namespace TimeManagerEngine
 	        if (currReward != null)
 	        {
 	            Player.I.AddResources(currReward, transform.position);
+	            currReward = new ResourcesAmount();
 	        }
 		
 	        if (this.unitReturnedHome_event != null)
@@ -390,11 +393,11 @@ namespace TimeManagerEngine
                 animator.Play("idle");
             }
 
-            effect_stun.SetActive(true);
+            if (effect_stun) effect_stun.SetActive(true);
             Schedule.Action(() =>
             {
                 isStunned = false;
-                effect_stun.SetActive(false);
+                if (effect_stun) effect_stun.SetActive(false);
                 this.isRunPaused = false;
                 animator.Play(animationBeforeStun);
 

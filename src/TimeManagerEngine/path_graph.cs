@@ -257,7 +257,7 @@ namespace TimeManagerEngine
         float CalculatePathLength(PathPointToFind startPnt, PathPointToFind endPnt)
         {
             float pathLength = 0;
-            while ((endPnt.prevPoint != startPnt.pathPoint) && endPnt.prevPoint!=null)
+            while ((endPnt.pathPoint != startPnt.pathPoint) && endPnt.prevPoint!=null)
             {
                 pathLength += Vector3.Magnitude(endPnt.pathPoint.PointPosition - endPnt.prevPoint.PointPosition);
                 endPnt = pathPointsToFind[endPnt.prevPoint];

@@ -126,11 +126,11 @@ public class tk2dTrancateLabel : MonoBehaviour
 					return val;
 				}
 				// Example: "abcdefghij" gives a trancIndex of 3. Removing "defg" leaves "abchij",
-				// and inserting at 2 gives "ab...chij". The next call strips the dots first, so
-				// "abchij" becomes "...aj".
+				// and inserting at 3 gives "abc...hij". The next call strips the dots first, so
+				// "abchij" becomes "a...j".
 				int trancIndex = val.Length/2 - 2;
 				val = val.Remove(trancIndex, 4);
-				val = val.Insert(Mathf.Max(0, trancIndex - 1), "...");
+				val = val.Insert(trancIndex, "...");
 				break;
 			}
 			case tk2dTrancateStyle.kTrancateRight:

@@ -148,7 +148,7 @@ namespace TimeManagerEngine
 			if(shadow != null && isNeedToHideShadow())
 			{
 				shadow.SetActive(false);
-				StartCoroutine(ShadowHiding());
+				StartCoroutine("ShadowHiding");
 			}
 		}
 
@@ -204,7 +204,7 @@ namespace TimeManagerEngine
 			}
 			if(shadow != null && isNeedToHideShadow())
 			{
-				StartCoroutine(ShadowHiding());
+				StartCoroutine("ShadowHiding");
 			}
 		}
 
@@ -260,7 +260,7 @@ namespace TimeManagerEngine
 			}
 			if(shadow != null && isNeedToHideShadow())
 			{
-				StartCoroutine(ShadowHiding());
+				StartCoroutine("ShadowHiding");
 			}
 		}
 
@@ -313,14 +313,14 @@ namespace TimeManagerEngine
 			wnd.IsReverse = isReverse && isNeedReverseAnims;
 			toShowWndList.Add(wnd);
 			currWindowLayer += offWindowLayer;
-			if(showShadow && shadow != null && !shadow.activeSelf)
+			if(showShadow && shadow != null && (!shadow.activeSelf || isHidinfStarted))
 			{
-				StartCoroutine(ShadowShowing());
+				StartCoroutine("ShadowShowing");
 				shadow.transform.position = new Vector3(0, 0, windowLayer + 1);
 			}
 			else if(!showShadow && shadow != null)
 			{
-				StartCoroutine(ShadowHiding());
+				StartCoroutine("ShadowHiding");
 			}
 		}
 
@@ -348,6 +348,7 @@ namespace TimeManagerEngine
 				if(toShowWndList.Contains(wnd))
 				{
 					toShowWndList.Remove(wnd);
+					toHideWndList.Add(wnd);
 				}
 				return;
 			}
@@ -372,6 +373,7 @@ namespace TimeManagerEngine
 
 		public void HideAll(bool isAnimated = true)
 		{
+			showedWndList.AddRange(toShowWndList);
 			toShowWndList.Clear();
 			foreach(var wnd in showedWndList)
 			{
@@ -419,7 +421,7 @@ namespace TimeManagerEngine
 		IEnumerator ShadowShowing()
 		{
 			shadow.SetActive(true);
-			StopCoroutine(ShadowHiding());
+			StopCoroutine("ShadowHiding");
 			isHidinfStarted = false;
 			shadowSprite = shadow.GetComponent<tk2dBaseSprite>();
 			currShadowColor = shadowSprite.color;
@@ -438,7 +440,7 @@ namespace TimeManagerEngine
 				yield break;
 			}
 			isHidinfStarted = true;
-			StopCoroutine(ShadowShowing());
+			StopCoroutine("ShadowShowing");
 			shadowSprite = shadow.GetComponent<tk2dBaseSprite>();
 			currShadowColor = shadowSprite.color;
 			while(!object.Equals(currShadowColor.a, minShadowAlpha))
