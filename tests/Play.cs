@@ -71,15 +71,20 @@ namespace Tests
 			p.Do("click MainMenu/BottomPanel/Play", "wait 5", level >= 14 ? "click MetaMap/Windows/DemoPanel/OK" : "");
 			if (seed != 0)
 				UnityEngine.Random.InitState(seed);
-			string file = Path.Combine(Application.streamingAssetsPath, "Levels/level_" + level.ToString("D2") + ".txt"), text = File.ReadAllText(file);
+			string file = Path.Combine(Application.streamingAssetsPath, "Levels/level_" + level.ToString("D2") + ".txt"), text = null;
 			if (edit != null)
 			{
+				text = File.ReadAllText(file);
 				JObject json = JObject.Parse(text);
 				edit(json);
 				File.WriteAllText(file, json.ToString());
 			}
 			try { p.Do("click MetaMap/BottomPanel/Play", "wait 8"); }
-			finally { File.WriteAllText(file, text); }
+			finally
+			{
+				if (text != null)
+					File.WriteAllText(file, text);
+			}
 			if (start)
 				p.Do("click GUI/Windows/StartPanel/OK", "wait 2", "click GUI/Windows/StartMessage/OK");
 			return p;
