@@ -85,8 +85,7 @@ public class UIHorisontalScroll : MonoBehaviour
 
 	public void Update()
 	{
-		SpriteRenderer[] artList = ArtList;
-		foreach (SpriteRenderer spriteRenderer in artList)
+		foreach (SpriteRenderer spriteRenderer in ArtList)
 		{
 			spriteRenderer.gameObject.SetActive(false);
 		}
