@@ -31,7 +31,7 @@ namespace TimeManagerEngine
                 tempPos.y = obj.pos_y;
                 tempPos.z = this.transform.position.z + (tempPos.y * 0.0001f);
 
-                if (obj.type == 35 || obj.type == 36)
+                if (obj.type == (int)EnvironmentType.Env_place_big || obj.type == (int)EnvironmentType.Env_place_small)
                 {
                     tempPos.z = this.transform.position.z + 1;
                 }

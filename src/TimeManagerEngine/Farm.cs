@@ -21,7 +21,7 @@ namespace TimeManagerEngine
 
 		public override void Init(ObjectType objType)
 		{
-			int num = (int)objType - 43;
+			int num = objType - ObjectType.Obj_Farm01;
 			farmType = (FarmType)num;
 
 			isDestroyed = AdditionalInfo_1 == 1;

@@ -22,8 +22,8 @@ namespace TimeManagerEngine
         {
             base.OnStartShow();
 
-            buttonGroupNormal.SetActive(Player.Instance.currStarsAmount < 3);
-            buttonGroupExpert.SetActive(Player.Instance.currStarsAmount >= 3);
+            buttonGroupNormal.SetActive(Player.Instance.currStarsAmount < Player.MAX_STARS);
+            buttonGroupExpert.SetActive(Player.Instance.currStarsAmount >= Player.MAX_STARS);
 
             trophiesOffsetX = Mathf.Abs(trophies[0].transform.localPosition.x);
 
