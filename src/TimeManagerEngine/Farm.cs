@@ -21,8 +21,7 @@ namespace TimeManagerEngine
 
 		public override void Init(ObjectType objType)
 		{
-			int num = objType - ObjectType.Obj_Farm01;
-			farmType = (FarmType)num;
+			farmType = (FarmType)(objType - ObjectType.Obj_Farm01);
 
 			isDestroyed = AdditionalInfo_1 == 1;
 			productionCompleted = false;
