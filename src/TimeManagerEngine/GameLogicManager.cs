@@ -94,8 +94,8 @@ namespace TimeManagerEngine {
 						ActionPanelsManager.I.ShowPanel_NoWay(obj);
 						PathesUtility.I.HighlightPathesForObject(obj);
 					} else if(obj.IsGardenTree) {
-						((obj as GardenTree)).treeNum = 1;
-						if(((obj as GardenTree)).state == GardenTree.State.sprout){
+						(obj as GardenTree).treeNum = 1;
+						if((obj as GardenTree).state == GardenTree.State.sprout){
 								var waterCollumns = ObjectsManager.I.waterColumnsList.Where(a => !a.isDestroyed).ToList();
 								if(waterCollumns.Count == 0 || waterCollumns.FirstOrDefault(x => ObjectsManager.I.PathExists(x, new ResourcesAmount{fireman = 1})) == null) {
 									ActionPanelsManager.I.ShowPanel_NoWell(obj);

@@ -220,7 +220,7 @@ namespace TimeManagerEngine {
 				cell.CellTileIndex = cell_data.cell_index;
 				cells[cell.row][cell.column] = cell;
 			}
-			pos = (((float)(rowsCount - 1)) * rowsOffset + ((float)(columnsCount - 1)) * columnsOffset) / (-2f);
+			pos = ((rowsCount - 1) * rowsOffset + (columnsCount - 1) * columnsOffset) / (-2f);
 			pos.z = 900f;
 			transform.position = pos;
 		}
