@@ -38,7 +38,7 @@ namespace TimeManagerEngine
             Vector3 pos = pathPoints[0].point.PointPosition;
             pos.z = BaseMoveableObject.WorkersLayer.z;
             this.SetPosition(pos);
-            temp();
+            StartRunToNextPoint();
 
             AppTimer.I.event_GameTimeScaleChanged += HandleGameTimeScaleChanged;
 
@@ -85,7 +85,7 @@ namespace TimeManagerEngine
             base.OnPathPointChanged();
         }
         IEnumerator coroutine_RunToNextPoint = null;
-        void temp()
+        void StartRunToNextPoint()
         {
             if (isWaitingForFireman) return;
             if (coroutine_RunToNextPoint != null) StopCoroutine(coroutine_RunToNextPoint);
@@ -141,7 +141,7 @@ namespace TimeManagerEngine
             PathPoint nextPoint = pathPoints[curPathPointInd].point;
             ObjectPathPoint = curPoint;
             curPath = GetPathToPoint(nextPoint);
-            StartRunToObject(temp, curPath);      
+            StartRunToObject(StartRunToNextPoint, curPath);      
         }
         bool isWaitingForFireman;
 
