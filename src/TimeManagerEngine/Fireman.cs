@@ -107,9 +107,9 @@ namespace TimeManagerEngine
 			PathInfo path = new PathInfo();
 			PathPoint startPoint = new PathPoint();
 			startPoint.PointID = -1;
-			Vector3 starPos = transform.position;
-			starPos.z = ObjectPathPoint.PointPosition.z;
-			startPoint.PointPosition = starPos;
+			Vector3 startPos = transform.position;
+			startPos.z = ObjectPathPoint.PointPosition.z;
+			startPoint.PointPosition = startPos;
 
 			path.Add (startPoint);
 

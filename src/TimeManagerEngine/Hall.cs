@@ -39,27 +39,27 @@ namespace TimeManagerEngine
 	        lights.ForEach(a => ToggleLight(a, UnityEngine.Random.value < 0.5f));
 	        
 			type_from = (ResourceType)(AdditionalInfo_1 / 1000);
-			int num1 = AdditionalInfo_1 % 1000;
+			int amountFrom = AdditionalInfo_1 % 1000;
 			
 			type_to = (ResourceType)(AdditionalInfo_2 / 1000);
-			int num2 = AdditionalInfo_2 % 1000;
+			int amountTo = AdditionalInfo_2 % 1000;
 			
 			lbl_title.text = LocalizationManager.GetLocalizedString("game_hnt_market");
 			lbl_title.Commit();
 			
 			icon_from.SetIcon(type_from);
-			lbl_from.text = num1.ToString();
+			lbl_from.text = amountFrom.ToString();
 			lbl_from.Commit();
 			
 			res_from = new ResourcesAmount();
-			res_from[type_from] = num1;
+			res_from[type_from] = amountFrom;
 			
 			icon_to.SetIcon(type_to);
-			lbl_to.text = num2.ToString();
+			lbl_to.text = amountTo.ToString();
 			lbl_to.Commit();
 			
 			res_to = new ResourcesAmount();
-			res_to[type_to] = num2;
+			res_to[type_to] = amountTo;
         }
 
 	    private void ToggleLight(GameObject light, bool isEnabled)

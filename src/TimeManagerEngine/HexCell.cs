@@ -123,8 +123,8 @@ namespace TimeManagerEngine {
 				bool neighbourHasSameSpriteId = neighbourCells.Any(a => a != null && a.spriteTile != null && a.spriteTile.spriteId == spriteId);
 
 				if (neighbourHasSameSpriteId) {
-					string name2 = spriteName + "_2";
-					alternativeSpriteId = spriteTile.Collection.GetSpriteIdByName(name2, -1);
+					string alternativeSpriteName = spriteName + "_2";
+					alternativeSpriteId = spriteTile.Collection.GetSpriteIdByName(alternativeSpriteName, -1);
 				}
 
 				if (alternativeSpriteId != -1) {

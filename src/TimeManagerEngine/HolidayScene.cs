@@ -29,9 +29,9 @@ namespace TimeManagerEngine
 
             isRestore = true;
 
-           foreach (GameObject i in lights)
+           foreach (GameObject light in lights)
            {
-               i.SetActive(true);
+               light.SetActive(true);
            }
                        
         }

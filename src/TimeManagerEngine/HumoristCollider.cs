@@ -6,9 +6,9 @@ public class HumoristCollider : MonoBehaviour {
 
     public Humorist m_UnitReference;
 
-    void OnTriggerEnter(Collider _productionBuilding)
+    void OnTriggerEnter(Collider other)
     {
-        var productionBuilding = _productionBuilding.gameObject.GetComponent<ProductionBuilding>();
+        var productionBuilding = other.gameObject.GetComponent<ProductionBuilding>();
 
         if (productionBuilding == null)
         {
@@ -21,9 +21,9 @@ public class HumoristCollider : MonoBehaviour {
         }
     }
 
-    void OnTriggerExit(Collider _productionBuilding)
+    void OnTriggerExit(Collider other)
     {
-        var productionBuilding = _productionBuilding.gameObject.GetComponent<ProductionBuilding>();
+        var productionBuilding = other.gameObject.GetComponent<ProductionBuilding>();
 
         if (productionBuilding == null)
         {
