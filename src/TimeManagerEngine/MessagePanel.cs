@@ -26,7 +26,7 @@ namespace TimeManagerEngine
             }
             else
             {
-                wqLocalSingletonBehaviour<MainMenuManager>.Instance.windowManager.HideWnd(this);
+                MainMenuManager.Instance.windowManager.HideWnd(this);
             }
         }
     }

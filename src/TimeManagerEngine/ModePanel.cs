@@ -28,7 +28,7 @@ namespace TimeManagerEngine
 
         public void OnButtonOk_Clicked()
         {   
-            wqLocalSingletonBehaviour<MainMenuManager>.Instance.windowManager.ChangeWndTo("SettingsPanel");
+            MainMenuManager.Instance.windowManager.ChangeWndTo("SettingsPanel");
         }
     }
 }

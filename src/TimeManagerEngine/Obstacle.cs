@@ -40,7 +40,7 @@ namespace TimeManagerEngine
             {
                 renderer_pathBlocker.gameObject.SetActive(true);
 
-                Transform fern = Instantiate(wqLocalSingletonBehaviour<ObjectsManager>.I.prefab_fern).transform;
+                Transform fern = Instantiate(ObjectsManager.I.prefab_fern).transform;
                 fern.parent = transform;
                 fern.localPosition = new Vector3(0, 0, 20);
                 fern.name = "fern";
@@ -96,7 +96,7 @@ namespace TimeManagerEngine
                 
                 if (isKrakenWaterlily)
                 {
-                    Transform kraken = Instantiate(wqLocalSingletonBehaviour<ObjectsManager>.I.prefab_kraken).transform;
+                    Transform kraken = Instantiate(ObjectsManager.I.prefab_kraken).transform;
                     kraken.parent = transform;
                     kraken.name = "kraken";
                     kraken.localPosition = new Vector3(-8.5f,12.8f,25.3f);

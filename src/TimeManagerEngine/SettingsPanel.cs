@@ -66,7 +66,7 @@ namespace TimeManagerEngine
             }
             else
             {
-                Cursor.SetCursor(wqGlobalSingletonBehaviour<ProjectSettings>.I.cursorTexture, Vector2.zero, CursorMode.Auto);
+                Cursor.SetCursor(ProjectSettings.I.cursorTexture, Vector2.zero, CursorMode.Auto);
             }
         }
 
@@ -94,11 +94,11 @@ namespace TimeManagerEngine
             Player.Instance.Save();
             if(Application.loadedLevelName.Equals("MetaMap") || Application.loadedLevelName.Equals("MainMenu"))
             {
-                wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.HideWnd(this);
+                wqSingleWindowManager.Instance.wndManager.HideWnd(this);
             }
             else
             {
-                wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.ChangeWndTo("PausePanel");
+                wqSingleWindowManager.Instance.wndManager.ChangeWndTo("PausePanel");
             }
         }
 
@@ -107,11 +107,11 @@ namespace TimeManagerEngine
             Player.Instance.Save();
             if (Application.loadedLevelName.Equals("MetaMap") || Application.loadedLevelName.Equals("MainMenu"))
             {
-                    wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.HideWnd(this);
+                    wqSingleWindowManager.Instance.wndManager.HideWnd(this);
             }
             else
             {
-                wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.ChangeWndTo("PausePanel");
+                wqSingleWindowManager.Instance.wndManager.ChangeWndTo("PausePanel");
             }
         }
 
@@ -122,7 +122,7 @@ namespace TimeManagerEngine
 
         public void OnButtonMode_Clicked()
         {
-            wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.ChangeWndTo("ModePanel");
+            wqSingleWindowManager.Instance.wndManager.ChangeWndTo("ModePanel");
         }
 
         private void UpdateScrollbars()
