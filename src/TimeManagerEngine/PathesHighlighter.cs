@@ -96,7 +96,7 @@ namespace TimeManagerEngine
 
 				if (path[i].IsObstaclePoint)
 				{
-					BaseObject curObs = path[i].PointObjects.FirstOrDefault(a => a.IsObstacle || a.IsResource || a.IsObst_Bees || (a is Portal && (a as Portal).isActivated == false) || (a is Cableway && (a as Cableway).isRestore == false)) as BaseObject;
+					BaseObject curObs = path[i].PointObjects.FirstOrDefault(a => a.IsObstacle || a.IsResource || a.IsObst_Bees || (a is Portal && (a as Portal).isActivated == false) || (a is Cableway && (a as Cableway).isRestore == false));
 	
 					if (curObs != null)
 					{
@@ -125,12 +125,12 @@ namespace TimeManagerEngine
                     count = 1;
                 }
                             
-                Vector3 add = (pointB - pointA) / (float)count;
+                Vector3 add = (pointB - pointA) / count;
                             
                 for (int j = 0; j < count; ++j)
                 {
-                    Vector3 pos = pointA + add * (float)j;
-					tk2dSprite newObj = pathPoints.FirstOrDefault(a => !(a.gameObject.activeSelf)) as tk2dSprite;
+                    Vector3 pos = pointA + add * j;
+					tk2dSprite newObj = pathPoints.FirstOrDefault(a => !(a.gameObject.activeSelf));
 
                     if (newObj == null)
                     {

@@ -127,8 +127,8 @@ namespace TimeManagerEngine
 
         private void UpdateScrollbars()
         {
-            soundSlider.Value = (float)Player.Instance.SoundVolume / 100f;
-            musicSlider.Value = (float)Player.Instance.MusicVolume / 100f;
+            soundSlider.Value = Player.Instance.SoundVolume / 100f;
+            musicSlider.Value = Player.Instance.MusicVolume / 100f;
         }
 
         private void UpdateIcons()
