@@ -162,38 +162,38 @@ namespace TimeManagerEngine
             }
             else if (GameConsts.IsHouse(objType))
             {
-                return prefabs_houses[(int)objType - 3];
+                return prefabs_houses[(int)objType - (int)ObjectType.Obj_House01];
             }
             else if (GameConsts.IsWizardHouse(objType))
             {
-                return prefabs_wizardHouses[(int)objType - 6];
+                return prefabs_wizardHouses[(int)objType - (int)ObjectType.Obj_WizardHouse01];
             }
             else if (GameConsts.IsFiremanHouse(objType))
             {
-                return prefabs_firemanHouses[(int)objType - 9];
+                return prefabs_firemanHouses[(int)objType - (int)ObjectType.Obj_FiremanHouse01];
             }
             else if (GameConsts.IsHumoristHouse(objType))
             {
-                return prefabs_humoristHouses[(int)objType - 70];
+                return prefabs_humoristHouses[(int)objType - (int)ObjectType.Obj_HumoristHouse01];
             }
             else
                 if (GameConsts.IsProductionBuilding(objType))
                 {
                     if (GameConsts.IsMill(objType))
                     {
-                        return prefabs_mills[(int)objType - 12];
+                        return prefabs_mills[(int)objType - (int)ObjectType.Obj_Mill01];
                     }
                     else if (GameConsts.IsSawmill(objType))
                     {
-                        return prefabs_sawmills[(int)objType - 15];
+                        return prefabs_sawmills[(int)objType - (int)ObjectType.Obj_Sawmill01];
                     }
                     else if (GameConsts.IsQuarry(objType))
                     {
-                        return prefabs_quarries[(int)objType - 18];
+                        return prefabs_quarries[(int)objType - (int)ObjectType.Obj_Quarry01];
                     }
                     else if (GameConsts.IsMine(objType))
                     {
-                        return prefabs_mines[(int)objType - 21];
+                        return prefabs_mines[(int)objType - (int)ObjectType.Obj_Mine01];
                     }
                 }
             if (GameConsts.IsFarm(objType))
