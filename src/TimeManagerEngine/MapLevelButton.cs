@@ -90,7 +90,7 @@ namespace TimeManagerEngine
 			}
 			else if (player.CurrentLevel != levelNum)
 			{
-				if (player.levelStars[levelNum - 1] >= 3)
+				if (player.levelStars[levelNum - 1] >= Player.MAX_STARS)
 				{
 					buttonSprite.SetSprite(mapButtonAtlas, "spot_5");
 				}

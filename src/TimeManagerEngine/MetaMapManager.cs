@@ -191,13 +191,13 @@ namespace TimeManagerEngine
 
             if (Input.GetKeyDown(KeyCode.O))
             {
-                Player.Instance.MaxAvailableLevel = 49;
+                Player.Instance.MaxAvailableLevel = Player.MAX_LEVEL;
 
                 for (int i = 0; i < Player.Instance.levelStars.Length; i++)
                 {
                     if (i < 48)
                     {
-                        Player.Instance.levelStars[i] = 3;
+                        Player.Instance.levelStars[i] = Player.MAX_STARS;
                     }
                     else
                     {

@@ -14,13 +14,13 @@ namespace TimeManagerEngine
                 Player.Instance.CurrentMode = toggle == normalMode ? 0 : 1;
             }
 
-            normalMode.IsOn = Player.Instance.CurrentMode == 0 ? true : false;
+            normalMode.IsOn = Player.Instance.CurrentMode == GameConsts.PlayMode.Classic ? true : false;
             relaxMode.IsOn = Player.Instance.CurrentMode == 1 ? true : false;
         }
 
         protected override void OnStartShow()
         {
-            normalMode.IsOn = Player.Instance.CurrentMode == 0 ? true : false;
+            normalMode.IsOn = Player.Instance.CurrentMode == GameConsts.PlayMode.Classic ? true : false;
             relaxMode.IsOn = Player.Instance.CurrentMode == 1 ? true : false;
 
             base.OnStartShow();
