@@ -117,10 +117,10 @@ namespace TimeManagerEngine
         protected virtual void OnWorkComplete()
         {
             {
-                var buildingArea = this.target as BaseMapObject;
-                if (buildingArea != null)
+                var mapObject = this.target as BaseMapObject;
+                if (mapObject != null)
                 {
-                    buildingArea.WorkFinished(this, currentAction);
+                    mapObject.WorkFinished(this, currentAction);
                 }
             }
             
