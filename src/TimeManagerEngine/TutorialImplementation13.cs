@@ -5,7 +5,7 @@ namespace TimeManagerEngine
 {
 	public class TutorialImplementation13 : TutorialImplementation
 	{
-		private bool gremlinWasCreatedHandlerCalled = false;
+		private bool chestCreatedHandlerCalled = false;
 		[SerializeField]
 		private Transform arrow = null;
 		[SerializeField]
@@ -14,14 +14,14 @@ namespace TimeManagerEngine
 		private void WaitChest ()
 		{
 			HideCurrent ();
-			gremlinWasCreatedHandlerCalled = false;
-			EnemyManager.I.chestCreated_event += GremlinWasCreated_handler;
+			chestCreatedHandlerCalled = false;
+			EnemyManager.I.chestCreated_event += ChestCreated_handler;
 			EnemyManager.I.chestDestoyed += Next;
 		}
 		private void OnDisable ()
 		{
-			if (!gremlinWasCreatedHandlerCalled && EnemyManager.Inited)
-				EnemyManager.I.chestCreated_event -= GremlinWasCreated_handler;
+			if (!chestCreatedHandlerCalled && EnemyManager.Inited)
+				EnemyManager.I.chestCreated_event -= ChestCreated_handler;
 			if (EnemyManager.Inited)
 				EnemyManager.I.chestDestoyed -= Next;
 		}
@@ -44,11 +44,11 @@ namespace TimeManagerEngine
 			GameGUIManager.I.UIBlockerSetActive(false);
 		}
 		
-		private void GremlinWasCreated_handler (Chest chest)
+		private void ChestCreated_handler (Chest chest)
 		{
-			gremlinWasCreatedHandlerCalled = true;
+			chestCreatedHandlerCalled = true;
 			GameGUIManager.I.UIBlockerSetActive(true);
-			EnemyManager.I.chestCreated_event -= GremlinWasCreated_handler;
+			EnemyManager.I.chestCreated_event -= ChestCreated_handler;
 			arrow.gameObject.SetActive (true);
 			tip.gameObject.SetActive (true);
 			arrow.parent = chest.transform;
