@@ -66,7 +66,7 @@ namespace TimeManagerEngine
         IEnumerator DeathEffect(float delay)
         {
             yield return new WaitForSeconds(delay);
-            EffectBase eff = EffectManager.I.CreateEffect(EffectType.kEffect_Butterflies, transform.position, null, true);
+            EffectManager.I.CreateEffect(EffectType.kEffect_Butterflies, transform.position, null, true);
             render.enabled = false;
         }
 
