@@ -46,7 +46,7 @@ namespace TimeManagerEngine
 
 			if (implementationDescription != null)
 			{
-				implementation = (Instantiate(implementationDescription.targetPrefab) as GameObject).GetComponent<TutorialImplementation>();
+				implementation = Instantiate(implementationDescription.targetPrefab).GetComponent<TutorialImplementation>();
 				implementation.transform.parent = transform;
 				implementation.transform.localPosition = new Vector3(0f, 0f, -10f);
 
