@@ -250,7 +250,7 @@ namespace TimeManagerEngine
                     break;
 
                 default:
-                    if (taskType[index] != 0)
+                    if ((TaskType)taskType[index] != TaskType.NONE)
                     {
                         Debug.LogError("Case for " + (TaskType)taskType[index] + " undefined");
                     }
