@@ -42,7 +42,7 @@ namespace TimeManagerEngine
         {
             if (!isAllHidden)
             {
-                currTimeToHide -= wqGlobalSingletonBehaviour<AppTimer>.Instance.gameDTime;
+                currTimeToHide -= AppTimer.Instance.gameDTime;
                 if (currTimeToHide <= 0f)
                 {
                     HideAll();

@@ -130,7 +130,7 @@ namespace TimeManagerEngine
 					while (h.haveFreeWorkers && curAction.usedWorkesCountByType[h.workerType] < curAction.cost[h.workerType])
 					{
 						if (h.workerType == ResourceType.Res_Humorist)
-							wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_humorist_start_walk);
+							AudioManager.I.PlaySound(AudioClipId.sound_humorist_start_walk);
 
 						curAction.usedWorkers.Add(h.SendWorker(curAction.target, curAction.action));
 						curAction.usedWorkesCountByType[h.workerType]++;

@@ -11,7 +11,7 @@ namespace TimeManagerEngine
         
         private IEnumerator Start()
         {
-            while(wqLocalSingletonBehaviour<BoostsManager>.I.boosts == null || wqLocalSingletonBehaviour<BoostsManager>.I.boosts.Count == 0)
+            while(BoostsManager.I.boosts == null || BoostsManager.I.boosts.Count == 0)
             {
                 yield return null;
             }

@@ -31,7 +31,7 @@ namespace TimeManagerEngine
             {
                 offPos.x = panels[0].transform.localPosition.x - panels[1].transform.localPosition.x;
             }
-            wqGlobalSingletonBehaviour<AudioManager>.I.PlayMusic(AudioClipId.music_comics);
+            AudioManager.I.PlayMusic(AudioClipId.music_comics);
             StartCoroutine(FadeIn());
         }
 
@@ -60,7 +60,7 @@ namespace TimeManagerEngine
             nextPos = currPos + offPos;
             while (currPos.x != nextPos.x)
             {
-                currPos.x -= 1600f * wqGlobalSingletonBehaviour<AppTimer>.I.guiDTime;
+                currPos.x -= 1600f * AppTimer.I.guiDTime;
                 currPos.x = Mathf.Max(currPos.x, nextPos.x);
                 panelsHolder.transform.localPosition = currPos;
                 yield return 0;

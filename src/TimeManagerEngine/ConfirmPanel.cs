@@ -27,7 +27,7 @@ namespace TimeManagerEngine
             }
             else
             {
-                wqLocalSingletonBehaviour<MainMenuManager>.Instance.windowManager.HideWnd(this);
+                MainMenuManager.Instance.windowManager.HideWnd(this);
             }
         }
 
@@ -39,7 +39,7 @@ namespace TimeManagerEngine
             }
             else
             {
-                wqLocalSingletonBehaviour<MainMenuManager>.Instance.windowManager.HideWnd(this);
+                MainMenuManager.Instance.windowManager.HideWnd(this);
             }
         }
     }

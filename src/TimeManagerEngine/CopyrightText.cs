@@ -12,7 +12,7 @@ namespace TimeManagerEngine
         {
             if(copyrightText != null)
             {
-                copyrightText.text = wqGlobalSingletonBehaviour<ProjectSettings>.I.copyright;
+                copyrightText.text = ProjectSettings.I.copyright;
                 copyrightText.Commit();
             }
             else
@@ -20,7 +20,7 @@ namespace TimeManagerEngine
                 m_CopyrightText = GetComponent<Text>();
                 if(m_CopyrightText != null)
                 {
-                    m_CopyrightText.text = wqGlobalSingletonBehaviour<ProjectSettings>.I.copyright;
+                    m_CopyrightText.text = ProjectSettings.I.copyright;
                 }
 
             }

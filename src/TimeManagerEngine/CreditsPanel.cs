@@ -6,7 +6,7 @@ namespace TimeManagerEngine
     {
         public void OnButtonOk_Clicked()
         {
-            wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.ChangeWndTo("SettingsPanel");
+            wqSingleWindowManager.Instance.wndManager.ChangeWndTo("SettingsPanel");
         }
     }
 }

@@ -6,7 +6,7 @@ namespace TimeManagerEngine
     {
         public void OnButtonClick_Yes()
         {
-            wqLocalSingletonBehaviour<MetaMapManager>.Instance.windowManager.HideWnd(this);
+            MetaMapManager.Instance.windowManager.HideWnd(this);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace TimeManagerEngine
             starParticles.Play();
             while (curr_distance < distance)
             {
-                currValue = fly_direction * 350.0f * wqGlobalSingletonBehaviour<AppTimer>.Instance.guiDTime;
+                currValue = fly_direction * 350.0f * AppTimer.Instance.guiDTime;
                 curr_distance += currValue.magnitude;
                 currPos = GetCurveValue(from, middle_pnt, to, (curr_distance / distance));
                 transform.position = currPos;

@@ -22,7 +22,7 @@ namespace TimeManagerEngine
             {
                 if (res[i] > 0)
                 {
-                    eff = wqLocalSingletonBehaviour<EffectManager>.I.CreateEffect(type);
+                    eff = EffectManager.I.CreateEffect(type);
                     effRes = eff.gameObject.GetComponent<EffectResource>();
                     effRes.icon.SetIcon((ResourceType)i);
                     effRes.value.text = res[i].ToString();
