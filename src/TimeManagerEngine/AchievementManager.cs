@@ -236,10 +236,10 @@ namespace TimeManagerEngine
 			counter = 0;
 			for (n = 0; n < Player.I.levelStars.Length; n++)
 			{
-				if (Player.I.levelStars[n] >= 3)
+				if (Player.I.levelStars[n] >= Player.MAX_STARS)
 					counter++;
 			}
-			if (Player.I.levelStars[Player.I.CurrentLevel-1] < 3 && Player.I.currStarsAmount >= 3)
+			if (Player.I.levelStars[Player.I.CurrentLevel-1] < Player.MAX_STARS && Player.I.currStarsAmount >= Player.MAX_STARS)
 				counter++;
 
 			if (counter >= 5)
@@ -249,7 +249,7 @@ namespace TimeManagerEngine
 				if (counter >= Player.I.levelStars.Length)
 				EarnAchievement(AchievementType.Expert03);
 
-			if(Player.I.CurrentLevel >= 49)
+			if(Player.I.CurrentLevel >= Player.MAX_LEVEL)
 				EarnAchievement(AchievementType.FathersDaughter);
 		}
 

@@ -18,7 +18,7 @@ namespace TimeManagerEngine
             EffectResource effRes = null;
             Vector3 pos = Vector3.zero;
 
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < (int)ResourceType.ResourcesCount; i++)
             {
                 if (res[i] > 0)
                 {
