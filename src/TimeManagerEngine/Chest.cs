@@ -41,7 +41,7 @@ namespace TimeManagerEngine
                 pos.z = BaseMoveableObject.WorkersLayer.z;
                 this.SetPosition(pos);
             }
-            temp();
+            StartRunToNextPoint();
         }
 
         private void Update()
@@ -94,7 +94,7 @@ namespace TimeManagerEngine
         }
 
         IEnumerator coroutine_RunToNextPoint = null;
-        void temp()
+        void StartRunToNextPoint()
         {
             if (coroutine_RunToNextPoint != null) StopCoroutine(coroutine_RunToNextPoint);
             coroutine_RunToNextPoint = RunToNextPoint();
@@ -156,7 +156,7 @@ namespace TimeManagerEngine
             PathPoint nextPoint = pathPoints[curPathPointInd].point;
             ObjectPathPoint = curPoint;
             curPath = GetPathToPoint(nextPoint);
-            StartRunToObject(temp, curPath);
+            StartRunToObject(StartRunToNextPoint, curPath);
         }
 
         public void RunToSpawnPoint()
