@@ -18,7 +18,7 @@ namespace TimeManagerEngine
 
 		private List<AchievementType> showList = new List<AchievementType>();
 
-		int i, j, n, counter, counter2;
+		int i, j, n, counter, earnedCount;
 
 		public override void DoAwake()
 		{
@@ -108,13 +108,13 @@ namespace TimeManagerEngine
 		{
 			if (Player.I.achievements[(int)AchievementType.AllTrophies] < 1)
 			{
-				counter2 = 0;
+				earnedCount = 0;
 				for (j = 0; j < Player.I.achievements.Length; j++)
 				{
 					if(Player.I.achievements[j] >=1)
-						counter2++;
+						earnedCount++;
 				}
-				if (counter2 >= 22)
+				if (earnedCount >= 22)
 				{
 					Player.I.achievements[(int)AchievementType.AllTrophies] = 1;
 					showList.Add(AchievementType.AllTrophies);
