@@ -76,9 +76,9 @@ namespace TimeManagerEngine
 		public void RemoveAction(ActionType actType, BaseObject target)
 		{
 			var action = actionsQueue.FirstOrDefault((a) => a.action == actType && a.target == target);
-			var action2 = actionsInProgress.FirstOrDefault((a) => a.action == actType && a.target == target);
+			var runningAction = actionsInProgress.FirstOrDefault((a) => a.action == actType && a.target == target);
 
-			if (action != null && action2 == null)
+			if (action != null && runningAction == null)
 			{
 				actionsQueue.Remove(action);
 				Player.Instance.AddResources(new ResourcesAmount(action.cost).ResetWorkers());
