@@ -216,7 +216,7 @@ namespace TimeManagerEngine
             }
             else if (GameConsts.IsPortal(objType))
             {
-				bool isPortalEnabled = additionalInfo1 == 1;
+				bool isPortalDisabled = additionalInfo1 == 1;
 				string portalColor = null;
 				switch(additionalInfo2)
 				{
@@ -233,7 +233,7 @@ namespace TimeManagerEngine
 					break;
 				}
 
-				return "portal_" + portalColor + (isPortalEnabled ? "_disabled" : string.Empty);
+				return "portal_" + portalColor + (isPortalDisabled ? "_disabled" : string.Empty);
             }
             else if (GameConsts.IsFarm(objType))
             {
