@@ -30,9 +30,9 @@ namespace TimeManagerEngine
             counter = 0;
             for (i = 0; i < trophies.Length; i++)
             {
-                if (i < wqLocalSingletonBehaviour<AchievementManager>.I.earnedList.Count)
+                if (i < AchievementManager.I.earnedList.Count)
                 {
-                    trophies[i].Init(wqLocalSingletonBehaviour<AchievementManager>.I.earnedList[i]);
+                    trophies[i].Init(AchievementManager.I.earnedList[i]);
                     trophies[i].gameObject.SetActive(true);
                     counter++;
                 }
@@ -66,18 +66,18 @@ namespace TimeManagerEngine
 
         public void OnButtonContinue_Click()
         {
-            wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd(this);
-            wqLocalSingletonBehaviour<GameGUIManager>.Instance.MoveToGame(false);
-            wqLocalSingletonBehaviour<LevelDataManager>.Instance.NextLevel();
+            GameGUIManager.Instance.windowManager.HideWnd(this);
+            GameGUIManager.Instance.MoveToGame(false);
+            LevelDataManager.Instance.NextLevel();
         }
 
         public void OnButtonRestart_Click()
         {
             AnalyticsEvents.SendEvent(AnalyticsEvents.m_RestartLevel + Player.I.CurrentLevel);
 
-            wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd(this);
-            wqLocalSingletonBehaviour<GameGUIManager>.Instance.MoveToGame(true);
-            wqLocalSingletonBehaviour<LevelDataManager>.Instance.RestartLevel();
+            GameGUIManager.Instance.windowManager.HideWnd(this);
+            GameGUIManager.Instance.MoveToGame(true);
+            LevelDataManager.Instance.RestartLevel();
         }
 
         private IEnumerator IE_ShowStars()

@@ -21,7 +21,7 @@ namespace TimeManagerEngine
 
         public void Show(AchievementType type)
         {
-            wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_achievement_earn);
+            AudioManager.I.PlaySound(AudioClipId.sound_achievement_earn);
             trophieIcon.Init(type);
             StartCoroutine(IE_Showing());
         }
@@ -36,7 +36,7 @@ namespace TimeManagerEngine
             }
 
             yield return new WaitForSeconds(2f);
-            while (wqLocalSingletonBehaviour<AchievementDescription>.I.panel.activeSelf)
+            while (AchievementDescription.I.panel.activeSelf)
             {
                 yield return 0;
             }

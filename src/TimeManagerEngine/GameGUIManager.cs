@@ -25,7 +25,7 @@ namespace TimeManagerEngine {
         private tk2dSpriteButton pause;
 
         private void Start() {
-            wqLocalSingletonBehaviour<TaskManager>.Instance.event_tasksCompleted += this.FinishLevel;
+            TaskManager.Instance.event_tasksCompleted += this.FinishLevel;
             StartCoroutine(this.IE_FadeIn());
         }
 
@@ -43,20 +43,20 @@ namespace TimeManagerEngine {
                 LocalizationManager.GetLocalizedString("game_btn_disable_tutorial") :
                 LocalizationManager.GetLocalizedString("game_btn_enable_tutorial");
             this.changeTutorialEnabledButton.SetActive(
-                wqLocalSingletonBehaviour<TutorialsManager>.I.HasImplementationForLevel(Player.I.CurrentLevel)
+                TutorialsManager.I.HasImplementationForLevel(Player.I.CurrentLevel)
             );
         }
 
         // open pause panel
         public void OpenPausePanel() {
             this.windowManager.ShowWnd("PausePanel", true, false, true);
-            wqGlobalSingletonBehaviour<AppTimer>.Instance.gameTimeScale = 0;
+            AppTimer.Instance.gameTimeScale = 0;
         }
 
         // open finish panel
         public void OpenFinishPanel() {
             this.windowManager.ShowWnd("FinishPanel", true, false, true);
-            wqGlobalSingletonBehaviour<AppTimer>.Instance.gameTimeScale = 0;
+            AppTimer.Instance.gameTimeScale = 0;
         }
         
         // movt to game
@@ -84,7 +84,7 @@ namespace TimeManagerEngine {
 
         public void FinishLevel()
         {
-            wqLocalSingletonBehaviour<TaskManager>.Instance.event_tasksCompleted -= this.FinishLevel;
+            TaskManager.Instance.event_tasksCompleted -= this.FinishLevel;
             Player.Instance.levelStars[Player.Instance.CurrentLevel - 1] = Mathf.Max(
                 Player.Instance.levelStars[Player.Instance.CurrentLevel - 1],
                 Player.Instance.currStarsAmount
@@ -92,10 +92,10 @@ namespace TimeManagerEngine {
             Player.Instance.MaxAvailableLevel = Player.Instance.CurrentLevel + 1;
             Player.Instance.Save();
 
-            wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_mission_completed, 3f);
+            AudioManager.I.PlaySound(AudioClipId.sound_mission_completed, 3f);
 
             // 2. Make all effects
-            wqGlobalSingletonBehaviour<AppTimer>.Instance.gameTimeScale = 0;
+            AppTimer.Instance.gameTimeScale = 0;
             this.UIBlockerSetActive(true);
             this.pause.ButtonState = tk2dSpriteButton.eButtonState.kDisabled;
             this.changeTutorialEnabledButton.SetActive(false);
@@ -117,11 +117,11 @@ namespace TimeManagerEngine {
         }
 
         private IEnumerator IE_FinishLevel() {
-            while (!wqLocalSingletonBehaviour<EffectManager>.I.CanFinishLevel()) {
+            while (!EffectManager.I.CanFinishLevel()) {
                 yield return new WaitForSeconds(0.1f);
             }
-            var eff = wqLocalSingletonBehaviour<EffectManager>.I.CreateEffect(EffectType.kEffect_LevelFinish, true);
-            wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_firework, 1f);
+            var eff = EffectManager.I.CreateEffect(EffectType.kEffect_LevelFinish, true);
+            AudioManager.I.PlaySound(AudioClipId.sound_firework, 1f);
 
             while (eff.IsPlaying) {
                 yield return 0;

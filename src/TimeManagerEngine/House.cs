@@ -86,18 +86,18 @@ namespace TimeManagerEngine
 
             for (int i = workers.Count; i < level; i++)
             {
-                GameObject prefab = wqLocalSingletonBehaviour<ObjectsManager>.I.prefab_worker;
+                GameObject prefab = ObjectsManager.I.prefab_worker;
                 if (IsWizardHouse)
                 {
-                    prefab = wqLocalSingletonBehaviour<ObjectsManager>.I.prefab_wizard;
+                    prefab = ObjectsManager.I.prefab_wizard;
                 }
                 else if (IsFiremanHouse)
                 {
-                    prefab = wqLocalSingletonBehaviour<ObjectsManager>.I.prefab_fireman;
+                    prefab = ObjectsManager.I.prefab_fireman;
                 }
                 else if (IsHumoristHouse)
                 {
-                    prefab = wqLocalSingletonBehaviour<ObjectsManager>.I.prefab_humorist;
+                    prefab = ObjectsManager.I.prefab_humorist;
                 }
                 Transform worker = Instantiate(prefab).transform;
                 worker.position = ObjectPathPoint.PointPosition + BaseMoveableObject.WorkersLayer;

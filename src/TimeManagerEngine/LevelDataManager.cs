@@ -12,7 +12,7 @@ namespace TimeManagerEngine
 
         private IEnumerator Start()
         {
-            wqGlobalSingletonBehaviour<AppTimer>.I.gameTimeScale = 0;
+            AppTimer.I.gameTimeScale = 0;
             string filePath = string.Empty;
             string json = string.Empty;
 
@@ -52,7 +52,7 @@ namespace TimeManagerEngine
         }
         public void RestartLevel()
         {
-            wqLocalSingletonBehaviour<ScheduleHelper>.I.ClearTaskList();
+            ScheduleHelper.I.ClearTaskList();
         }     
         #endregion
 
@@ -65,26 +65,26 @@ namespace TimeManagerEngine
             levelData = JsonConvert.DeserializeObject<LDLevel>(json);
             InitStartParameters();
 
-            wqLocalSingletonBehaviour<TaskManager>.I.LoadData(levelData.start_condition, levelData.end_condition, levelData.level_tasks);
-            wqLocalSingletonBehaviour<HexGrid>.I.LoadData(levelData.grid_cells);
-            wqLocalSingletonBehaviour<EnvironmentManager>.I.LoadData(levelData.env_objects);
-            wqLocalSingletonBehaviour<PathGraph>.I.LoadData(levelData.path_points, levelData.path_joints);
-            wqLocalSingletonBehaviour<ObjectsManager>.I.LoadData(levelData.objects);
-            wqLocalSingletonBehaviour<EnemyManager>.I.LoadData(levelData.enemies);
-            wqLocalSingletonBehaviour<BoostsManager>.I.LoadData(levelData.start_condition.availableBoosts);
+            TaskManager.I.LoadData(levelData.start_condition, levelData.end_condition, levelData.level_tasks);
+            HexGrid.I.LoadData(levelData.grid_cells);
+            EnvironmentManager.I.LoadData(levelData.env_objects);
+            PathGraph.I.LoadData(levelData.path_points, levelData.path_joints);
+            ObjectsManager.I.LoadData(levelData.objects);
+            EnemyManager.I.LoadData(levelData.enemies);
+            BoostsManager.I.LoadData(levelData.start_condition.availableBoosts);
 
-            wqLocalSingletonBehaviour<GameLogicManager>.I.OnLevelStart();
+            GameLogicManager.I.OnLevelStart();
         }
 
         void ClearLevel()
         {
             Player.I.ResourcesHave.Clear();
-            wqLocalSingletonBehaviour<TaskManager>.I.ClearAll();
-            wqLocalSingletonBehaviour<HexGrid>.I.RemoveGrid();
-            wqLocalSingletonBehaviour<EnvironmentManager>.I.ClearAll();
-            wqLocalSingletonBehaviour<PathGraph>.I.ClearAll();
-            wqLocalSingletonBehaviour<ObjectsManager>.I.ClearAll();
-            wqLocalSingletonBehaviour<EnemyManager>.I.ClearAll();
+            TaskManager.I.ClearAll();
+            HexGrid.I.RemoveGrid();
+            EnvironmentManager.I.ClearAll();
+            PathGraph.I.ClearAll();
+            ObjectsManager.I.ClearAll();
+            EnemyManager.I.ClearAll();
         }
 
         void InitStartParameters()

@@ -18,7 +18,7 @@ namespace TimeManagerEngine
 			float multiplier = 0.1f;
 			
 			if (Player.I.NextScene.Equals("Game_temp")) {
-				wqLocalSingletonBehaviour<BackTextureManager>.I.StartCreatingTexture();
+				BackTextureManager.I.StartCreatingTexture();
 				multiplier = 4.5f;
 			}
 

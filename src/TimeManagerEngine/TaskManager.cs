@@ -47,8 +47,8 @@ namespace TimeManagerEngine
             resoursesIndexes.Clear();
 
             Player.I.event_resourcesAmountChanged -= Handleevent_resourcesAmountChanged;
-            wqLocalSingletonBehaviour<GameLogicManager>.I.event_afterObjectCreated -= Handleevent_afterObjectCreated;
-            wqLocalSingletonBehaviour<GameLogicManager>.I.event_beforeObjectDestroyed -= Handleevent_beforeObjectDestroyed;
+            GameLogicManager.I.event_afterObjectCreated -= Handleevent_afterObjectCreated;
+            GameLogicManager.I.event_beforeObjectDestroyed -= Handleevent_beforeObjectDestroyed;
         }
 
         public void LoadData(LDStartCondition start_condition, LDEndCondition end_condition, List<LDTask> level_tasks)
@@ -71,8 +71,8 @@ namespace TimeManagerEngine
             }
 
             Player.I.event_resourcesAmountChanged += Handleevent_resourcesAmountChanged;
-            wqLocalSingletonBehaviour<GameLogicManager>.I.event_afterObjectCreated += Handleevent_afterObjectCreated;
-            wqLocalSingletonBehaviour<GameLogicManager>.I.event_beforeObjectDestroyed += Handleevent_beforeObjectDestroyed;
+            GameLogicManager.I.event_afterObjectCreated += Handleevent_afterObjectCreated;
+            GameLogicManager.I.event_beforeObjectDestroyed += Handleevent_beforeObjectDestroyed;
 
 
             if (event_taskChanged != null)
