@@ -43,13 +43,14 @@ namespace TimeManagerEngine
 			waterColumnWorkPoint = null;
             if (isGarden && !haveWater)
             {
-                List<WaterColumn> columns = ObjectsManager.I.waterColumnsList.Where(a=> !a.isDestroyed && PathGraph.I.CalculatePath(this.ObjectPathPoint, a.ObjectPathPoint).length != PathPointToFind.PNT_NO_WAY).SortBy((a, b) => a.queue.Count < b.queue.Count).ToList();
+                Dictionary<WaterColumn, PathInfo> columnPaths = ObjectsManager.I.waterColumnsList.Where(a => !a.isDestroyed).ToDictionary(a => a, a => PathGraph.I.CalculatePath(this.ObjectPathPoint, a.ObjectPathPoint));
+                List<WaterColumn> columns = columnPaths.Keys.Where(a => columnPaths[a].length != PathPointToFind.PNT_NO_WAY).SortBy((a, b) => a.queue.Count < b.queue.Count).ToList();
                 columns = columns.Where(a => a.queue.Count == columns[0].queue.Count).ToList();
                 PathInfo minPath = null;
 				targetWaterColumn = null;
                 foreach (WaterColumn col in columns)
                 {
-                    PathInfo path = PathGraph.I.CalculatePath(this.ObjectPathPoint, col.ObjectPathPoint);
+                    PathInfo path = columnPaths[col];
                     if (path.length != PathPointToFind.PNT_NO_WAY)
                     {
                         if (minPath == null || path.length < minPath.length)
